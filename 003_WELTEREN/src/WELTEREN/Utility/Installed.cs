@@ -1,0 +1,12 @@
+using System.Data.SqlClient;
+using Microsoft.SqlServer.Server;
+
+namespace WELTEREN.Utility
+{
+    public class Installed
+    {
+        public Installed()
+        {
+        }
+    }
+}

@@ -1,0 +1,47 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace WELTEREN.WPServer.Standard
+{
+    /// <summary>
+    /// Exports a single membership setup entry for this register.
+    /// </summary>
+    internal class ThunderExportMemberSetup : ThunderExportBase
+    {
+        public ThunderExportMemberSetup(ThunderConfigPos config) : base(config) { }
+
+        public override object GetData()
+        {
+            try
+            {
+                using (WinPrismEntities entities = new WinPrismEntities(Config.Db, ThunderConnection.Server.Main))
+                {
+                    // Matches a row for this register or a shared row with POSID 0; FirstOrDefault
+                    // does not prefer one, so with both present either may be used.
+                    var memberSetup = entities.Acct_Memb_Setup.FirstOrDefault(setupRow => setupRow.POSID == Config.PosId || setupRow.POSID == 0);
+
+                    if (memberSetup == null) return null;
+
+                    var posMemberships = new List<ExportPosMembership>();
+                    posMemberships.Add(new ExportPosMembership
+                        {
+                            PosId = Config.PosId,
+                            IsTiered = memberSetup.fNonTiered == 0,
+                            DiscountUniqueId = Convert.ToString(memberSetup.DiscID ?? 0)
+                        });
+
+                    return posMemberships;
+                }
+            }
+            catch (Exception e)
+            {
+                Config.Log.LogError("ThunderExportMemberSetup Exception in GetData()");
+                Config.Log.LogError(e);
+                ++ErrorCount;
+            }
+
+            return null;
+        }
+    }
+}

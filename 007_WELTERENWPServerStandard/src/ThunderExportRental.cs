@@ -1,0 +1,376 @@
+using System;
+using System.Collections.Generic;
+using WELTEREN.IntegrationService.Contract;
+
+namespace WELTEREN.WPServer.Standard
+{
+    /// <summary>
+    /// Turns the flat rental result set into nested export records. Rows must arrive grouped by
+    /// rental, then item, then item period, so that a change in an id column marks the start of a
+    /// new child record.
+    /// </summary>
+    public class ThunderExportRental : ThunderExportBase
+    {
+        /// <summary>
+        /// Member order must match the column order of the result set, because each member is cast
+        /// to an int and used as a column index. Inserting or reordering a member shifts every
+        /// later column.
+        /// </summary>
+        private enum ColumnRental
+            {
+                RentalId,
+                RentalDescription,
+                AgreementUniqueId,
+                Template,
+                IsDelete,
+                RentalHiId,
+                Sku,
+                IsUsed,
+                RentalHipId,
+                RipPrice,
+                NonReturnCharge,
+                RipNonReturnFee,
+                IsActive,
+                IsWelterenRental,
+                WelterenBuybackPrice,
+                MaxQty,
+                RentalDId,
+                XRef,
+                XRefComment,
+
+                RentalHId,
+                CustomerNumber,
+                PosTenderId,
+                RentedDate,
+                DueDate,
+                RefundExpDate,
+                ReturnDate,
+                RentalStatus,
+                HistPrice,
+                NonReturnCost,
+                HistNonReturnFee,
+                HistComment,
+                UniqueId,
+                RentalPeriodUniqueId,
+
+                RentalPId,
+                PeriodLoationId,
+                PeriodDescription,
+                PeriodStartDate,
+                PeriodEndDate,
+                PeriodDueDate,
+                PeriodRefundExpDate,
+                PeriodWelterenReturnDate,
+                PeriodWelterenPeriod,
+                PeriodWelterenOpenBatch,
+                PeriodUniqueId,
+                PeriodIsDelete,
+
+                Number,
+                DateExpires,
+                RhRentalId,
+                XrefIsDelete,
+                RIIsDelete,
+                IsNMRPRental,
+            }
+
+        public List<ExportRental> Rentals;
+
+        public ThunderExportRental(ThunderConfigPos config) : base(config){}
+
+        public override object GetData()
+        {
+
+            // Null or no rows yields null rather than an empty list, so callers must handle null
+            // for both "nothing to export" and "export failed".
+            var dt = GetWinPrismData(ThunderExportType.Rental);
+            if (dt == null || dt.Rows.Count == 0)
+                return null;
+
+            Rentals = new List<ExportRental>();
+
+            // Each pair below is a "last id seen" value and an index into the list currently being
+            // filled. A -1 index means nothing has been added at that level yet.
+            int curr = 0;
+            int rl = -1;
+
+            int rlh = 0;
+            int rile = -1;
+
+            int rip = 0;
+            int ripe = -1;
+
+            // Index of the last xref added under the current item. It is never reset when a new
+            // item starts, so it keeps counting across items.
+            int ripd = -1;
+
+            int ripdh = 0;
+            int ripdhe = -1;
+
+            // Id of the last history row added. It is compared against the incoming id to skip
+            // repeated rows from the join.
+            int rh = 0;
+
+            // rpe starts at 0, unlike the other indexes, so the first row with a period id passes
+            // the "rpe == 0" test even when its id matches rp.
+            int rp = 0;
+            int rpe = 0;
+
+            try
+            {
+                for (int i = 0; i < dt.Rows.Count; i++)
+                {
+                    bool isDelete = false;
+                    isDelete = Convert.ToInt32(dt.Rows[i][(int)ColumnRental.IsDelete].ToString()) == 1;
+
+                    int newCurr = Convert.ToInt32(dt.Rows[i][(int)ColumnRental.RentalId].ToString());
+
+                    // A deleted row with no rental id takes its id from the history side. It is
+                    // exported as a single flat chain of placeholder children instead of going
+                    // through the grouping below.
+                    if (isDelete && newCurr == 0)
+                    {
+                        newCurr = Convert.ToInt32(dt.Rows[i][(int)ColumnRental.RhRentalId].ToString());
+                        // curr is not updated in this branch. Every such row whose id differs from
+                        // the last grouped rental therefore adds another rental.
+                        if (newCurr != curr)
+                        {
+                            // The placeholder children below are all attached through index 0
+                            // (Rentals[0]), not to the rental just added. This only lines up when
+                            // this rental is the first one in the list.
+                            Rentals.Add(new ExportRental()
+                            {
+                                Description = dt.Rows[i][(int)ColumnRental.RentalDescription].ToString(),
+                                AgreementUniqueId = dt.Rows[i][(int)ColumnRental.AgreementUniqueId].ToString(),
+                                Template = dt.Rows[i][(int)ColumnRental.Template].ToString(),
+                                IsDelete = Convert.ToInt32(dt.Rows[i][(int)ColumnRental.IsDelete].ToString()) == 1
+                            });
+
+                            //create placeholder RentalItembecause rentals is not being deleted properly
+                            Rentals[0].RentalItems.Add(
+                                new ExportRentalItem
+                                {
+                                    Sku = Convert.ToInt32(dt.Rows[i][(int)ColumnRental.Sku].ToString()),
+                                    IsUsed = Convert.ToInt32(dt.Rows[i][(int)ColumnRental.IsUsed].ToString()) == 1,
+                                    IsDelete = Convert.ToInt32(dt.Rows[i][(int)ColumnRental.RIIsDelete].ToString()) == 1
+                                });
+
+                            //create placeholder RentalItemPeriod because rentals is not being deleted properly
+                            Rentals[0].RentalItems[0].RentalItemPeriods.Add(
+                                new ExportRentalItemPeriod()
+                                {
+                                    Price = Convert.ToDecimal(dt.Rows[i][(int) ColumnRental.RipPrice].ToString()),
+                                    NonReturnCharge = Convert.ToDecimal(dt.Rows[i][(int) ColumnRental.NonReturnCharge].ToString()),
+                                    NonReturnFee = Convert.ToDecimal(dt.Rows[i][(int) ColumnRental.RipNonReturnFee].ToString()),
+                                    IsActive = Convert.ToInt32(dt.Rows[i][(int) ColumnRental.IsActive].ToString()) == 1,
+                                    IsWelterenRental = Convert.ToInt32(dt.Rows[i][(int) ColumnRental.IsWelterenRental].ToString()) == 1,
+                                    WelterenBuybackPrice = Convert.ToDecimal(dt.Rows[i][(int) ColumnRental.WelterenBuybackPrice].ToString()),
+                                    MaxQty = Convert.ToInt32(dt.Rows[i][(int) ColumnRental.MaxQty].ToString()),
+                                    IsNMRPRental = Convert.ToInt32(dt.Rows[i][(int)ColumnRental.IsNMRPRental].ToString()) == 1
+                                });
+
+                            //create placeholder xref because it is not being deleted properly
+                            Rentals[0].RentalItems[0].RentalXrefs.Add(
+                                new ExportRentalXref()
+                                {
+                                    Xref = dt.Rows[i][(int)ColumnRental.XRef].ToString(),
+                                    Comment = dt.Rows[i][(int)ColumnRental.XRefComment].ToString(),
+                                    IsDelete = Convert.ToInt32(dt.Rows[i][(int) ColumnRental.XrefIsDelete].ToString()) == 1
+                                });
+
+                            //create placeholder rental history
+                            var hih = Rentals[0].RentalItems[0].RentalXrefs[0].RentalHistories;
+                            // UniqueId is cast directly, so that column must hold a Guid.
+                            // RentalPeriodUniqueId is instead parsed from its text.
+                            hih.Add(
+                                new ExportRentalHistory
+                                {
+                                    CustomerNumber = dt.Rows[i][(int) ColumnRental.CustomerNumber].ToString(),
+                                    PosTenderId = Convert.ToInt32(dt.Rows[i][(int) ColumnRental.PosTenderId].ToString()),
+                                    RentedDate = Convert.ToDateTime(dt.Rows[i][(int) ColumnRental.RentedDate].ToString()),
+                                    DueDate = Convert.ToDateTime(dt.Rows[i][(int) ColumnRental.DueDate].ToString()),
+                                    RefundExpDate = Convert.ToDateTime(dt.Rows[i][(int) ColumnRental.RefundExpDate].ToString()),
+                                    ReturnDate = (dt.Rows[i][(int)ColumnRental.ReturnDate] != DBNull.Value) ? (DateTime?)Convert.ToDateTime(dt.Rows[i][(int)ColumnRental.ReturnDate].ToString()) : null,
+                                    RentalStatus = (dt.Rows[i][(int)ColumnRental.RentalStatus] != DBNull.Value) ? (int?)Convert.ToInt32(dt.Rows[i][(int)ColumnRental.RentalStatus].ToString()) : null,
+                                    Price = Convert.ToDecimal(dt.Rows[i][(int) ColumnRental.HistPrice].ToString()),
+                                    NonReturnCost = Convert.ToDecimal(dt.Rows[i][(int) ColumnRental.NonReturnCost].ToString()),
+                                    NonReturnFee = Convert.ToDecimal(dt.Rows[i][(int) ColumnRental.HistNonReturnFee].ToString()),
+                                    Comment = dt.Rows[i][(int) ColumnRental.HistComment].ToString(),
+                                    UniqueId = (Guid) dt.Rows[i][(int) ColumnRental.UniqueId],
+                                    RentalPeriodUniqueId = new Guid(dt.Rows[i][(int) ColumnRental.RentalPeriodUniqueId].ToString()),
+                                });
+
+                            //create placeholder RentalItemPeriodRentalPeriod because it is not being deleted properly
+                            var ripp = Rentals[0].RentalItems[0].RentalItemPeriods[0];
+                            // An empty open-batch value becomes 0 rather than null, so the export
+                            // cannot tell "no batch" apart from batch 0.
+                            ripp.RentalPeriod = new ExportRentalPeriod
+                                                    {
+                                                        LocationId = Convert.ToInt32(dt.Rows[i][(int) ColumnRental.PeriodLoationId].ToString()),
+                                                        Description = dt.Rows[i][(int) ColumnRental.PeriodDescription].ToString(),
+                                                        StartDate = Convert.ToDateTime(dt.Rows[i][(int) ColumnRental.PeriodStartDate].ToString()),
+                                                        EndDate = Convert.ToDateTime(dt.Rows[i][(int) ColumnRental.PeriodEndDate].ToString()),
+                                                        DueDate = Convert.ToDateTime(dt.Rows[i][(int) ColumnRental.PeriodDueDate].ToString()),
+                                                        RefundExpDate = Convert.ToDateTime(dt.Rows[i][(int) ColumnRental.PeriodRefundExpDate].ToString()),
+                                                        WelterenReturnDate = (dt.Rows[i][(int)ColumnRental.PeriodWelterenReturnDate] != DBNull.Value) ? (DateTime?)Convert.ToDateTime(dt.Rows[i][(int)ColumnRental.PeriodWelterenReturnDate].ToString()) : null,
+                                                        WelterenPeriod = dt.Rows[i][(int) ColumnRental.PeriodWelterenPeriod].ToString(),
+                                                        WelterenOpenBatch = dt.Rows[i][(int)ColumnRental.PeriodWelterenOpenBatch].ToString() == string.Empty ? 0 : (int?)Convert.ToInt32(dt.Rows[i][(int)ColumnRental.PeriodWelterenOpenBatch].ToString()),
+                                                        UniqueId = new Guid(dt.Rows[i][(int) ColumnRental.PeriodUniqueId].ToString()),
+                                                        IsDelete = Convert.ToInt32(dt.Rows[i][(int)ColumnRental.PeriodIsDelete].ToString()) == 1,
+                                                    };
+                        }
+                    }
+                    else if (newCurr > 0)
+                    {
+
+                        // Rows with a zero or negative rental id that are not deletes fall through
+                        // both branches and are skipped.
+                        if (newCurr != curr)
+                        {
+                            // A change of rental id starts a new rental. rl moves to it, and rile
+                            // is reset so the item index restarts inside that rental.
+                            Rentals.Add(new ExportRental()
+                                            {
+                                                Description = dt.Rows[i][(int)ColumnRental.RentalDescription].ToString(),
+                                                AgreementUniqueId = dt.Rows[i][(int)ColumnRental.AgreementUniqueId].ToString(),
+                                                Template = dt.Rows[i][(int)ColumnRental.Template].ToString(),
+                                                IsDelete = Convert.ToInt32(dt.Rows[i][(int)ColumnRental.IsDelete].ToString()) == 1
+                                            });
+                            curr = newCurr;
+                            rl++;
+                            rile = -1;
+                        }
+
+                        // Items are split by RentalHiId, compared against the last one seen across
+                        // all rentals. If two consecutive rentals happen to share the same
+                        // RentalHiId, the second rental gets no item, and
+                        // Rentals[rl].RentalItems[rile] then indexes past its end.
+                        int newRanCur = Convert.ToInt32(dt.Rows[i][(int)ColumnRental.RentalHiId].ToString());
+                        if (newRanCur != rlh)
+                        {
+                            // Unlike the placeholder path, the item's IsDelete is not read here.
+                            Rentals[rl].RentalItems.Add(
+                                new ExportRentalItem
+                                {
+                                    Sku = Convert.ToInt32(dt.Rows[i][(int)ColumnRental.Sku].ToString()),
+                                    IsUsed = Convert.ToInt32(dt.Rows[i][(int)ColumnRental.IsUsed].ToString()) == 1
+                                });
+                            // Starting a new item resets the period index and the xref index to
+                            // -1.
+                            rlh = newRanCur;
+                            rile++;
+                            ripe = -1;
+                            ripd = -1;
+                        }
+
+                        // The period id is compared against the last one seen globally, in the
+                        // same way as the item id.
+                        int newRipCur = Convert.ToInt32(dt.Rows[i][(int)ColumnRental.RentalHipId].ToString());
+                        if (newRipCur != rip)
+                        {
+                            Rentals[rl].RentalItems[rile].RentalItemPeriods.Add(
+                                new ExportRentalItemPeriod()
+                                {
+                                    Price = Convert.ToDecimal(dt.Rows[i][(int)ColumnRental.RipPrice].ToString()),
+                                    NonReturnCharge = Convert.ToDecimal(dt.Rows[i][(int)ColumnRental.NonReturnCharge].ToString()),
+                                    NonReturnFee = Convert.ToDecimal(dt.Rows[i][(int)ColumnRental.RipNonReturnFee].ToString()),
+                                    IsActive = Convert.ToInt32(dt.Rows[i][(int)ColumnRental.IsActive].ToString()) == 1,
+                                    IsWelterenRental = Convert.ToInt32(dt.Rows[i][(int)ColumnRental.IsWelterenRental].ToString()) == 1,
+                                    WelterenBuybackPrice = Convert.ToDecimal(dt.Rows[i][(int)ColumnRental.WelterenBuybackPrice].ToString()),
+                                    MaxQty = Convert.ToInt32(dt.Rows[i][(int)ColumnRental.MaxQty].ToString()),
+                                    IsNMRPRental = Convert.ToInt32(dt.Rows[i][(int)ColumnRental.IsNMRPRental].ToString()) == 1,
+                                });
+                            rip = newRipCur;
+                            ripe++;
+                        }
+
+                        int newRDCur = Convert.ToInt32(dt.Rows[i][(int)ColumnRental.RentalDId].ToString());
+                        // A zero RentalDId means the row has no xref. "ripd == 0" lets the second
+                        // xref under an item through even when its id equals the previous one.
+                        if (newRDCur != 0 && (ripd == 0 || newRDCur != ripdh))
+                        {
+                            Rentals[rl].RentalItems[rile].RentalXrefs.Add(
+                                new ExportRentalXref()
+                                {
+                                    Xref = dt.Rows[i][(int)ColumnRental.XRef].ToString(),
+                                    Comment = dt.Rows[i][(int)ColumnRental.XRefComment].ToString()
+                                });
+                            ripdh = newRDCur;
+                            ripd++;
+                            ripdhe = -1;
+                        }
+
+                        // An empty RentalHId, as with an outer join that found no history, is
+                        // treated as 0, meaning "no history".
+                        var newRentHisCur = (dt.Rows[i][(int)ColumnRental.RentalHId].ToString() == string.Empty) ? 0 : Convert.ToInt32(dt.Rows[i][(int)ColumnRental.RentalHId].ToString());
+                        // A history is added only when the row carries a history id and a non-zero
+                        // RentalPeriodUniqueId. That value is read with ToInt32 here but parsed as
+                        // a Guid below, so this condition relies on it being numeric text.
+                        if (newRentHisCur != 0 && (ripdhe == 0 || newRentHisCur != rh) && Convert.ToInt32(dt.Rows[i][(int)ColumnRental.RentalPeriodUniqueId].ToString()) != 0)
+                        {
+                            // The history goes under the current xref (ripd). That index must
+                            // already point at an xref added for this item.
+                            var hih = Rentals[rl].RentalItems[rile].RentalXrefs[ripd].RentalHistories;
+                            hih.Add(
+                                new ExportRentalHistory
+                                {
+                                    CustomerNumber = dt.Rows[i][(int)ColumnRental.CustomerNumber].ToString(),
+                                    PosTenderId = Convert.ToInt32(dt.Rows[i][(int)ColumnRental.PosTenderId].ToString()),
+                                    RentedDate = Convert.ToDateTime(dt.Rows[i][(int)ColumnRental.RentedDate].ToString()),
+                                    DueDate = Convert.ToDateTime(dt.Rows[i][(int)ColumnRental.DueDate].ToString()),
+                                    RefundExpDate = Convert.ToDateTime(dt.Rows[i][(int)ColumnRental.RefundExpDate].ToString()),
+                                    ReturnDate = (dt.Rows[i][(int)ColumnRental.ReturnDate] != DBNull.Value) ? (DateTime?)Convert.ToDateTime(dt.Rows[i][(int)ColumnRental.ReturnDate].ToString()) : null,
+                                    RentalStatus = (dt.Rows[i][(int)ColumnRental.RentalStatus] != DBNull.Value) ? (int?)Convert.ToInt32(dt.Rows[i][(int)ColumnRental.RentalStatus].ToString()) : null,
+                                    Price = Convert.ToDecimal(dt.Rows[i][(int)ColumnRental.HistPrice].ToString()),
+                                    NonReturnCost = Convert.ToDecimal(dt.Rows[i][(int)ColumnRental.NonReturnCost].ToString()),
+                                    NonReturnFee = Convert.ToDecimal(dt.Rows[i][(int)ColumnRental.HistNonReturnFee].ToString()),
+                                    Comment = dt.Rows[i][(int)ColumnRental.HistComment].ToString(),
+                                    UniqueId = (Guid)dt.Rows[i][(int)ColumnRental.UniqueId],
+                                    RentalPeriodUniqueId = new Guid(dt.Rows[i][(int)ColumnRental.RentalPeriodUniqueId].ToString()),
+                                });
+                            // ripdhe counts the histories under the current xref. It is reset
+                            // whenever a new xref starts.
+                            rh = newRentHisCur;
+                            ripdhe++;
+                        }
+
+                        var newRPCur = (dt.Rows[i][(int)ColumnRental.RentalPId].ToString() == string.Empty) ? 0 : Convert.ToInt32(dt.Rows[i][(int)ColumnRental.RentalPId].ToString());
+                        // Because && binds tighter than ||, a period is also written whenever the
+                        // current item period has none yet, even if RentalPId is 0. In that case
+                        // the period columns must still be parseable.
+                        if (newRPCur != 0 && (rpe == 0 || newRPCur != rp) || Rentals[rl].RentalItems[rile].RentalItemPeriods[ripe].RentalPeriod == null)
+                        {
+                            var ripp = Rentals[rl].RentalItems[rile].RentalItemPeriods[ripe];
+                            ripp.RentalPeriod = new ExportRentalPeriod
+                                                    {
+                                                        LocationId = Convert.ToInt32(dt.Rows[i][(int)ColumnRental.PeriodLoationId].ToString()),
+                                                        Description = dt.Rows[i][(int)ColumnRental.PeriodDescription].ToString(),
+                                                        StartDate = Convert.ToDateTime(dt.Rows[i][(int)ColumnRental.PeriodStartDate].ToString()),
+                                                        EndDate = Convert.ToDateTime(dt.Rows[i][(int)ColumnRental.PeriodEndDate].ToString()),
+                                                        DueDate = Convert.ToDateTime(dt.Rows[i][(int)ColumnRental.PeriodDueDate].ToString()),
+                                                        RefundExpDate = Convert.ToDateTime(dt.Rows[i][(int)ColumnRental.PeriodRefundExpDate].ToString()),
+                                                        WelterenReturnDate = (dt.Rows[i][(int)ColumnRental.PeriodWelterenReturnDate] != DBNull.Value) ? (DateTime?)Convert.ToDateTime(dt.Rows[i][(int)ColumnRental.PeriodWelterenReturnDate].ToString()) : null,
+                                                        WelterenPeriod = dt.Rows[i][(int)ColumnRental.PeriodWelterenPeriod].ToString(),
+                                                        WelterenOpenBatch = dt.Rows[i][(int)ColumnRental.PeriodWelterenOpenBatch].ToString() == string.Empty ? 0 : (int?)Convert.ToInt32(dt.Rows[i][(int)ColumnRental.PeriodWelterenOpenBatch].ToString()),
+                                                        UniqueId = new Guid(dt.Rows[i][(int)ColumnRental.PeriodUniqueId].ToString()),
+                                                        IsDelete = Convert.ToInt32(dt.Rows[i][(int)ColumnRental.PeriodIsDelete].ToString()) == 1,
+                                                    };
+                            rp = newRPCur;
+                            rpe++;
+                        }
+                    }
+                }
+                return Rentals;
+            }
+            catch (Exception e)
+            {
+                // Any bad value in any row aborts the whole export. The partial list is discarded,
+                // null is returned, and one error is counted.
+                Config.Log.LogError("ThunderExportRental Exception in GetPosUpdateData()");  
+                Config.Log.LogError(e);
+                ErrorCount++;
+                return null;
+            }
+        }
+    }
+}

@@ -1,0 +1,55 @@
+namespace WELTEREN.WPServer.Standard.nbcservices.WholesaleServices
+{
+    using System.Diagnostics;
+    using System.Xml.Serialization;
+    using System.Xml.Schema;
+    using System.ComponentModel;
+    using System.ServiceModel;
+    
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [EditorBrowsableAttribute(EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(IsWrapped=false)]
+    public class GetNMRPKeyInfoRequest {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="https://rental-partner.example/WholesaleExternalServices/WinPrismRentalService/Contract" +
+            "", Order=0)]
+        public string Token;
+        
+        public GetNMRPKeyInfoRequest() {
+        }
+        
+        public GetNMRPKeyInfoRequest(string Token) {
+            this.Token = Token;
+        }
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [EditorBrowsableAttribute(EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(IsWrapped=false)]
+    public class GetNMRPKeyInfoResponse {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="https://rental-partner.example/WholesaleExternalServices/WinPrismRentalService/Contract" +
+            "", Order=0)]
+        public Error Error;
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="https://rental-partner.example/WholesaleExternalServices/WinPrismRentalService/Contract" +
+            "", Order=1)]
+        public bool HasError;
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="https://rental-partner.example/WholesaleExternalServices/WinPrismRentalService/Contract" +
+            "", Order=2)]
+        public string Key;
+        
+        public GetNMRPKeyInfoResponse() {
+        }
+        
+        public GetNMRPKeyInfoResponse(Error Error, bool HasError, string Key) {
+            this.Error = Error;
+            this.HasError = HasError;
+            this.Key = Key;
+        }
+    }
+}
