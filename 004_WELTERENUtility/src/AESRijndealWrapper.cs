@@ -6,29 +6,6 @@ using CampusHub.WebPrism.Cryptography;
 namespace WELTEREN.Utility
 {
 
-	/// <summary>
-	/// COM contract for AESRijndealWrapper. Optional parameters keep their defaults only for
-	/// callers that honour them.
-	/// </summary>
-	public interface IAESRijndael
-	{
-		string Encrypt(string strKey, string strInitVector, string strPlainText, bool PCI = false);
-		IntPtr Decrypt(string strKey, string strInitVector, string strCipherText, bool PCI = false);
-
-		string HUBEncrypt(string strData, string strPassword);
-		string HUBDecrypt(string strData, string strPassword);
-		bool HUBEncryptFile(string strInFileName, string strOutFileName, string strPassword);
-		bool HUBDecryptFile(string strInFileName, string strOutFileName, string strPassword);
-
-		string EncryptWithInitSalt(string strKey, string strPlainText, int nSalt, bool PCI = false, string strSalt = "");
-		IntPtr DecryptWithInitSalt(string strKey, string strCipherText, int nSalt, bool PCI = false, string strSalt = "");
-
-		Byte[] ICVServerEncrypt(string strKey, string strIV, Byte[] PlainText, bool PCI = false);
-		Byte[] ICVServerDecrypt(string strKey, string strIV, Byte[] CipherText, bool PCI = false);
-
-
-	}
-
 	[ComVisible(true)]
 	[ClassInterface(ClassInterfaceType.None)]
 	[ProgId("WELTERENUtility.AESRijndael")]

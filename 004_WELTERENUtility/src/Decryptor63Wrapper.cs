@@ -2,16 +2,6 @@ using System.Runtime.InteropServices;
 
 namespace WELTEREN.Utility
 {
-	/// <summary>
-	/// COM contract for Decryptor63Wrapper. Keep member order and signatures stable, because COM
-	/// clients bind to this interface.
-	/// </summary>
-	public interface IDecryptor63
-	{
-		string GenerateDecryptor(int nSeedA, int nSeedB, int nMode);
-		int GenerateSeed();
-	}
-
 	[ComVisible(true)]
 	[ProgId("WELTERENUtility.Decryptor63")]
 	[GuidAttribute("70549166-25C2-48a1-A75A-3172ADADFC44")]

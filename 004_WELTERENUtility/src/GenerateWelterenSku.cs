@@ -40,17 +40,17 @@ namespace WELTEREN.Utility
         /// <returns></returns>
         private static ItemTypes GetItemType(int subsystem, bool isNew, bool isDigital, bool isComplimentary)
         {
-            if (isDigital) return ItemTypes.EBook;
-            if (isComplimentary) return ItemTypes.Complementary;
+            if (isDigital) return ItemTypes.Digital;
+            if (isComplimentary) return ItemTypes.Complimentary;
             // Escola = MMKT
-            if (subsystem == 1) return ItemTypes.MarketingMaterials;
+            if (subsystem == 1) return ItemTypes.GeneralMerchandise;
             // HE = BTMD
-            if (subsystem == 3) return ItemTypes.BundledTeaserDemo;
+            if (subsystem == 3) return ItemTypes.Trade;
             // K12 = Media
             if (subsystem == 2) 
-                return isNew ? ItemTypes.MaterialAsNew : ItemTypes.Material;
+                return isNew ? ItemTypes.New : ItemTypes.Used;
             
-            return ItemTypes.Undefined; // should not happend!
+            return ItemTypes.Invalid; // should not happend!
         }
 
 

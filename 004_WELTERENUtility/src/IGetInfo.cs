@@ -4,13 +4,6 @@ using System.Management;
 
 namespace WELTEREN.Utility
 {
-    public interface IGetInfo
-    {
-        string GetMacAddress();
-        string GetMachineName();
-        string GetMachineUserName();
-    }
-
     [ComVisible(true), Guid("F0CFE145-DB18-4861-8399-D459372A11D7"), ClassInterface(ClassInterfaceType.None), ProgId("WELTERENUtility.GetInfo")]
     public class GetInfo : IGetInfo
     {

@@ -41,21 +41,21 @@ namespace WELTEREN.Utility
         private static Welteren.Sku.ItemTypes GetItemType(int subsystem, bool isNew, bool isDigital, bool isComplimentary)
         {
             if (isDigital)
-                return Welteren.Sku.ItemTypes.EBook;
+                return Welteren.Sku.ItemTypes.Digital;
 
             if (isComplimentary)
-                return Welteren.Sku.ItemTypes.Retail;
+                return Welteren.Sku.ItemTypes.Complimentary;
 
             switch (subsystem)
             {
                 case 1:
-                    return Welteren.Sku.ItemTypes.Book;
+                    return Welteren.Sku.ItemTypes.GeneralMerchandise;
                 case 3:
-                    return Welteren.Sku.ItemTypes.TitleManagement;
+                    return Welteren.Sku.ItemTypes.Trade;
                 case 2:
-                    return isNew ? Welteren.Sku.ItemTypes.UsedNew : Welteren.Sku.ItemTypes.StoreUsed;
+                    return isNew ? Welteren.Sku.ItemTypes.New : Welteren.Sku.ItemTypes.Used;
                 default:
-                    return Welteren.Sku.ItemTypes.Undefined;
+                    return Welteren.Sku.ItemTypes.Invalid;
             };
         }
 
