@@ -165,27 +165,27 @@ namespace WELTEREN.WPServerUtil
                 string strKeyParamValue = cmd.ExecuteScalar().ToString();
                 COMObjLicenceKey objLicKey = new COMObjLicenceKey(strKeyParamValue);
 
-                if (objLicKey.IsMaskFlagSet(PurchasedProductsMask.ACCT_AP))
+                if (objLicKey.IsMaskFlagSet(PurchasedProductsMask.AP_PURCHASED))
                     {
                     nInstalledAccting |= ACCT_AP_FLAG;
                     }
 
-                if (objLicKey.IsMaskFlagSet(PurchasedProductsMask.ACCT_AR))
+                if (objLicKey.IsMaskFlagSet(PurchasedProductsMask.AR_PURCHASED))
                     {
                     nInstalledAccting |= ACCT_AR_FLAG;
                     }
 
-                if (objLicKey.IsMaskFlagSet(PurchasedProductsMask.ACCT_POS))
+                if (objLicKey.IsMaskFlagSet(PurchasedProductsMask.WINPOS_PURCHASED))
                     {
                     nInstalledAccting |= ACCT_POS_FLAG;
                     }
 
-                if (objLicKey.IsMaskFlagSet(PurchasedProductsMask.MEMBERSHIP))
+                if (objLicKey.IsMaskFlagSet(PurchasedProductsMask.MEMBERSHIP_PURCHASED))
                     {
                     nInstalledAccting |= ACCT_MEMB_FLAG;
                     }
 
-                if (objLicKey.IsMaskFlagSet(PurchasedProductsMask.ACCT_GL))
+                if (objLicKey.IsMaskFlagSet(PurchasedProductsMask.GL_PURCHASED))
                     {
                     nInstalledAccting |= ACCT_GL_FLAG;
                     }

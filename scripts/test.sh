@@ -1,0 +1,25 @@
+#!/usr/bin/env bash
+# Builds the solution and runs the tests under Mono (the README's test command).
+# Installs Mono and Xvfb from Debian's packages when they are missing.
+set -euo pipefail
+cd "$(dirname "$0")/.."
+
+need=""
+command -v mono >/dev/null || need="$need mono-complete"
+command -v xvfb-run >/dev/null || need="$need xvfb xauth"
+if [ -n "$need" ]; then
+  apt-get update -qq
+  DEBIAN_FRONTEND=noninteractive apt-get install -y -qq $need >/dev/null
+fi
+export MONO_IOMAP=all
+
+dotnet build WELTEREN.sln -nologo -v q
+log=$(mktemp)
+set +e
+xvfb-run -a dotnet test tests/WELTEREN.Tests.csproj --no-build -nologo 2>&1 | tee "$log"
+rc=${PIPESTATUS[0]}
+set -e
+# the plain closing line: "tests: N passed, N failed"
+sed -n 's/.*Failed: *\([0-9]*\), Passed: *\([0-9]*\),.*/tests: \2 passed, \1 failed/p' "$log" | tail -n 1
+rm -f "$log"
+exit $rc
