@@ -775,6 +775,8 @@ public class StoredProcedures
                     strUPC = strUPC + aParity[nParity][i];
             }
         }
+        if (strUPC == "")
+            return;
         strExpanded = strUPC + CheckDigit(strUPC, 12);
     }
 

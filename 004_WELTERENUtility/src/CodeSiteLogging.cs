@@ -115,12 +115,12 @@ namespace WELTEREN.Utility
                     CodeSiteManager.DefaultDestination.LogFile.MaxParts = (int)settings.GetValue("File.MaxParts", 20);
 
                     CodeSiteManager.DefaultDestination.HTTP.Active = GetBooleanRegValue(settings, "HTTP.Active", false);
-                    CodeSiteManager.DefaultDestination.HTTP.URL = (string)settings.GetValue("HTTP.URL", false);
+                    CodeSiteManager.DefaultDestination.HTTP.URL = (string)settings.GetValue("HTTP.URL", "");
 
                     CodeSiteManager.DefaultDestination.TCP.Active = GetBooleanRegValue(settings, "TCP.Active", false);
-                    CodeSiteManager.DefaultDestination.TCP.Host = (string)settings.GetValue("TCP.Host", false);
-                    CodeSiteManager.DefaultDestination.TCP.Port = (int)settings.GetValue("TCP.Port", false);
-                    CodeSiteManager.DefaultDestination.TCP.RemoteDestinationString = (string)settings.GetValue("TCP.RemoteDestination", false);
+                    CodeSiteManager.DefaultDestination.TCP.Host = (string)settings.GetValue("TCP.Host", "");
+                    CodeSiteManager.DefaultDestination.TCP.Port = (int)settings.GetValue("TCP.Port", 0);
+                    CodeSiteManager.DefaultDestination.TCP.RemoteDestinationString = (string)settings.GetValue("TCP.RemoteDestination", "");
 
                     //turn off UDP because its clashing with dialog boxes
                     CodeSiteManager.DefaultDestination.UDP.Active = false;

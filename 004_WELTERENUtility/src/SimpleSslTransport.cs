@@ -236,6 +236,7 @@ namespace WELTEREN.Utility
             }
             catch (Exception ex)
             {
+                Close();
                 return Marshal.GetHRForException(ex);
             }
         }
