@@ -1,0 +1,152 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Text;
+using Microsoft.Win32;
+using WELTEREN.Utility;
+
+namespace PosComHost
+{
+    /// <summary>
+    /// Plays the POS program: creates 004's COM classes by ProgId, as CreateObject would, and calls
+    /// them through their COM interfaces. One job a run: PosComHost.exe JOB ARGS...
+    /// </summary>
+    class Program
+    {
+        static object CreateObject(string progId)
+        {
+            Type type = Assembly.Load("WELTERENUtility").GetTypes().Single(t =>
+                t.GetCustomAttributes(typeof(ProgIdAttribute), false).Cast<ProgIdAttribute>().Any(p => p.Value == progId));
+            return Activator.CreateInstance(type);
+        }
+
+        // A BSTR that the caller owns, as a COM client frees it
+        static string Bstr(IntPtr bstr)
+        {
+            try { return Marshal.PtrToStringBSTR(bstr); }
+            finally { Marshal.ZeroFreeBSTR(bstr); }
+        }
+
+        static void Main(string[] args)
+        {
+            switch (args[0])
+            {
+                case "U5": // image x y
+                    var swatch = (ISwatchSelection)CreateObject("WELTEREN.Utility.SwatchSelection");
+                    swatch.SwatchDialog(args[1], int.Parse(args[2]), int.Parse(args[3]));
+                    Console.WriteLine("GetX = {0}, GetY = {1}", swatch.GetX(), swatch.GetY());
+                    swatch.CleanUp();
+                    break;
+
+                case "U6": // server[:port] from to subject body [attachment]
+                    var mail = (ISmtpEmail)CreateObject("WELTEREN.Utility.SMTPEmail");
+                    mail.AddFromAddress(args[2], "Store");
+                    mail.AddRecipients(args[3], "");
+                    mail.AddSubject(args[4]);
+                    mail.AddBody(args[5]);
+                    if (args.Length > 6)
+                        mail.AddAttachment(args[6]);
+                    Console.WriteLine("Send = " + mail.Send(args[1], "", "", false));
+                    break;
+
+                case "U7": // passphrase text icvKey icvIV hubPassword file
+                    var aes = (IAESRijndael)CreateObject("WELTERENUtility.AESRijndael");
+                    string cipher = aes.Encrypt(args[1], "", args[2], true);
+                    Console.WriteLine("Encrypt (PCI) = {0}\nDecrypt = {1}", cipher, Bstr(aes.Decrypt(args[1], "", cipher, true)));
+                    cipher = aes.EncryptWithInitSalt(args[1], args[2], 1234, false);
+                    Console.WriteLine("EncryptWithInitSalt (seed 1234) = {0}\nDecryptWithInitSalt = {1}", cipher, Bstr(aes.DecryptWithInitSalt(args[1], cipher, 1234, false)));
+                    cipher = aes.EncryptWithInitSalt(args[1], args[2], -1, true, "store salt");
+                    Console.WriteLine("EncryptWithInitSalt (salt text, PCI) = {0}\nDecryptWithInitSalt = {1}", cipher, Bstr(aes.DecryptWithInitSalt(args[1], cipher, -1, true, "store salt")));
+                    byte[] icv = aes.ICVServerEncrypt(args[3], args[4], Encoding.UTF8.GetBytes(args[2]));
+                    Console.WriteLine("ICVServerEncrypt = {0}\nICVServerDecrypt = {1}", BitConverter.ToString(icv), Encoding.UTF8.GetString(aes.ICVServerDecrypt(args[3], args[4], icv)));
+                    cipher = aes.HUBEncrypt(args[2], args[5]);
+                    Console.WriteLine("HUBEncrypt = {0}\nHUBDecrypt = {1}", cipher, aes.HUBDecrypt(cipher, args[5]));
+                    Console.WriteLine("HUBEncryptFile = {0}", aes.HUBEncryptFile(args[6], args[6] + ".enc", args[5]));
+                    Console.WriteLine("HUBDecryptFile (wrong password) = {0}", aes.HUBDecryptFile(args[6] + ".enc", args[6] + ".dec", "wrong"));
+                    Console.WriteLine("HUBDecryptFile = {0}: {1}", aes.HUBDecryptFile(args[6] + ".enc", args[6] + ".dec", args[5]), File.ReadAllText(args[6] + ".dec"));
+                    break;
+
+                case "U8": // seedA seedB
+                    var dec = (IDecryptor63)CreateObject("WELTERENUtility.Decryptor63");
+                    int a = int.Parse(args[1]), b = int.Parse(args[2]);
+                    Console.WriteLine("GenerateDecryptor mode 1 = {0}\nGenerateDecryptor mode 0 = {1}\nGenerateSeed = {2}",
+                        dec.GenerateDecryptor(a, b, 1), dec.GenerateDecryptor(a, b, 0), dec.GenerateSeed());
+                    break;
+
+                case "U9": // text
+                    var hash = (IStringHash)CreateObject("WELTERENUtility.StringHash");
+                    string h = hash.ComputeHash(args[1]);
+                    Console.WriteLine("ComputeHash = {0}\nVerifyHash = {1}, with other text = {2}", h, hash.VerifyHash(args[1], h), hash.VerifyHash(args[1] + "x", h));
+                    hash.UseStaticSalt(true);
+                    Console.WriteLine("ComputeHash (static salt) = {0}, again = {1}", hash.ComputeHash(args[1]), hash.ComputeHash(args[1]));
+                    Console.WriteLine("HubComputeHashSHA256 = " + hash.HubComputeHashSHA256(args[1]));
+                    break;
+
+                case "U11":
+                    var info = (IGetInfo)CreateObject("WELTERENUtility.GetInfo");
+                    Console.WriteLine("GetMachineName = {0}\nGetMachineUserName = {1}", info.GetMachineName(), info.GetMachineUserName());
+                    try { Console.WriteLine("GetMacAddress = " + info.GetMacAddress()); }
+                    catch (Exception e) { Console.WriteLine("GetMacAddress: {0}: {1}", e.GetType().Name, e.Message); }
+                    break;
+
+                case "U12": // logDir message
+                    // The installer's part: CodeSite settings under HKLM (Mono keeps them in files)
+                    using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"Software\Valvitec Book Company\WPPOSReg\Config\CodeSite"))
+                    {
+                        key.SetValue("Enabled", 1);
+                        key.SetValue("Viewer.Active", 0);
+                        key.SetValue("File.Path", args[1]);
+                        key.SetValue("File.Name", "PosComHost.csl");
+                    }
+                    var log = (ICodeSiteLogging)CreateObject("WELTEREN.Utility.CodeSiteLogging");
+                    log.Category = "POS";
+                    log.EnterMethod("Sale");
+                    log.Send(args[2]);
+                    log.Send("Total", 12.5);
+                    log.SendWarning("Drawer open");
+                    log.ExitMethod("Sale");
+                    log.IsEnabled = 0;
+                    log.Send("not written: logging is off");
+                    log.SendError("written although logging is off");
+                    Console.WriteLine("IsEnabled = {0}, log file = {1}", log.IsEnabled, Path.Combine(args[1], "PosComHost.csl"));
+                    break;
+
+                case "U13": // source message
+                    var events = (IWindowsEventLogger)CreateObject("WELTEREN.Utility.WindowsEventLogger");
+                    events.LogEvent(args[1], args[2]);
+                    Console.WriteLine("LogEvent done");
+                    break;
+
+                case "U14": // url data
+                    var web = (IWebRequest)CreateObject("WELTEREN.Utility.WebRequest");
+                    web.SetConnection(args[1], 5000);
+                    web.ContentType = "text/plain";
+                    web.UserAgent = "PosComHost";
+                    web.AddHeader("X-Register", "1");
+                    Console.WriteLine("Send = " + web.Send(args[2]));
+                    Console.WriteLine("Receive = {0}\nResponse = {1}\nLastError = {2}", web.Receive(), web.Response, web.LastError);
+                    break;
+
+                case "U15": // host port message
+                    var tls = (ISimpleNetworkTransport)CreateObject("WELTEREN.Utility.SimpleSslTransport");
+                    tls.SetServerName_c(args[1]);
+                    tls.SetPortNumber_c(int.Parse(args[2]));
+                    tls.SetTimeout_c(5000);
+                    Console.WriteLine("Open_c = 0x{0:X8}, IsOpen_c = {1}", tls.Open_c(), tls.IsOpen_c());
+                    string reply = null;
+                    Console.WriteLine("WriteString_c = 0x{0:X8}", tls.WriteString_c(args[3] + "\n"));
+                    Console.WriteLine("ReadString_c = 0x{0:X8}: {1}", tls.ReadString_c(ref reply), reply);
+                    Console.WriteLine("Close_c = {0}, IsOpen_c = {1}", tls.Close_c(), tls.IsOpen_c());
+                    break;
+
+                case "U16": // text
+                    var url = (IURLEncode)CreateObject("WELTEREN.Utility.URLEncode");
+                    string encoded = url.Encode(args[1]);
+                    Console.WriteLine("Encode = {0}\nDecode = {1}", encoded, url.Decode(encoded));
+                    break;
+            }
+        }
+    }
+}

@@ -1,0 +1,118 @@
+#!/usr/bin/env bash
+# Runs the examples that play the hosts of 001, 003 and 004 on made-up input, with the local peers
+# some jobs need (SMTP, HTTP, TLS; 127.0.0.1 only, stopped at the end), and prints what each job gives.
+#   bash scripts/example.sh crystal       001 as Crystal's add-in loader calls it: C1, C2
+#   bash scripts/example.sh sqlclr        003 as SQL Server calls it: Q1-Q4
+#   bash scripts/example.sh pos [JOB...]  004 as the POS program calls it: U5-U16 (all, or those named)
+# Files (screenshots, logs) go to $EXAMPLE_OUT (default /tmp/welteren-examples).
+set -euo pipefail
+cd "$(dirname "$0")/.."
+[ -n "${DISPLAY:-}" ] || exec xvfb-run -a bash "$0" "$@"
+export MONO_IOMAP=all
+out=${EXAMPLE_OUT:-/tmp/welteren-examples}
+rm -rf "$out" && mkdir -p "$out"
+dotnet build WELTEREN.sln -nologo -v q >/dev/null
+
+pids=()
+trap 'for p in "${pids[@]}"; do kill "$p" 2>/dev/null || true; done' EXIT
+crystal() { mono examples/CrystalAddinHost/bin/Debug/CrystalAddinHost.exe "$@"; }
+sqlclr() { mono examples/SqlClrHost/bin/Debug/SqlClrHost.exe "$@"; }
+pos() { timeout 60 mono examples/PosComHost/bin/Debug/PosComHost.exe "$@"; }
+free_port() { python3 -c 'import socket; s=socket.socket(); s.bind(("127.0.0.1", 0)); print(s.getsockname()[1])'; }
+wait_port() { for _ in $(seq 50); do (echo >"/dev/tcp/127.0.0.1/$1") 2>/dev/null && return; sleep 0.2; done; echo "no server on $1"; }
+job() { echo; echo "== $*"; }
+
+case "$1" in
+crystal)
+  # the report's field, as the POS program stored it (PCI encryption through 004)
+  echo "store file" >"$out/store.txt"
+  field=$(pos U7 "report phrase" 4111111111111111 0123456789abcdef 0123456789abcdef pw "$out/store.txt" |
+          sed -n 's/^Encrypt (PCI) = //p')
+  job "C1 Decrypt of $field"; crystal Decrypt "report phrase" "$field"
+  job "C1 Decrypt with another pass phrase"; crystal Decrypt "other phrase" "$field"
+  job "C2 DecryptMasking"; crystal DecryptMasking "report phrase" "$field"
+  ;;
+sqlclr)
+  job "Q1 EXEC WP_HashString 'password', @h OUTPUT"; sqlclr WP_HashString password
+  job "Q1 EXEC WP_HashStringSHA1 'password', @h OUTPUT"; sqlclr WP_HashStringSHA1 password
+  for upce in 01234565 0425261 123456 12A456 1234565; do
+    job "Q2 EXEC WP_UncompressUPCE '$upce', @upca OUTPUT"; sqlclr WP_UncompressUPCE $upce
+  done
+  for a in "1.23 5 1" "1.21 5 2" "1.24 5 3" "1.237 0 1"; do
+    job "Q3 SELECT dbo.fnRoundMoney(${a// /, })"; sqlclr fnRoundMoney $a
+  done
+  job "Q3 SELECT dbo.fnCalculateTax(0, 0.08, 1, 1, 1)"; sqlclr fnCalculateTax 0 0.08 1 1 1
+  job "Q3 SELECT dbo.fnCalculateTax(10, 0.08, 1, 1, 1): opens the context connection"; sqlclr fnCalculateTax 10 0.08 1 1 1
+  job "Q4 SELECT dbo.GenerateWelterenSku(2, '9781234567890', 12345678, 12, 1, 0, 0, 0, 0)"
+  sqlclr GenerateWelterenSku 2 9781234567890 12345678 12 1 0 0 0 0
+  job "Q4 SELECT dbo.GenerateWelterenSku(2, NULL, 12345678, 12, 0, 0, 1, 0, 0)"
+  sqlclr GenerateWelterenSku 2 NULL 12345678 12 0 0 1 0 0
+  ;;
+pos)
+  shift
+  for j in ${@:-U5 U6 U7 U8 U9 U11 U12 U13 U14 U15 U16}; do
+    job "$j"
+    case $j in
+    U5)
+      convert -size 800x600 gradient:gold-navy "$out/swatch.png"
+      pos U5 "$out/swatch.png" 50 25 & p=$!
+      w=$(timeout 30 xdotool search --sync --name "Select Swatch" | head -n 1)
+      sleep 1; import -window root "$out/U5-open.png"
+      xdotool mousemove --window "$w" 100 150 click 1 2>/dev/null
+      sleep 1; import -window root "$out/U5-moved.png"
+      xdotool key --window "$w" Return 2>/dev/null
+      wait $p
+      echo "screenshots: $out/U5-open.png (box at 50%, 25%), $out/U5-moved.png (after a click at 100,150)"
+      ;;
+    U6)
+      port=$(free_port)
+      python3 -W ignore -m smtpd -n -c DebuggingServer "127.0.0.1:$port" >"$out/smtp.log" 2>&1 & pids+=($!)
+      wait_port "$port"
+      echo "till receipt" >"$out/receipt.txt"
+      pos U6 "127.0.0.1:$port" store@example.test buyer@example.test "Your receipt" "Thank you for shopping" "$out/receipt.txt"
+      for _ in $(seq 25); do grep -q "END MESSAGE" "$out/smtp.log" && break; sleep 0.2; done
+      echo "-- what the SMTP server got:"; cat "$out/smtp.log"
+      ;;
+    U7)
+      echo "line 1 of the store file" >"$out/store.txt"
+      pos U7 "store pass phrase" 4111111111111111 0123456789abcdef0123456789abcdef fedcba9876543210 "hub password" "$out/store.txt"
+      ;;
+    U8) pos U8 1000 234 ;;
+    U9) pos U9 password1 ;;
+    U11) pos U11 ;;
+    U12)
+      mkdir -p "$out/codesite"
+      MONO_REGISTRY_PATH="$out/registry" pos U12 "$out/codesite" "Sale started"
+      echo "-- the log file:"; cat "$out/codesite/PosComHost.csl"
+      ;;
+    U13)
+      MONO_EVENTLOG_TYPE="local:$out/eventlog" pos U13 "WELTEREN POS" "Register 1 opened"
+      echo "-- the event log:"; cat "$out"/eventlog/Application/*.log; echo
+      ;;
+    U14)
+      port=$(free_port)
+      mkdir -p "$out/www/cgi-bin"
+      printf '#!/bin/sh\nprintf "Content-Type: text/plain\\r\\n\\r\\n"\necho "$REQUEST_METHOD $CONTENT_TYPE: $(head -c "$CONTENT_LENGTH")"\n' >"$out/www/cgi-bin/echo.sh"
+      chmod +x "$out/www/cgi-bin/echo.sh"
+      (cd "$out/www" && exec python3 -m http.server --cgi --bind 127.0.0.1 "$port" >"$out/http.log" 2>&1) & pids+=($!)
+      wait_port "$port"
+      pos U14 "http://127.0.0.1:$port/cgi-bin/echo.sh" "sku=12345678&qty=2"
+      pos U14 "http://127.0.0.1:$port/missing" "sku=12345678&qty=2"
+      ;;
+    U15)
+      port=$(free_port)
+      openssl req -x509 -newkey rsa:2048 -nodes -days 1 -subj /CN=127.0.0.1 -addext subjectAltName=IP:127.0.0.1 \
+        -keyout "$out/tls.key" -out "$out/tls.pem" 2>/dev/null
+      openssl s_server -accept "127.0.0.1:$port" -cert "$out/tls.pem" -key "$out/tls.key" -rev -quiet >"$out/tls.log" 2>&1 & pids+=($!)
+      wait_port "$port"
+      echo "-- the peer's self-signed certificate is not trusted:"
+      pos U15 127.0.0.1 "$port" "Hello register"
+      echo "-- trusted in a Mono certificate store of this run (HOME=$out/home):"
+      HOME="$out/home" cert-sync --quiet --user "$out/tls.pem" >/dev/null
+      HOME="$out/home" pos U15 127.0.0.1 "$port" "Hello register"
+      ;;
+    U16) pos U16 "Smith & Sons/Café 10%" ;;
+    esac
+  done
+  ;;
+esac
