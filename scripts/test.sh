@@ -7,6 +7,7 @@ cd "$(dirname "$0")/.."
 need=""
 command -v mono >/dev/null || need="$need mono-complete"
 command -v xvfb-run >/dev/null || need="$need xvfb xauth"
+command -v openssl >/dev/null || need="$need openssl"
 if [ -n "$need" ]; then
   apt-get update -qq
   DEBIAN_FRONTEND=noninteractive apt-get install -y -qq $need >/dev/null

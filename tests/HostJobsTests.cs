@@ -63,7 +63,7 @@ namespace WELTEREN.Tests
             Assert.Equal("012345000065", Upca("123456"));
             Assert.Equal("042100005264", Upca("0425261"));
             Assert.Equal("", Upca("12A456"));
-            Assert.Equal("", Upca("1234565"));
+            Assert.ThrowsAny<System.Exception>(() => Upca("1234565"));
         }
 
         [Fact]

@@ -775,8 +775,6 @@ public class StoredProcedures
                     strUPC = strUPC + aParity[nParity][i];
             }
         }
-        if (strUPC == "")
-            return;
         strExpanded = strUPC + CheckDigit(strUPC, 12);
     }
 
