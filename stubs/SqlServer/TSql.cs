@@ -1,0 +1,278 @@
+// Stand-in for Microsoft SQL Server: rewrites the T-SQL the code sends into PostgreSQL, only as far as
+// the project's SQL needs. Token by token:
+//   [x] and "x"                     -> "x" in lower case (names ignore case, as in SQL Server)
+//   srv.db.dbo.x, db.dbo.x, db..x   -> db.x (a database is a schema); dbo.x -> x (the search path)
+//   SELECT [DISTINCT] TOP n ...     -> SELECT ... LIMIT n (at the end of that query or subquery)
+//   ISNULL(                         -> coalesce(
+//   WITH (NOLOCK), (NOLOCK)         -> dropped
+//   SCOPE_IDENTITY(), @@IDENTITY    -> lastval() as numeric(38,0)
+//   CONVERT(type, x[, style])       -> CAST(x AS type), CAST(x AS type) with the type mapped;
+//                                      CONVERT(varbinary, '0x..', 1) decodes the hex text
+//   0x1234                          -> '\x1234'::bytea
+//   EXEC p @a, @x = b               -> SELECT * FROM p(@a, "x" => b)
+//   {call p(?, ?)} (ODBC escape)    -> SELECT * FROM p($1, $2)
+//   BEGIN/COMMIT/ROLLBACK TRAN      -> BEGIN/COMMIT/ROLLBACK
+//   SET NOCOUNT ON and other SET x ON|OFF -> dropped
+//   @name (a parameter)             -> $n
+// GETDATE(), LEN(), string + string and the like are PostgreSQL functions and operators in the public
+// schema (stubs/SqlServer/tsql.sql), so they need no rewriting.
+using System.Text;
+using System.Text.RegularExpressions;
+
+namespace SqlServerStandIn;
+
+static class TSql
+{
+    enum K { Ws, Word, Ident, Str, Num, Var, Punct }
+    record Tok(K K, string S)
+    {
+        public string L => S.ToLowerInvariant();
+        public bool Is(string s) => (K == K.Word || K == K.Punct) && string.Equals(S, s, StringComparison.OrdinalIgnoreCase);
+        public bool Name => K is K.Word or K.Ident;
+    }
+
+    static List<Tok> Lex(string s)
+    {
+        var r = new List<Tok>();
+        for (int i = 0; i < s.Length;)
+        {
+            int j = i + 1;
+            char c = s[i];
+            K k;
+            if (char.IsWhiteSpace(c)) { while (j < s.Length && char.IsWhiteSpace(s[j])) j++; k = K.Ws; }
+            else if (c == '-' && At(s, i, "--")) { while (j < s.Length && s[j] != '\n') j++; k = K.Ws; }
+            else if (c == '/' && At(s, i, "/*")) { j = s.IndexOf("*/", i + 2); j = j < 0 ? s.Length : j + 2; k = K.Ws; }
+            else if (c == '\'' || (c is 'N' or 'n' && At(s, i + 1, "'")))
+            {
+                j = s.IndexOf('\'', i) + 1;
+                while (true) { j = s.IndexOf('\'', j); if (j < 0) { j = s.Length; break; } j++; if (!At(s, j, "'")) break; j++; }
+                k = K.Str;
+            }
+            else if (c == '[' || c == '"')
+            {
+                char end = c == '[' ? ']' : '"';
+                var sb = new StringBuilder();
+                for (; j < s.Length; j++)
+                {
+                    if (s[j] == end) { if (At(s, j + 1, end.ToString())) { sb.Append(end); j++; continue; } j++; break; }
+                    sb.Append(s[j]);
+                }
+                r.Add(new Tok(K.Ident, "\"" + sb.ToString().ToLowerInvariant().Replace("\"", "\"\"") + "\""));
+                i = j;
+                continue;
+            }
+            else if (char.IsLetter(c) || c == '_' || c == '#') { while (j < s.Length && (char.IsLetterOrDigit(s[j]) || s[j] is '_' or '#' or '$')) j++; k = K.Word; }
+            else if (char.IsDigit(c)) { while (j < s.Length && (char.IsLetterOrDigit(s[j]) || s[j] == '.')) j++; k = K.Num; }
+            else if (c == '@') { while (j < s.Length && (char.IsLetterOrDigit(s[j]) || s[j] is '_' or '@' or '#' or '$')) j++; k = K.Var; }
+            else k = K.Punct;
+            r.Add(new Tok(k, s[i..j]));
+            i = j;
+        }
+        return r;
+    }
+
+    static bool At(string s, int i, string what) => i + what.Length <= s.Length && string.CompareOrdinal(s, i, what, 0, what.Length) == 0;
+
+    /// <summary>The index of the next token that is not white space, from i on.</summary>
+    static int Nx(List<Tok> t, int i) { while (i < t.Count && t[i].K == K.Ws) i++; return i; }
+    static bool IsAt(List<Tok> t, int i, params string[] words)
+    {
+        foreach (var w in words) { i = Nx(t, i); if (i >= t.Count || !t[i].Is(w)) return false; i++; }
+        return true;
+    }
+
+    /// <summary>The index just past the ')' that closes the '(' at i.</summary>
+    static int Close(List<Tok> t, int i)
+    {
+        for (int depth = 0; i < t.Count; i++)
+        {
+            if (t[i].Is("(")) depth++;
+            else if (t[i].Is(")") && --depth == 0) return i + 1;
+        }
+        return t.Count;
+    }
+
+    /// <summary>Splits a batch into PostgreSQL statements; parameter names (without @, any case) become $1, $2, ...</summary>
+    public static List<string> Rewrite(string tsql, IList<string> parameters = null)
+    {
+        var result = new List<string>();
+        var t = Lex(tsql);
+        int start = 0;
+        for (int i = 0, depth = 0; i <= t.Count; i++)
+        {
+            if (i < t.Count && t[i].Is("(")) depth++;
+            if (i < t.Count && t[i].Is(")")) depth--;
+            if (i < t.Count && !(t[i].Is(";") && depth == 0)) continue;
+            var st = Statement(t.GetRange(start, i - start), parameters);
+            if (st.Trim().Length > 0) result.Add(st);
+            start = i + 1;
+        }
+        return result;
+    }
+
+    /// <summary>A procedure's name as PostgreSQL calls its function.</summary>
+    public static string Name(string name) => Join(Chains(Lex(name)));
+
+    static string Join(List<Tok> t) => string.Concat(t.Select(x => x.S));
+
+    static string Statement(List<Tok> t, IList<string> parameters)
+    {
+        int f = Nx(t, 0);
+        if (f >= t.Count) return "";
+        if (t[f].Is("set") && t.Count(x => x.K != K.Ws) == 3 && (t[^1].Is("on") || t[^1].Is("off"))) return "";
+        if ((t[f].Is("begin") || t[f].Is("commit") || t[f].Is("rollback")) && (IsAt(t, f + 1, "tran") || IsAt(t, f + 1, "transaction")))
+            return t[f].S;
+        t = Chains(t);
+        if (t[f].Is("{") && IsAt(t, f + 1, "call"))
+        {
+            t[Nx(t, f + 1)] = new Tok(K.Word, "select * from");
+            t.RemoveAt(f);
+            t.RemoveAll(x => x.Is("}"));
+        }
+        if (t[f].Is("exec") || t[f].Is("execute"))
+        {
+            int name = Nx(t, f + 1), args = Nx(t, name + 1);
+            for (int i = args; i < t.Count; i++)
+                if (t[i].K == K.Var && IsAt(t, i + 1, "=") && (i == args || PrevIs(t, i, ",")))
+                {
+                    int eq = Nx(t, i + 1);
+                    t[i] = new Tok(K.Ident, "\"" + t[i].L.TrimStart('@') + "\"");
+                    t[eq] = new Tok(K.Punct, "=>");
+                }
+            t[f] = new Tok(K.Word, "select * from");
+            t.Insert(name + 1, new Tok(K.Punct, "("));
+            t.Add(new Tok(K.Punct, ")"));
+        }
+        var o = new List<Tok>();
+        var limits = new Stack<(int Depth, string N)>();
+        int depth = 0, marks = 0;
+        void Flush(int d) { while (limits.Count > 0 && limits.Peek().Depth >= d) o.Add(new Tok(K.Word, " limit " + limits.Pop().N)); }
+        for (int i = 0; i < t.Count; i++)
+        {
+            var x = t[i];
+            if (x.Is("(")) depth++;
+            if (x.Is(")")) { Flush(depth); depth--; }
+            if (x.Is("select"))
+            {
+                o.Add(x);
+                int n = Nx(t, i + 1);
+                if (n < t.Count && t[n].Is("distinct")) { o.Add(new Tok(K.Word, " distinct")); n = Nx(t, n + 1); }
+                if (n < t.Count && t[n].Is("top"))
+                {
+                    int v = Nx(t, n + 1), e = t[v].Is("(") ? Close(t, v) : v + 1;
+                    limits.Push((depth, Statement(t.GetRange(v, e - v), parameters)));
+                    i = e - 1;
+                }
+                else i = n - 1;
+                o.Add(new Tok(K.Ws, " "));
+                continue;
+            }
+            if ((x.Is("with") && IsAt(t, i + 1, "(", "nolock", ")")) || (x.Is("(") && IsAt(t, i + 1, "nolock", ")")))
+            {
+                if (x.Is("(")) { depth--; i = Nx(t, Nx(t, i + 1) + 1); }
+                else i = Nx(t, Nx(t, Nx(t, i + 1) + 1) + 1);
+                continue;
+            }
+            if (x.Is("isnull") && IsAt(t, i + 1, "(")) { o.Add(new Tok(K.Word, "coalesce")); continue; }
+            if (x.Is("scope_identity") && IsAt(t, i + 1, "(", ")") || x.K == K.Var && x.L == "@@identity")
+            {
+                o.Add(new Tok(K.Word, "lastval()::numeric(38,0)"));
+                if (x.K == K.Word) i = Nx(t, Nx(t, i + 1) + 1);
+                continue;
+            }
+            if ((x.Is("convert") || x.Is("cast")) && IsAt(t, i + 1, "("))
+            {
+                int open = Nx(t, i + 1), end = Close(t, open);
+                var args = Split(t.GetRange(open + 1, end - open - 2), x.Is("convert") ? "," : "as");
+                if (x.Is("cast")) args.Reverse();
+                var type = MapType(Join(args[0]));
+                var value = Statement(args[1], parameters);
+                o.Add(new Tok(K.Word, type == "bytea" && args.Count > 2
+                    ? $"decode(substr({value}, 3), 'hex')"
+                    : $"cast({value} as {type})"));
+                i = end - 1;
+                continue;
+            }
+            if (x.K == K.Num && x.L.StartsWith("0x")) { o.Add(new Tok(K.Str, $"'\\x{x.S[2..]}'::bytea")); continue; }
+            if (x.Is("?") && parameters != null) { o.Add(new Tok(K.Var, "$" + ++marks)); continue; }
+            if (x.K == K.Var && parameters != null)
+            {
+                int p = parameters.Select(s => s.TrimStart('@')).ToList().FindIndex(s => string.Equals(s, x.S.TrimStart('@'), StringComparison.OrdinalIgnoreCase));
+                if (p >= 0) { o.Add(new Tok(K.Var, "$" + (p + 1))); continue; }
+            }
+            o.Add(x);
+        }
+        Flush(0);
+        return Join(o);
+    }
+
+    static bool PrevIs(List<Tok> t, int i, string s)
+    {
+        for (i--; i >= 0 && t[i].K == K.Ws; i--) { }
+        return i >= 0 && t[i].Is(s);
+    }
+
+    /// <summary>Splits tokens at the top-level separator (a comma, or the word AS of a CAST).</summary>
+    static List<List<Tok>> Split(List<Tok> t, string sep)
+    {
+        var r = new List<List<Tok>> { new() };
+        int depth = 0;
+        foreach (var x in t)
+        {
+            if (x.Is("(")) depth++;
+            if (x.Is(")")) depth--;
+            if (depth == 0 && x.Is(sep) && (sep == "," || r.Count == 1)) { r.Add(new()); continue; }
+            r[^1].Add(x);
+        }
+        return r;
+    }
+
+    /// <summary>A T-SQL type name as PostgreSQL spells it.</summary>
+    static string MapType(string type)
+    {
+        var s = Regex.Replace(type.Trim().ToLowerInvariant(), "\\s+", "");
+        var m = Regex.Match(s, @"^(\w+)(\(.*\))?$");
+        string name = m.Groups[1].Value, size = m.Groups[2].Value;
+        return name switch
+        {
+            "varchar" or "nvarchar" or "char" or "nchar" or "sysname" => size is "" or "(max)" ? "text" : "varchar" + size,
+            "text" or "ntext" => "text",
+            "datetime" or "smalldatetime" or "datetime2" => "timestamp",
+            "tinyint" => "smallint",
+            "bit" => "boolean",
+            "money" or "smallmoney" => "numeric(19,4)",
+            "float" => "float8",
+            "uniqueidentifier" => "uuid",
+            "varbinary" or "binary" or "image" or "rowversion" or "timestamp" => "bytea",
+            _ => s,
+        };
+    }
+
+    /// <summary>Name chains: srv.db.schema.x -> db.x, db.schema.x and db..x -> db.x, dbo.x -> x.</summary>
+    static List<Tok> Chains(List<Tok> t)
+    {
+        var o = new List<Tok>();
+        for (int i = 0; i < t.Count; i++)
+        {
+            if (!t[i].Name || (o.Count > 0 && o[^1].Is("."))) { o.Add(t[i]); continue; }
+            var parts = new List<Tok> { t[i] };
+            int j = i + 1;
+            while (j < t.Count && t[j].Is("."))
+            {
+                if (j + 1 < t.Count && (t[j + 1].Name || t[j + 1].Is("*"))) { parts.Add(t[j + 1]); j += 2; }
+                else if (j + 1 < t.Count && t[j + 1].Is(".")) { parts.Add(null); j++; }
+                else break;
+            }
+            if (parts.Count == 4) parts = new() { parts[1], parts[3] };
+            else if (parts.Count == 3) parts = new() { parts[0], parts[2] };
+            else if (parts.Count == 2 && parts[0].L.Trim('"') == "dbo") parts = new() { parts[1] };
+            for (int p = 0; p < parts.Count; p++)
+            {
+                if (p > 0) o.Add(new Tok(K.Punct, "."));
+                o.Add(parts[p]);
+            }
+            i = j - 1;
+        }
+        return o;
+    }
+}
