@@ -44,6 +44,7 @@ create table POS_Open_History (
     POSID int not null,
     CloseDate timestamp
 );
+insert into POS_Open_History (POSID) values (1);
 
 -- The newest open-history row of each register.
 create view VW_POS_OPEN_HIST_MAX_ALL as

@@ -9,7 +9,8 @@ if [ -f "$DB_STATE/sqlserver.pid" ]; then
 fi
 [ "$1" = --stand-in-only ] && exit 0
 PGBIN=$(ls -d /usr/lib/postgresql/*/bin | sort -V | tail -1)
-if [ -f "$DB_STATE/pg/PG_VERSION" ]; then
-    if [ "$(id -u)" = 0 ]; then runuser -u postgres -- "$PGBIN/pg_ctl" -D "$DB_STATE/pg" -m fast stop; else "$PGBIN/pg_ctl" -D "$DB_STATE/pg" -m fast stop; fi
+as_pg() { if [ "$(id -u)" = 0 ]; then runuser -u postgres -- "$@"; else "$@"; fi; }
+if [ -f "$DB_STATE/pg/PG_VERSION" ] && as_pg "$PGBIN/pg_ctl" -D "$DB_STATE/pg" status >/dev/null 2>&1; then
+    as_pg "$PGBIN/pg_ctl" -D "$DB_STATE/pg" -m fast stop >/dev/null
 fi
 exit 0

@@ -125,7 +125,7 @@ sealed class Session
             o.EnvChange(1, _db, was).Done(0xFD, 0, 0, 0);
             return;
         }
-        foreach (var sql in TSql.Rewrite(text))
+        foreach (var (sql, _) in TSql.Rewrite(text))
         {
             Run(o, sql, null, text, 0xFD);
             if (Regex.IsMatch(sql, "^(begin|commit|rollback)$", RegexOptions.IgnoreCase)) _inTran = sql.Equals("begin", StringComparison.OrdinalIgnoreCase);
@@ -252,8 +252,8 @@ sealed class Session
     {
         var text = (string)pars[0].Value;
         var values = pars.Skip(2).ToList();
-        foreach (var sql in TSql.Rewrite(text, values.Select(p => p.Name).ToList()))
-            Run(o, sql, values.Select(p => p.Value).ToList(), text, 0xFF);
+        foreach (var (sql, args) in TSql.Rewrite(text, values.Select(p => p.Name).ToList()))
+            Run(o, sql, args.Select(k => values[k].Value).ToList(), text, 0xFF);
         o.U8(0x79).U32(0).Done(0xFE, 0, 0, 0);
     }
 

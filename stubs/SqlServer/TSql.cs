@@ -92,10 +92,15 @@ static class TSql
         return t.Count;
     }
 
-    /// <summary>Splits a batch into PostgreSQL statements; parameter names (without @, any case) become $1, $2, ...</summary>
-    public static List<string> Rewrite(string tsql, IList<string> parameters = null)
+    /// <summary>The parameter names of a request and, per statement, which of them it uses.</summary>
+    sealed class Args { public IList<string> Names; public List<int> Used = new(); public int Marks; }
+
+    /// <summary>Splits a batch into PostgreSQL statements. The request's parameters (named as @name, any case,
+    /// or ODBC's ? in order) become $1, $2, ... in each statement; Args gives their indexes in the request.</summary>
+    public static List<(string Sql, List<int> Args)> Rewrite(string tsql, IList<string> parameters = null)
     {
-        var result = new List<string>();
+        var result = new List<(string, List<int>)>();
+        var args = new Args { Names = parameters };
         var t = Lex(tsql);
         int start = 0;
         for (int i = 0, depth = 0; i <= t.Count; i++)
@@ -103,8 +108,9 @@ static class TSql
             if (i < t.Count && t[i].Is("(")) depth++;
             if (i < t.Count && t[i].Is(")")) depth--;
             if (i < t.Count && !(t[i].Is(";") && depth == 0)) continue;
-            var st = Statement(t.GetRange(start, i - start), parameters);
-            if (st.Trim().Length > 0) result.Add(st);
+            args.Used = new();
+            var st = Statement(t.GetRange(start, i - start), args);
+            if (st.Trim().Length > 0) result.Add((st, args.Used));
             start = i + 1;
         }
         return result;
@@ -115,7 +121,7 @@ static class TSql
 
     static string Join(List<Tok> t) => string.Concat(t.Select(x => x.S));
 
-    static string Statement(List<Tok> t, IList<string> parameters)
+    static string Statement(List<Tok> t, Args parameters)
     {
         int f = Nx(t, 0);
         if (f >= t.Count) return "";
@@ -145,7 +151,7 @@ static class TSql
         }
         var o = new List<Tok>();
         var limits = new Stack<(int Depth, string N)>();
-        int depth = 0, marks = 0;
+        int depth = 0;
         void Flush(int d) { while (limits.Count > 0 && limits.Peek().Depth >= d) o.Add(new Tok(K.Word, " limit " + limits.Pop().N)); }
         for (int i = 0; i < t.Count; i++)
         {
@@ -194,11 +200,13 @@ static class TSql
                 continue;
             }
             if (x.K == K.Num && x.L.StartsWith("0x")) { o.Add(new Tok(K.Str, $"'\\x{x.S[2..]}'::bytea")); continue; }
-            if (x.Is("?") && parameters != null) { o.Add(new Tok(K.Var, "$" + ++marks)); continue; }
-            if (x.K == K.Var && parameters != null)
+            int p = parameters?.Names == null ? -1 : x.Is("?") ? parameters.Marks++
+                : x.K == K.Var ? parameters.Names.Select(s => s.TrimStart('@')).ToList().FindIndex(s => string.Equals(s, x.S.TrimStart('@'), StringComparison.OrdinalIgnoreCase)) : -1;
+            if (p >= 0)
             {
-                int p = parameters.Select(s => s.TrimStart('@')).ToList().FindIndex(s => string.Equals(s, x.S.TrimStart('@'), StringComparison.OrdinalIgnoreCase));
-                if (p >= 0) { o.Add(new Tok(K.Var, "$" + (p + 1))); continue; }
+                if (!parameters.Used.Contains(p)) parameters.Used.Add(p);
+                o.Add(new Tok(K.Var, "$" + (parameters.Used.IndexOf(p) + 1)));
+                continue;
             }
             o.Add(x);
         }
