@@ -3,7 +3,8 @@
 # stand-in (stubs/SqlServer) in front of it on 127.0.0.1, and the ODBC DSN keys in Mono's registry.
 # Re-runnable: the cluster is kept, the schemas are loaded anew, the stand-in is restarted.
 # Settings: SQLSERVER_PORT (1433), PGPORT (55432), DB_STATE (/tmp/welteren-db), DSNS ("WPServer Winprism"),
-# MONO_REGISTRY_PATH (/etc/mono/registry).
+# MONO_REGISTRY_PATH (/etc/mono/registry). Trusted_Connection is No: Mono's SqlClient cannot do integrated
+# security here (its GSSAPI finds no Kerberos), so the code logs in with the user and password it is given.
 set -e
 ROOT=$(cd "$(dirname "$0")/.." && pwd)
 SQLSERVER_PORT=${SQLSERVER_PORT:-1433}

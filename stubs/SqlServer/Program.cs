@@ -3,8 +3,8 @@
 //
 //   dotnet SqlServer.dll <port> [<Npgsql connection string>] [<folder of db/*.sql>]
 //
-// What it takes: PRELOGIN (no encryption), LOGIN7 (any SQL login; integrated security is taken as it is
-// offered, without checking), SQL batches, RPC (sp_executesql and stored procedures), transaction manager
+// What it takes: PRELOGIN (no encryption), LOGIN7 (any SQL login; a login with integrated security would be
+// taken unchecked, but Mono's client fails before it sends one: its GSSAPI finds no Kerberos), SQL batches, RPC (sp_executesql and stored procedures), transaction manager
 // requests, MARS (SMP), attention, reset of a pooled connection, USE and ChangeDatabase. Errors go back as
 // ERROR tokens (number 50000, class 16) carrying PostgreSQL's message.
 //

@@ -190,7 +190,7 @@ sealed class Session
                     : t == typeof(float) ? Kind.Flt4 : t == typeof(DateTime) ? Kind.DateTime : t == typeof(byte[]) ? Kind.VarBinary
                     : t == typeof(Guid) ? Kind.Guid : Kind.NVarChar,
             };
-            var size = Regex.Match(rs.PgTypes[c], @"\((\d+),(\d+)\)");
+            var size = Regex.Match(rs.PgTypes[c], @"\((\d+), *(\d+)\)");
             if (size.Success) (rs.Cols[c].Precision, rs.Cols[c].Scale) = (int.Parse(size.Groups[1].Value), int.Parse(size.Groups[2].Value));
         }
         if (rs.PgTypes.All(t => t == "void")) { while (r.Read()) { } return null; }

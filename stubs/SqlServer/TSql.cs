@@ -1,5 +1,6 @@
 // Stand-in for Microsoft SQL Server: rewrites the T-SQL the code sends into PostgreSQL, only as far as
-// the project's SQL needs. Token by token:
+// the project's SQL needs. A batch is split at ';' and where T-SQL starts a statement without one
+// (INSERT, UPDATE, DELETE, DECLARE, or a SELECT after a whole statement). Token by token:
 //   [x] and "x"                     -> "x" in lower case (names ignore case, as in SQL Server)
 //   srv.db.dbo.x, db.dbo.x, db..x   -> db.x (a database is a schema); dbo.x -> x (the search path)
 //   SELECT [DISTINCT] TOP n ...     -> SELECT ... LIMIT n (at the end of that query or subquery)
@@ -107,13 +108,25 @@ static class TSql
         {
             if (i < t.Count && t[i].Is("(")) depth++;
             if (i < t.Count && t[i].Is(")")) depth--;
-            if (i < t.Count && !(t[i].Is(";") && depth == 0)) continue;
+            bool semicolon = i < t.Count && t[i].Is(";") && depth == 0;
+            if (i < t.Count && !semicolon && !(depth == 0 && Starts(t, start, i))) continue;
             args.Used = new();
             var st = Statement(t.GetRange(start, i - start), args);
             if (st.Trim().Length > 0) result.Add((st, args.Used));
-            start = i + 1;
+            start = semicolon ? i + 1 : i;
         }
         return result;
+    }
+
+    /// <summary>Whether the word at i starts a new statement, T-SQL needing no ';' between statements.</summary>
+    static bool Starts(List<Tok> t, int start, int i)
+    {
+        int f = Nx(t, start);
+        if (f >= i || t[i].K != K.Word) return false;
+        if (t[i].Is("insert") || t[i].Is("update") || t[i].Is("delete") || t[i].Is("declare")) return true;
+        if (!t[i].Is("select") || PrevIs(t, i, "union") || PrevIs(t, i, "all") || PrevIs(t, i, "except") || PrevIs(t, i, "intersect")) return false;
+        // INSERT ... SELECT is one statement; INSERT ... VALUES (...) SELECT is two.
+        return !t[f].Is("insert") || t.GetRange(f, i - f).Any(x => x.Is("values"));
     }
 
     /// <summary>A procedure's name as PostgreSQL calls its function.</summary>
@@ -125,7 +138,8 @@ static class TSql
     {
         int f = Nx(t, 0);
         if (f >= t.Count) return "";
-        if (t[f].Is("set") && t.Count(x => x.K != K.Ws) == 3 && (t[^1].Is("on") || t[^1].Is("off"))) return "";
+        var words = t.Where(x => x.K != K.Ws).ToList();
+        if (t[f].Is("set") && words.Count == 3 && (words[2].Is("on") || words[2].Is("off"))) return "";
         if ((t[f].Is("begin") || t[f].Is("commit") || t[f].Is("rollback")) && (IsAt(t, f + 1, "tran") || IsAt(t, f + 1, "transaction")))
             return t[f].S;
         t = Chains(t);
