@@ -1,6 +1,6 @@
 #!/usr/bin/env bash
 # Builds the solution and runs the tests under Mono (the README's test command).
-# Installs Mono and Xvfb from Debian's packages when they are missing.
+# Installs Mono, Xvfb, OpenSSL and PostgreSQL from Debian's packages when they are missing.
 set -euo pipefail
 cd "$(dirname "$0")/.."
 
@@ -8,6 +8,7 @@ need=""
 command -v mono >/dev/null || need="$need mono-complete"
 command -v xvfb-run >/dev/null || need="$need xvfb xauth"
 command -v openssl >/dev/null || need="$need openssl"
+[ -x /usr/lib/postgresql/15/bin/initdb ] || need="$need postgresql"
 if [ -n "$need" ]; then
   apt-get update -qq
   DEBIAN_FRONTEND=noninteractive apt-get install -y -qq $need >/dev/null
@@ -15,6 +16,8 @@ fi
 export MONO_IOMAP=all
 
 dotnet build WELTEREN.sln -nologo -v q
+# PostgreSQL, the SQL Server stand-in and the DSN settings
+bash scripts/db-start.sh
 log=$(mktemp)
 set +e
 xvfb-run -a dotnet test tests/WELTEREN.Tests.csproj --no-build -nologo 2>&1 | tee "$log"
