@@ -90,4 +90,35 @@ namespace WELTEREN.WPServer.Standard
 		UniqueIdTableUpdate = 10001,
 		SendDBUpdateToPOS = 10002
 	}
+
+	/// <summary>
+	/// POS_Update types the older exporters test; the numbers are those of ThunderExportType
+	/// (Agreement, DigitalTextInstruction, Account, CustomerAndGiftCard) that the exporters in
+	/// ThunderExports/ use for the same rows.
+	/// </summary>
+	public enum ThunderPosUpdateType
+	{
+		Warranty = 9,
+		DigitalInstruction = 50
+	}
+
+	public enum ExportType
+	{
+		AccountInsertDelete = 6
+	}
+
+	public enum ThunderConfigUpdateType
+	{
+		Customer_Delete = 3,
+		ArAccount_DeleteAcct = 6
+	}
+
+	/// <summary>
+	/// SystemParameters ParamType values, as ThunderExports/CashierExport reads them.
+	/// </summary>
+	public enum WELTERENPreferences
+	{
+		SHA256_SALT = 2505,
+		UNIVERSAL_PW = 2563
+	}
 }

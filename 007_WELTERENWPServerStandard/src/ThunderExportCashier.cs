@@ -117,7 +117,7 @@ namespace WELTEREN.WPServer.Standard
                                                              Name = table.Rows[i][(int) Column.SecGroupName].ToString(),
                                                              Description = table.Rows[i][(int) Column.SecGroupDescription].ToString(),
                                                              UserRights = encryptorUtil.Encrypt(
-                                                                 table.Rows[i][(int) Column.Name] + table.Rows[i][(int) Column.EditPrice]
+                                                                 "" + table.Rows[i][(int) Column.Name] + table.Rows[i][(int) Column.EditPrice]
                                                                  + table.Rows[i][(int) Column.EditTax] + table.Rows[i][(int) Column.EditCustomerName]
                                                                  + table.Rows[i][(int) Column.EditCustomerAddress] + table.Rows[i][(int) Column.InsertCustomer]
                                                                  + table.Rows[i][(int) Column.InsertCustomerAccount])

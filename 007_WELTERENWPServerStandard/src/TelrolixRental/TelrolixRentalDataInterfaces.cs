@@ -438,4 +438,76 @@ namespace WELTEREN.WPServer.Standard.TelrolixRental
 
         string TransactionNumber { get; set; }
     }
+
+    [ComVisible(true), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("C837526A-19B6-491F-9948-A2B250337587")]
+    public interface IAddressData
+    {
+        string Address1 { get; set; }
+
+        string Address2 { get; set; }
+
+        string City { get; set; }
+
+        string Country { get; set; }
+
+        string Name { get; set; }
+
+        string Postal { get; set; }
+
+        string State { get; set; }
+    }
+
+    [ComVisible(true), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("7C649F31-2A04-4980-9594-1DB05641A795")]
+    public interface IIsAuthenticatedData
+    {
+        bool HasError { get; }
+
+        bool IsAuthenticated { get; }
+
+        string Token { set; }
+    }
+
+    [ComVisible(true), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("3EBDFDD9-52CA-4480-A537-F19B49705AF3")]
+    public interface ISanData
+    {
+        string ErrorMessage { get; }
+
+        bool HasError { get; }
+
+        bool IsSuccessful { get; }
+
+        string San { get; set; }
+
+        string Token { set; }
+    }
+
+    [ComVisible(true), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("80CAC49B-6FA4-42C1-BB37-CD23A06E5AA0")]
+    public interface IShipmentItem
+    {
+        string Isbn { get; set; }
+
+        bool RentAll { get; set; }
+
+        int TotalDue { get; set; }
+
+        int TotalShipped { get; set; }
+    }
+
+    [ComVisible(true), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("2473336C-C889-43C7-95E1-B1FF51CC2614")]
+    public interface ITitleData
+    {
+        string Isbn { get; }
+
+        bool IsRentAll { get; }
+
+        decimal MaxNewRetailPrice { get; }
+
+        decimal MaxUsedRetailPrice { get; }
+
+        decimal NewRentalPrice { get; }
+
+        string Requirement { get; }
+
+        decimal UsedRentalPrice { get; }
+    }
 }

@@ -206,4 +206,17 @@ namespace WELTEREN.WPServer.Standard.web.nbcservices.DIService {
             this.FileMetadatas = FileMetadatas;
         }
     }
+    [System.ServiceModel.MessageContractAttribute(IsWrapped=false)]
+    public class UploadFileResponse {
+    }
+    public class FileTransferServiceClient : System.ServiceModel.ClientBase<WELTEREN.WPServer.Standard.web.nbcservices.DIService.IFileTransferService>, WELTEREN.WPServer.Standard.web.nbcservices.DIService.IFileTransferService {
+        
+        public FileTransferServiceClient(System.ServiceModel.Channels.Binding binding, System.ServiceModel.EndpointAddress remoteAddress) : 
+                base(binding, remoteAddress) {
+        }
+        
+        public WELTEREN.WPServer.Standard.web.nbcservices.DIService.GetFileListResponse GetFileList(WELTEREN.WPServer.Standard.web.nbcservices.DIService.GetFileListRequest request) {
+            return base.Channel.GetFileList(request);
+        }
+    }
 }

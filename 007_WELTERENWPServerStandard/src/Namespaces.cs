@@ -1,0 +1,12 @@
+// Namespaces that files here import and that hold nothing this project uses.
+namespace WELTEREN.IO
+{
+}
+
+namespace WELTEREN.IntegrationService.Contract
+{
+}
+
+namespace WELTEREN.WPServer.Standard.DataAccess
+{
+}

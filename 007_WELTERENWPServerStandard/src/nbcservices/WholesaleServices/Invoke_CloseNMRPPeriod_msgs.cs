@@ -1,0 +1,27 @@
+namespace WELTEREN.WPServer.Standard.nbcservices.WholesaleServices
+{
+    using System.ServiceModel;
+
+    [MessageContract(IsWrapped=false)]
+    public class CloseNMRPPeriodRequest {
+        
+        [MessageBodyMember(Namespace="https://rental-partner.example/WholesaleExternalServices/WinPrismRentalService/Contract", Order=0)]
+        public string Label;
+        
+        [MessageBodyMember(Namespace="https://rental-partner.example/WholesaleExternalServices/WinPrismRentalService/Contract", Order=1)]
+        public string Token;
+    }
+    
+    [MessageContract(IsWrapped=false)]
+    public class CloseNMRPPeriodResponse {
+        
+        [MessageBodyMember(Namespace="https://rental-partner.example/WholesaleExternalServices/WinPrismRentalService/Contract", Order=0)]
+        public Error Error;
+        
+        [MessageBodyMember(Namespace="https://rental-partner.example/WholesaleExternalServices/WinPrismRentalService/Contract", Order=1)]
+        public bool HasError;
+        
+        [MessageBodyMember(Namespace="https://rental-partner.example/WholesaleExternalServices/WinPrismRentalService/Contract", Order=2)]
+        public bool IsClosed;
+    }
+}

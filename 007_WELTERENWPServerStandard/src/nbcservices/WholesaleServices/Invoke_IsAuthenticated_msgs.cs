@@ -1,0 +1,24 @@
+namespace WELTEREN.WPServer.Standard.nbcservices.WholesaleServices
+{
+    using System.ServiceModel;
+
+    [MessageContract(IsWrapped=false)]
+    public class IsAuthenticatedRequest {
+        
+        [MessageBodyMember(Namespace="https://rental-partner.example/WholesaleExternalServices/WinPrismRentalService/Contract", Order=0)]
+        public string Token;
+    }
+    
+    [MessageContract(IsWrapped=false)]
+    public class IsAuthenticatedResponse {
+        
+        [MessageBodyMember(Namespace="https://rental-partner.example/WholesaleExternalServices/WinPrismRentalService/Contract", Order=0)]
+        public Error Error;
+        
+        [MessageBodyMember(Namespace="https://rental-partner.example/WholesaleExternalServices/WinPrismRentalService/Contract", Order=1)]
+        public bool HasError;
+        
+        [MessageBodyMember(Namespace="https://rental-partner.example/WholesaleExternalServices/WinPrismRentalService/Contract", Order=2)]
+        public bool IsAuthenticated;
+    }
+}
