@@ -90,26 +90,18 @@ namespace WELTEREN.WPServer.Common
                 using (var conn = new SqlConnection(Connection))
                 {
                     conn.Open();
-                    SqlCommand cmd;
+                    var cmd = new SqlCommand("update Web_Transfer set Status = @Status where WebTransferId = @WebTransferId", conn);
                     if (bNewTransfer || Data.TransferId == 0)
                     {
-                        cmd = new SqlCommand("insert into Web_Transfer (routing_id, Status, TransferDate) values (@routing_id, @Status, @TransferDate)", conn);
-                        cmd.Parameters.AddWithValue("@TransferDate", DateTime.Now);
+                        cmd.CommandText = "insert into Web_Transfer (routing_id, Status, TransferDate) values (@routing_id, @Status, getdate()); select scope_identity()";
+                        cmd.Parameters.AddWithValue("@routing_id", Data.RoutingId);
                     }
                     else
-                    {
-                        cmd = new SqlCommand("update Web_Transfer set Status = @Status where WebTransferId = @WebTransferId", conn);
                         cmd.Parameters.AddWithValue("@WebTransferId", Data.TransferId);
-                    }
-                    cmd.Parameters.AddWithValue("@routing_id", Data.RoutingId);
                     cmd.Parameters.AddWithValue("@Status", (int)eStatus);
-                    cmd.ExecuteNonQuery();
-
-                    if (bNewTransfer || Data.TransferId == 0)
-                    {
-                        cmd.CommandText = "select max(WebTransferId) from Web_Transfer where routing_id = @routing_id";
-                        Data.TransferId = Convert.ToInt32(cmd.ExecuteScalar());
-                    }
+                    object id = cmd.ExecuteScalar();
+                    if (id != null)
+                        Data.TransferId = Convert.ToInt32(id);
                 }
                 Log.WebTransferId = Data.TransferId;
                 return true;
