@@ -149,7 +149,7 @@ namespace WELTEREN.CrystalReport
 
             CrExportOptions.ExportDestinationOptions = CrDiskFileDestinationOptions;
             CrExportOptions.ExportDestinationType = ExportDestinationType.DiskFile;
-            CrExportOptions.ExportFormatType = format;
+            CrExportOptions.ExportFormatType = (ExportFormatType)format;
 
             _ReportDoc.Export(CrExportOptions);
         }

@@ -48,4 +48,30 @@ namespace WELTEREN.CrystalReport
 		[EnumDesc("Editable RTF File")]
 		FormatRTF = 12,
 	};
+
+	/// <summary>
+	/// The selection rows a report's cleanup deletes (ReportDataCleanup.Create). Nothing fixes the
+	/// numbers, so they run from 0 in this order.
+	/// </summary>
+	[ComVisible(true)]
+	public enum CleanupType
+	{
+		Dcc,
+		Course,
+		Location,
+		Generic
+	};
+
+	/// <summary>
+	/// The part of a generator definition that COMReportGenerator.EditData edits. Nothing fixes the
+	/// numbers, so they run from 0 in this order.
+	/// </summary>
+	[ComVisible(true)]
+	public enum EditTypes
+	{
+		Column,
+		Query,
+		Sort,
+		Group
+	};
 }
