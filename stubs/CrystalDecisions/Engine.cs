@@ -544,7 +544,11 @@ namespace CrystalDecisions.CrystalReports.Engine
         public string Location { get; set; }
         public TableLogOnInfo LogOnInfo { get; private set; }
 
-        public Table() { LogOnInfo = new TableLogOnInfo(); }
+        public Table()
+        {
+            Location = "";
+            LogOnInfo = new TableLogOnInfo();
+        }
 
         public void ApplyLogOnInfo(TableLogOnInfo logOnInfo)
         {
