@@ -1,10 +1,11 @@
 // Stand-in for Microsoft SQL Server: rewrites the T-SQL the code sends into PostgreSQL, only as far as
 // the project's SQL needs. A batch is split at ';' and where T-SQL starts a statement without one
-// (INSERT, UPDATE, DELETE, DECLARE, or a SELECT after a whole statement). Token by token:
+// (INSERT, UPDATE, DELETE, DECLARE, SET outside an UPDATE, or a SELECT after a whole statement). Token by token:
 //   [x] and "x"                     -> "x" in lower case (names ignore case, as in SQL Server)
 //   srv.db.dbo.x, db.dbo.x, db..x   -> db.x (a database is a schema); dbo.x -> x (the search path)
 //   SELECT [DISTINCT] TOP n ...     -> SELECT ... LIMIT n (at the end of that query or subquery)
 //   ISNULL(                         -> coalesce(
+//   DATEADD(part, n, d)             -> dateadd('part', n, d) (tsql.sql)
 //   WITH (NOLOCK), (NOLOCK)         -> dropped
 //   SCOPE_IDENTITY(), @@IDENTITY    -> lastval() as numeric(38,0)
 //   CONVERT(type, x[, style])       -> CAST(x AS type), CAST(x AS type) with the type mapped;
@@ -124,6 +125,7 @@ static class TSql
         int f = Nx(t, start);
         if (f >= i || t[i].K != K.Word) return false;
         if (t[i].Is("insert") || t[i].Is("update") || t[i].Is("delete") || t[i].Is("declare")) return true;
+        if (t[i].Is("set")) return !t[f].Is("update");
         if (!t[i].Is("select") || PrevIs(t, i, "union") || PrevIs(t, i, "all") || PrevIs(t, i, "except") || PrevIs(t, i, "intersect")) return false;
         // INSERT ... SELECT is one statement; INSERT ... VALUES (...) SELECT is two.
         return !t[f].Is("insert") || t.GetRange(f, i - f).Any(x => x.Is("values"));
@@ -194,6 +196,13 @@ static class TSql
                 continue;
             }
             if (x.Is("isnull") && IsAt(t, i + 1, "(")) { o.Add(new Tok(K.Word, "coalesce")); continue; }
+            if (x.Is("dateadd") && IsAt(t, i + 1, "("))
+            {
+                int part = Nx(t, Nx(t, i + 1) + 1);
+                o.Add(new Tok(K.Word, $"dateadd('{t[part].L}'"));
+                i = part;
+                continue;
+            }
             if (x.Is("scope_identity") && IsAt(t, i + 1, "(", ")") || x.K == K.Var && x.L == "@@identity")
             {
                 o.Add(new Tok(K.Word, "lastval()::numeric(38,0)"));

@@ -5,3 +5,11 @@ create or replace function public.len(text) returns int language sql immutable a
 -- string + string
 drop operator if exists public.+ (text, text);
 create operator public.+ (leftarg = text, rightarg = text, function = textcat);
+-- DATEADD(part, n, date); the stand-in quotes the part
+create or replace function public.dateadd(text, int, timestamp) returns timestamp language sql immutable as $$
+select $3 + $2 * case lower($1) when 'yy' then interval '1 year' when 'yyyy' then interval '1 year' when 'year' then interval '1 year'
+  when 'mm' then interval '1 month' when 'm' then interval '1 month' when 'month' then interval '1 month'
+  when 'wk' then interval '1 week' when 'ww' then interval '1 week' when 'week' then interval '1 week'
+  when 'hh' then interval '1 hour' when 'hour' then interval '1 hour' when 'mi' then interval '1 minute' when 'n' then interval '1 minute'
+  when 'minute' then interval '1 minute' when 'ss' then interval '1 second' when 's' then interval '1 second' when 'second' then interval '1 second'
+  else interval '1 day' end $$;
