@@ -1,6 +1,6 @@
 #!/usr/bin/env bash
 # Builds the solution and runs the tests under Mono (the README's test command).
-# Installs Mono, Xvfb, OpenSSL and PostgreSQL from Debian's packages when they are missing.
+# Installs Mono, Xvfb, OpenSSL, gcc and PostgreSQL from Debian's packages when they are missing.
 set -euo pipefail
 cd "$(dirname "$0")/.."
 
@@ -8,6 +8,7 @@ need=""
 command -v mono >/dev/null || need="$need mono-complete"
 command -v xvfb-run >/dev/null || need="$need xvfb xauth"
 command -v openssl >/dev/null || need="$need openssl"
+command -v gcc >/dev/null || need="$need gcc"
 [ -x /usr/lib/postgresql/15/bin/initdb ] || need="$need postgresql"
 if [ -n "$need" ]; then
   apt-get update -qq
