@@ -102,6 +102,20 @@ namespace WELTEREN.WPServer.Standard
 		DigitalInstruction = 50
 	}
 
+	/// <summary>
+	/// POS_Update types the exporters in ThunderExports/ test by name; the numbers are those of
+	/// ThunderExportType.
+	/// </summary>
+	public enum POS_UPDATE_TYPE
+	{
+		Term = 68
+	}
+
+	public enum ChangeLogConstants
+	{
+		Dcc = 36
+	}
+
 	public enum ExportType
 	{
 		AccountInsertDelete = 6

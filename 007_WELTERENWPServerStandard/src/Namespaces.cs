@@ -10,3 +10,15 @@ namespace WELTEREN.IntegrationService.Contract
 namespace WELTEREN.WPServer.Standard.DataAccess
 {
 }
+
+namespace WELTEREN.WPServer.Common.Dto
+{
+}
+
+namespace WELTEREN.WPServer.Standard.Services
+{
+}
+
+namespace WELTEREN.Utility.BusinessObject
+{
+}

@@ -29,7 +29,7 @@ namespace WELTEREN.WPServer.Standard
         private ImportPos _importPos;
         private ChangeSet _changeset;
         private bool _isDbUpdate;
-        private List<Pos_Update> _updates;
+        private List<ThunderExports.Pos_Update> _updates;
 
         public ThunderExport(ThunderConfigPos config)
         {

@@ -21,6 +21,16 @@ namespace WELTEREN.WPServer.Standard.ThunderExports
         public System.Data.Linq.Binary LastRecord { get; set; }
         public System.Data.SqlClient.SqlConnection Connection { get; set; }
         public System.Data.SqlClient.SqlConnection SecurityConnection { get; set; }
+
+        /// <summary>
+        /// POS_Update types of the agreement texts; the numbers are those of ThunderExportType
+        /// (Agreement, DigitalTextInstruction).
+        /// </summary>
+        public enum UpdateType
+        {
+            WarrantyText = 9,
+            DigitalInstructionText = 50
+        }
     }
 
     public class CustomerAccountBalanceExport

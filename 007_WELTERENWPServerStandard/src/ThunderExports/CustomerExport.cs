@@ -56,6 +56,35 @@ namespace WELTEREN.WPServer.Standard.ThunderExports
         }
 
         /// <summary>
+        /// Customers changed (type 3) or whose address changed (type 38), Code being the
+        /// CustomerID; a deleted customer is sent by its number (DeleteKey). Gift certificate
+        /// holders go out through GiftCardExport.
+        /// </summary>
+        public List<Customer> ExportChanges()
+        {
+            using (var db = new PrismDataContext(_filters.Connection))
+            {
+                db.ObjectTrackingEnabled = false;
+                var load = new System.Data.Linq.DataLoadOptions();
+                load.LoadWith<Customer_Table>(o => o.Customer_Addresses);
+                db.LoadOptions = load;
+                var updates = db.Pos_Updates
+                    .Where(u => u.LocationID == _filters.LocationId && (u.Pos_Flag & _filters.PosNum) > 0 && Util.Compare(_filters.LastRecord, u.tmDate) >= 0)
+                    .Where(u => u.Type == 3 || u.Type == 38)
+                    .GroupJoin(db.Customer_Tables, u => u.Code, c => c.CustomerID, (u, c) => new { u, c = c.FirstOrDefault() })
+                    .ToList();
+
+                var customers = updates.Where(a => a.u.Type == 3 && a.u.fDelete == 1)
+                    .Select(a => new Customer { IsDelete = true, Number = (a.u.DeleteKey ?? "").TrimEnd() })
+                    .ToList();
+                customers.AddRange(updates.Where(a => a.u.fDelete != 1 && a.c != null && a.c.fARGiftCertificate != 1)
+                    .GroupBy(a => a.c.CustomerID)
+                    .Select(g => Map(g.First().c)));
+                return customers;
+            }
+        }
+
+        /// <summary>
         /// Only one address is sent, the first billing or shipping row, with the default ones
         /// ordered first. A customer with no such rows gets an empty address list.
         /// </summary>

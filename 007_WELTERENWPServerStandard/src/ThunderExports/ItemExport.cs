@@ -33,7 +33,7 @@ namespace WELTEREN.WPServer.Standard.ThunderExports
             {
                 // First throws when no parameter row matches this location and subsystem, so every
                 // status-3 item needs a row for its location and mapped subsystem.
-                var discontinueopts = @params.First(a => a.LocationID.HasValue && (a.LocationID == _filters.LocationId) && a.Subsystem.HasValue && (a.Subsystem == subsystem));
+                var discontinueopts = @params.First(a => (a.LocationID == _filters.LocationId) && a.Subsystem.HasValue && (a.Subsystem == subsystem));
 
                 // Only status code 3 can be discontinued. A value of "0" discontinues regardless
                 // of stock; "1" only once stock on hand reaches zero; any other value leaves the

@@ -5,6 +5,8 @@ using WELTEREN.WPServer.Standard.ThunderExports.Dto;
 
 namespace WELTEREN.WPServer.Standard.ThunderExports
 {
+    using SpecialItemType = Dto.SpecialItemType;
+
     public class SpecialItemsExport
     {
         private readonly PosUpdateFilters _filters;

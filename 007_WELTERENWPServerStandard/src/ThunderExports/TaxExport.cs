@@ -14,6 +14,30 @@ namespace WELTEREN.WPServer.Standard.ThunderExports
             _filters = filters;
         }
 
+        /// <summary>
+        /// Every tax item with the tax groups it has on this register and their tax codes.
+        /// </summary>
+        public List<TaxItem> ExportAll()
+        {
+            using (var context = new PrismDataContext(_filters.Connection))
+            {
+                context.ObjectTrackingEnabled = false;
+                var options = new System.Data.Linq.DataLoadOptions();
+                options.LoadWith<Item_Tax_Type>(t => t.Item_Tax_Type_Groupings);
+                options.LoadWith<Item_Tax_Type_Grouping>(g => g.Tax_Code_Group);
+                options.LoadWith<Tax_Code_Group>(g => g.Tax_Codes_Locations);
+                options.LoadWith<Tax_Code>(c => c.Tax_Table);
+                context.LoadOptions = options;
+
+                var links = context.Tax_Code_Groupings
+                    .Select(g => new TaxGroupCodeLink { TaxGroupId = g.TaxGroupID, TaxCodeId = g.TaxCodeID })
+                    .ToList();
+                return context.Item_Tax_Types.OrderBy(t => t.ItemTaxTypeID).ToList()
+                    .Select(t => Map(t, links, context))
+                    .ToList();
+            }
+        }
+
         private TaxItem Map(
             Item_Tax_Type itt, 
             List<TaxGroupCodeLink> taxGroupCodeLinks,

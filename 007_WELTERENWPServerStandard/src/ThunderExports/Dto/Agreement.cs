@@ -8,6 +8,17 @@ namespace WELTEREN.WPServer.Standard.ThunderExports.Dto
     /// </summary>
     public class Agreement
     {
+        /// <summary>
+        /// Rental agreement (R), sale warranty (S) and digital text instructions (J). Nothing in
+        /// the code implies their numbers; they take the first free values in this order.
+        /// </summary>
+        public enum AgreementTypes
+        {
+            Warranty,
+            Pdw,
+            DigitalInstructionText
+        }
+
         public string Name { get; set; }
         public string Text { get; set; }
         public DateTime CreateDate { get; set; }
