@@ -1,3 +1,6 @@
 -- master: a PostgreSQL schema (see db/prism.sql and stubs/SqlServer/Program.cs).
 drop schema if exists master cascade;
 create schema master;
+
+-- Linked servers (ThunderConnection looks up "wpics"); none here: wpics is this same server.
+create table master.servers (name varchar(128) not null, data_source varchar(4000));

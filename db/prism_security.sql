@@ -1,3 +1,9 @@
 -- prism_security: a PostgreSQL schema (see db/prism.sql and stubs/SqlServer/Program.cs).
 drop schema if exists prism_security cascade;
 create schema prism_security;
+
+-- The users, who are the registers' cashiers (WELTEREN.WPServer.Standard.ThunderExports.Prism_SecurityDataContext).
+create table prism_security.PrismUser (
+    SUID int primary key, UserName varchar(30), Name varchar(80), Password varchar(255), fDisabled tinyint,
+    fMustChange tinyint
+);

@@ -24,7 +24,7 @@
 //     function sends none. The return status is then 0.
 // A table-valued parameter reaches the function as an array of the composite type of the same name.
 //
-// Results go out as int, bigint, smallint, bit, decimal(38,s), float, real, datetime, uniqueidentifier,
+// Results go out as int, bigint, smallint (tinyint for a table or view column of the domain tinyint), bit, decimal(38,s), float, real, datetime, uniqueidentifier,
 // nvarchar(max) (text and every other type) and varbinary(max) (bytea, which also stands for binary and
 // rowversion).
 using System.Net;

@@ -178,6 +178,7 @@ sealed class Session
     {
         if (r.FieldCount == 0) return null;
         var rs = new Result { Cols = new Col[r.FieldCount], PgTypes = new string[r.FieldCount] };
+        System.Collections.ObjectModel.ReadOnlyCollection<Npgsql.Schema.NpgsqlDbColumn> schema = null;
         for (int c = 0; c < r.FieldCount; c++)
         {
             rs.PgTypes[c] = r.GetDataTypeName(c);
@@ -185,7 +186,7 @@ sealed class Session
             rs.Cols[c] = new Col
             {
                 Name = Spelling(r.GetName(c), original),
-                Kind = t == typeof(short) ? Kind.Int2 : t == typeof(int) ? Kind.Int4 : t == typeof(long) ? Kind.Int8
+                Kind = t == typeof(short) ? (TinyInt((schema ??= r.GetColumnSchema())[c]) ? Kind.Int1 : Kind.Int2) : t == typeof(int) ? Kind.Int4 : t == typeof(long) ? Kind.Int8
                     : t == typeof(bool) ? Kind.Bit : t == typeof(decimal) ? Kind.Dec : t == typeof(double) ? Kind.Flt8
                     : t == typeof(float) ? Kind.Flt4 : t == typeof(DateTime) ? Kind.DateTime : t == typeof(byte[]) ? Kind.VarBinary
                     : t == typeof(Guid) ? Kind.Guid : Kind.NVarChar,
@@ -205,6 +206,22 @@ sealed class Session
             if (rs.Cols[c].Kind == Kind.Dec && !rs.PgTypes[c].Contains('('))
                 rs.Cols[c].Scale = rs.Rows.Select(row => row[c] is decimal m ? (decimal.GetBits(m)[3] >> 16) & 0xFF : 0).DefaultIfEmpty(0).Max();
         return rs;
+    }
+
+    static readonly System.Collections.Concurrent.ConcurrentDictionary<(uint, short), bool> TinyInts = new();
+
+    /// <summary>Whether a smallint result column is a table or view column of the domain tinyint (PostgreSQL
+    /// reports a domain's base type; the catalog, asked on a connection of its own, tells).</summary>
+    static bool TinyInt(Npgsql.Schema.NpgsqlDbColumn col)
+    {
+        return col.TableOID != 0 && TinyInts.GetOrAdd((col.TableOID, (short)col.ColumnAttributeNumber), key =>
+        {
+            using var pg = new NpgsqlConnection(Program.PgConnection);
+            pg.Open();
+            using var q = new NpgsqlCommand("select format_type(atttypid, null) from pg_attribute where attrelid = $1 and attnum = $2", pg)
+                { Parameters = { new() { Value = (long)key.Item1 }, new() { Value = key.Item2 } } };
+            return q.ExecuteScalar() as string == "tinyint";
+        });
     }
 
     /// <summary>The spelling of a column name in the statement, else in db/*.sql, else PostgreSQL's.</summary>

@@ -13,6 +13,8 @@
 //   EXEC p @a, @x = b               -> SELECT * FROM p(@a, "x" => b)
 //   {call p(?, ?)} (ODBC escape)    -> SELECT * FROM p($1, $2)
 //   BEGIN/COMMIT/ROLLBACK TRAN      -> BEGIN/COMMIT/ROLLBACK
+//   OUTER APPLY (q) x               -> LEFT JOIN LATERAL (q) x ON true; CROSS APPLY -> CROSS JOIN LATERAL
+//   COUNT(x)                        -> CAST(COUNT(x) AS int) (int, as in SQL Server; COUNT_BIG stays bigint)
 //   SET NOCOUNT ON and other SET x ON|OFF -> dropped
 //   @name (a parameter)             -> $n
 // GETDATE(), LEN(), string + string and the like are PostgreSQL functions and operators in the public
@@ -165,6 +167,8 @@ static class TSql
         }
         var o = new List<Tok>();
         var limits = new Stack<(int Depth, string N)>();
+        var onTrue = new HashSet<int>();
+        var asInt = new HashSet<int>();
         int depth = 0;
         void Flush(int d) { while (limits.Count > 0 && limits.Peek().Depth >= d) o.Add(new Tok(K.Word, " limit " + limits.Pop().N)); }
         for (int i = 0; i < t.Count; i++)
@@ -193,6 +197,16 @@ static class TSql
                 else i = Nx(t, Nx(t, Nx(t, i + 1) + 1) + 1);
                 continue;
             }
+            if ((x.Is("outer") || x.Is("cross")) && IsAt(t, i + 1, "apply"))
+            {
+                o.Add(new Tok(K.Word, x.Is("outer") ? "left join lateral" : "cross join lateral"));
+                i = Nx(t, i + 1);
+                int alias = Nx(t, Close(t, Nx(t, i + 1)));
+                if (alias < t.Count && t[alias].Is("as")) alias = Nx(t, alias + 1);
+                if (x.Is("outer")) onTrue.Add(alias);
+                continue;
+            }
+            if (x.Is("count") && IsAt(t, i + 1, "(")) { o.Add(new Tok(K.Word, "cast(")); asInt.Add(Close(t, Nx(t, i + 1)) - 1); }
             if (x.Is("isnull") && IsAt(t, i + 1, "(")) { o.Add(new Tok(K.Word, "coalesce")); continue; }
             if (x.Is("scope_identity") && IsAt(t, i + 1, "(", ")") || x.K == K.Var && x.L == "@@identity")
             {
@@ -223,6 +237,8 @@ static class TSql
                 continue;
             }
             o.Add(x);
+            if (onTrue.Contains(i)) o.Add(new Tok(K.Word, " on true"));
+            if (asInt.Contains(i)) o.Add(new Tok(K.Word, " as int)"));
         }
         Flush(0);
         return Join(o);

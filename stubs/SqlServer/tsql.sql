@@ -5,3 +5,5 @@ create or replace function public.len(text) returns int language sql immutable a
 -- string + string
 drop operator if exists public.+ (text, text);
 create operator public.+ (leftarg = text, rightarg = text, function = textcat);
+-- tinyint: a table or view column of this domain goes out as tinyint (Session.TinyInt), other smallints as smallint.
+do $$ begin create domain public.tinyint as smallint check (value between 0 and 255); exception when duplicate_object then null; end $$;

@@ -1,0 +1,95 @@
+using System;
+using System.Data.SqlClient;
+using System.IO;
+using System.Linq;
+using System.Xml.Linq;
+using System.Xml.Serialization;
+using SelvaNix;
+using WELTEREN.WPServer.Common;
+using WELTEREN.WPServer.Standard;
+using Xunit;
+
+namespace WELTEREN.Tests
+{
+    /// <summary>S1 Thunder export and S2 Thunder import on the SQL Server stand-in (db/thunder.sql's seed: store 2,
+    /// POS 5 open with all registers and the location waiting, POS 6 with a changed and a deleted register).</summary>
+    public class ThunderExportTests
+    {
+        static readonly string Connection = GlobalFunctions.CreateConnectionFromDSN("WPServer", "wpserver", "wpserver");
+
+        static ServerLog Log()
+        {
+            var log = new ServerLog();
+            log.Initialize(Connection);
+            return log;
+        }
+
+        /// <summary>Runs the export for one POS of store 2; the ChangeSet file it wrote, or null.</summary>
+        static XElement Export(int posId, int posNum)
+        {
+            var dir = Path.Combine(Path.GetTempPath(), "thunder-" + Guid.NewGuid());
+            Directory.CreateDirectory(dir);
+            var pos = new ThunderConfigPos(Connection, Log()) { PosId = posId, LocationId = 2, PosNum = posNum, ExportDirectory = dir };
+            using (var export = new ThunderExport(pos))
+                export.Execute();
+            var file = Directory.GetFiles(dir, "ImportPos*.xml").SingleOrDefault();
+            return file == null ? null : XElement.Load(file);
+        }
+
+        [Fact]
+        public void S1_AllRegistersAndTheLocationGoToTheRegisterAsOneChangeSet()
+        {
+            var set = Export(5, 1);
+            Assert.Equal("12", (string)set.Element("Version"));
+            Assert.True((bool)set.Element("IsOpen"));
+            Assert.True((bool)set.Element("IncludesAllRegisters"));
+            var register = set.Element("Registers").Elements("Register").Single();
+            Assert.Equal("REG1", (string)register.Element("Name"));
+            Assert.Equal("T-100", (string)register.Element("CreditCardTerminalId"));
+            Assert.Equal("30", (string)set.Element("RegisterReceiptTemplates").Element("RegisterReceiptTemplate").Element("ReceiptUniqueId"));
+            Assert.Equal("College Store", (string)set.Element("Locations").Element("Location").Element("Name"));
+        }
+
+        [Fact]
+        public void S1_OnlyTheChangedRegistersGoOutAndADeletedOneAsADelete()
+        {
+            var registers = Export(6, 2).Element("Registers").Elements("Register").ToList();
+            Assert.Equal(new[] { "8", "9" }, registers.Select(r => (string)r.Element("UniqueId")));
+            Assert.True((bool)registers[0].Element("IsDisabled"));
+            Assert.True((bool)registers[1].Element("IsDelete"));
+        }
+
+        [Fact]
+        public void S1_NothingWaitingWritesNoFile()
+        {
+            Assert.Null(Export(7, 4));
+        }
+
+        [Fact]
+        public void S2_ASaleIsImportedOnceAndItsFileTakenAway()
+        {
+            var dir = Path.Combine(Path.GetTempPath(), "thunder-" + Guid.NewGuid());
+            Directory.CreateDirectory(dir);
+            var sale = new ImportSale { PosId = 5, Name = "S-1", UniqueId = Guid.NewGuid(), CreateDate = DateTime.Now, Items = new[] { new ImportSaleItem { Qty = 2, Price = 9.95m, Sku = 1001, UniqueId = Guid.NewGuid() } } };
+            Func<bool> import = () =>
+            {
+                using (var stream = File.Create(Path.Combine(dir, "ExportPos1.xml")))
+                    new XmlSerializer(typeof(ThunderImportTemplate)).Serialize(stream, new ThunderImportTemplate { TransportVersion = "3", Sales = { sale } });
+                var config = new ThunderConfig(Connection, Log(), 1) { ImportDirectory = dir };
+                config.PosList.Add(new ThunderConfigPos(Connection, Log()) { PosId = 5 });
+                return new ThunderImport(config).Execute();
+            };
+
+            Assert.True(import());
+            Assert.Empty(Directory.GetFiles(dir));
+            // The same sale again is a duplicate: reported, and not imported twice.
+            Assert.False(import());
+            using (var c = new SqlConnection(Connection))
+            {
+                c.Open();
+                var count = new SqlCommand("select count(*) from ThunderSaleItem where SaleUniqueId = @id", c) { Parameters = { new SqlParameter("@id", sale.UniqueId) } }.ExecuteScalar();
+                Assert.Equal(1, Convert.ToInt32(count));
+            }
+        }
+    }
+}
