@@ -412,6 +412,9 @@ returns table (GroupName varchar(30), GroupDesc varchar(80), CanEditPrice int, C
     from POS_Cashier_Permission where LocationID = $1 and POSID = $2 and SUID = $3
 $$;
 
+-- SP_Wincom_Update_Fill: brings the location's changes into POS_Update; here they are written there directly.
+create function SP_Wincom_Update_Fill(LocationId int) returns void language sql as '';
+
 -- P_IsDistributedDB: 1 when the registers' data is kept on the linked server wpics; not so here.
 create function P_IsDistributedDB() returns int language sql immutable as 'select 0';
 
@@ -517,3 +520,9 @@ insert into POS_Register_Template values (7, 1, 30);
 -- Waiting for POS 5: all registers and the location; for POS 6: register 8 changed, register 9 deleted.
 insert into POS_Update (LocationID, Pos_Flag, Type, Code, fDelete, DeleteKey)
     values (2, 1, 209, 0, 0, null), (2, 1, 101, 2, 0, null), (2, 2, 22, 8, 0, null), (2, 2, 22, 9, 1, '9');
+-- Store 3 with POS 8 (bit 1): a routing of location 3 (ThunderConfig) finds its POSs and folders here.
+insert into Location values (3, 'Annex Store', 'Annex', 'AX', 13);
+insert into POS_Setup values (8, 3, 1, 'Annex POS');
+insert into SystemParameters (LocationID, ParamType, ParamValue) values (3, 18000, '8'),
+    (3, 18001, '/tmp/welteren-thunder/in'), (3, 18002, '/tmp/welteren-thunder/out'),
+    (3, 18003, '/tmp/welteren-thunder/backup'), (3, 18004, '7'), (3, 18005, '/tmp/welteren-thunder/error'), (3, 18006, '7');

@@ -24,6 +24,15 @@ namespace WELTEREN.Tests
             return log;
         }
 
+        static object Sql(string sql, int id = 0)
+        {
+            using (var c = new SqlConnection(Connection))
+            {
+                c.Open();
+                return new SqlCommand(sql, c) { Parameters = { new SqlParameter("@id", id) } }.ExecuteScalar();
+            }
+        }
+
         /// <summary>Runs the export for one POS of store 2; the ChangeSet file it wrote, or null.</summary>
         static XElement Export(int posId, int posNum)
         {
@@ -33,7 +42,9 @@ namespace WELTEREN.Tests
             using (var export = new ThunderExport(pos))
                 export.Execute();
             var file = Directory.GetFiles(dir, "ImportPos*.xml").SingleOrDefault();
-            return file == null ? null : XElement.Load(file);
+            var set = file == null ? null : XElement.Load(file);
+            Directory.Delete(dir, true);
+            return set;
         }
 
         [Fact]
@@ -63,6 +74,31 @@ namespace WELTEREN.Tests
         public void S1_NothingWaitingWritesNoFile()
         {
             Assert.Null(Export(7, 4));
+        }
+
+        [Fact]
+        public void S1_TheRoutingSendsItsPosWhatWaitsAndClearsIt()
+        {
+            const string folder = "/tmp/welteren-thunder/";
+            Directory.CreateDirectory(folder + "in");
+            Directory.CreateDirectory(folder + "out");
+            var before = Directory.GetFiles(folder + "out");
+            int routing = Convert.ToInt32(Sql("insert into Web_Routing (Location_Id) values (3); select scope_identity()"));
+            Sql("insert into POS_Update (LocationID, Pos_Flag, Type, Code) values (3, 1, 101, 3)");
+            try
+            {
+                IServicePeriodic service = new ThunderImportExport();
+                service.Initialize(routing, null);
+                service.Activate();
+                Assert.Equal((int)ServicePeriodic.StatusTypes.Success, Convert.ToInt32(Sql("select Status from Web_Transfer where WebTransferId = (select max(WebTransferId) from Web_Transfer where Routing_Id = @id)", routing)));
+                var file = Directory.GetFiles(folder + "out").Except(before).Single();
+                Assert.Equal("Annex Store", (string)XElement.Load(file).Element("Locations").Element("Location").Element("Name"));
+                Assert.Equal(0, Convert.ToInt32(Sql("select count(*) from POS_Update where LocationID = 3")));
+            }
+            finally
+            {
+                Sql("delete from Web_Routing where Routing_Id = @id", routing);
+            }
         }
 
         [Fact]

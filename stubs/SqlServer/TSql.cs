@@ -221,7 +221,7 @@ static class TSql
                 if (x.Is("cast")) args.Reverse();
                 var type = MapType(Join(args[0]));
                 var value = Statement(args[1], parameters);
-                o.Add(new Tok(K.Word, type == "bytea" && args.Count > 2
+                o.Add(new Tok(K.Word, type == "bytea" && args.Count > 2 && args[1].Any(a => a.K == K.Str)
                     ? $"decode(substr({value}, 3), 'hex')"
                     : $"cast({value} as {type})"));
                 i = end - 1;
