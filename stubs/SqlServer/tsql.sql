@@ -13,3 +13,5 @@ select $3 + $2 * case lower($1) when 'yy' then interval '1 year' when 'yyyy' the
   when 'hh' then interval '1 hour' when 'hour' then interval '1 hour' when 'mi' then interval '1 minute' when 'n' then interval '1 minute'
   when 'minute' then interval '1 minute' when 'ss' then interval '1 second' when 's' then interval '1 second' when 'second' then interval '1 second'
   else interval '1 day' end $$;
+-- tinyint: a table or view column of this domain goes out as tinyint (Session.TinyInt), other smallints as smallint.
+do $$ begin create domain public.tinyint as smallint check (value between 0 and 255); exception when duplicate_object then null; end $$;
