@@ -57,6 +57,8 @@ create table Web_Element (
     SortOrder int not null default 0,
     ProcName varchar(128) not null
 );
+-- Transfer type 1 (no number is implied; the first free one): the WebPrism export of the staged media (db/webprism.sql).
+insert into Web_Element (Transfer_Type_Id, SortOrder, ProcName) values (1, 0, 'P_WebExport_Media');
 
 -- The e-mail queues (UGlobals.WpServerEmailQueueTypes) and their rows; Id is the row's key in its queue's view.
 create table EmailQueueType (

@@ -29,7 +29,7 @@ namespace WELTEREN.Tests
             return dir;
         }
 
-        static int FreePort()
+        internal static int FreePort()
         {
             var l = new TcpListener(IPAddress.Loopback, 0);
             l.Start();

@@ -249,10 +249,11 @@ namespace WELTEREN.WPServer.Standard.TelrolixRental
                 var newTitleFile = false;
                 byte[] file;
                 var client = CreateClient();
-                // The returned flag and file are only local here and are not copied onto data.
                 var error = client.GetAllNMRPTitles(data.Token, out newTitleFile, out file);
                 if (error != null)
                     WriteError("GetAllNMRPTitles", error.Message);
+                data.HasError = newTitleFile;
+                data.TitlesStream = file;
             }
             catch (Exception ex)
             {
