@@ -46,6 +46,13 @@ create table POS_Open_History (
 );
 insert into POS_Open_History (POSID) values (1);
 
+-- Register settings: AutoClose registers are closed and settled by the POS auto close routing
+-- (WELTEREN.WPServer.Standard.PosAutoCloseStore).
+create table POS_Setup (
+    POSID int primary key,
+    AutoClose int not null default 0
+);
+
 -- The newest open-history row of each register.
 create view VW_POS_OPEN_HIST_MAX_ALL as
     select h.* from POS_Open_History h

@@ -21,7 +21,8 @@ dotnet build WELTEREN.sln -nologo -v q
 bash scripts/db-start.sh
 log=$(mktemp)
 set +e
-xvfb-run -a dotnet test tests/WELTEREN.Tests.csproj --no-build -nologo 2>&1 | tee "$log"
+# No shadow copies: Mono looks for the native stand-ins (libWPComm.so, libuser32.so) next to the assembly.
+xvfb-run -a dotnet test tests/WELTEREN.Tests.csproj --no-build -nologo -- xUnit.ShadowCopy=false 2>&1 | tee "$log"
 rc=${PIPESTATUS[0]}
 set -e
 # the plain closing line: "tests: N passed, N failed"

@@ -112,13 +112,11 @@ namespace WELTEREN.Tests
             swatch.CleanUp();
         }
 
-        [Fact]
-        public void U6_SmtpEmailArrivesAtTheServer()
+        /// <summary>A one-mail SMTP server on 127.0.0.1: the text of the mail it receives.</summary>
+        internal static Task<string> SmtpServer(TcpListener listener)
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            Task<string> server = Task.Run(() =>
+            return Task.Run(() =>
             {
                 using (TcpClient client = listener.AcceptTcpClient())
                 {
@@ -142,6 +140,14 @@ namespace WELTEREN.Tests
                     return data.ToString();
                 }
             });
+        }
+
+        [Fact]
+        public void U6_SmtpEmailArrivesAtTheServer()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            Task<string> server = SmtpServer(listener);
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
             try
             {
                 var mail = new COMSmtpEmail();

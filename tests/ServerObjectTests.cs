@@ -1,5 +1,8 @@
 using System;
 using System.Data.SqlClient;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading.Tasks;
 using SelvaNix;
 using WELTEREN.WPServer.Common;
 using WELTEREN.WPServer.Standard;
@@ -10,13 +13,24 @@ namespace WELTEREN.Tests
     /// <summary>Server objects run as the host runs them (IServicePeriodic), on the SQL Server stand-in.</summary>
     public class ServerObjectTests
     {
-        static object Sql(string sql)
+        internal static object Sql(string sql, params object[] values)
         {
             using (var c = new SqlConnection(GlobalFunctions.CreateConnectionFromDSN("WPServer", "wpserver", "wpserver")))
             {
                 c.Open();
-                return new SqlCommand(sql, c).ExecuteScalar();
+                var cmd = new SqlCommand(sql, c);
+                for (int i = 0; i < values.Length; i++)
+                    cmd.Parameters.AddWithValue("@p" + i, values[i]);
+                return cmd.ExecuteScalar();
             }
+        }
+
+        /// <summary>Queues an Edi document mail to the address, through the SMTP server host:port.</summary>
+        static int QueueEdi(string to, string server)
+        {
+            int ehid = Convert.ToInt32(Sql("insert into XDoc_Email_Header (Subject, CustName, CustEmail, EmailServer, FromAddress, FromName) values ('Your order', 'Buyer', @p0, @p1, 'store@example.test', 'Store'); select scope_identity()", to, server));
+            Sql("insert into XDoc_Email_Body values (@p0, 'It has shipped'); insert into EmailQueue (EmailQueueTypeId, Id) values (3, @p0)", ehid);
+            return ehid;
         }
 
         static int RunEmailQueues()
@@ -34,18 +48,40 @@ namespace WELTEREN.Tests
         }
 
         [Fact]
-        public void S3_AQueuedMailThatCannotBeReadStaysQueuedAndEndsTheTransferInError()
+        public void S3_AQueuedMailIsSentLoggedAndDeleted()
         {
-            // Cto mails are read from a view that this database lacks.
-            Sql("insert into EmailQueue (EmailQueueTypeId, Id) values (4, 77)");
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            Task<string> server = HostJobsTests.SmtpServer(listener);
             try
             {
-                Assert.Equal((int)ServicePeriodic.StatusTypes.Error, RunEmailQueues());
-                Assert.Equal(1, Convert.ToInt32(Sql("select count(*) from EmailQueue where Id = 77")));
+                int ehid = QueueEdi("buyer@example.test", "127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port);
+                Assert.Equal((int)ServicePeriodic.StatusTypes.Success, RunEmailQueues());
+                Assert.True(server.Wait(10000));
+                Assert.Contains("Subject: Your order", server.Result);
+                Assert.Contains("It has shipped", server.Result);
+                Assert.Equal(false, Sql("select IsError from EmailQueueLog where Text = 'Email sent to buyer@example.test'"));
+                Assert.Equal(0, Convert.ToInt32(Sql("select count(*) from EmailQueue where Id = @p0", ehid)));
+                Assert.Equal(0, Convert.ToInt32(Sql("select count(*) from XDoc_Email_Header where EHID = @p0", ehid)));
             }
             finally
             {
-                Sql("delete from EmailQueue where Id = 77");
+                listener.Stop();
+            }
+        }
+
+        [Fact]
+        public void S3_AQueuedMailThatCannotBeReadStaysQueuedAndEndsTheTransferInError()
+        {
+            // MailAddress refuses the customer's address before anything is sent.
+            int ehid = QueueEdi("no address", "127.0.0.1:25");
+            try
+            {
+                Assert.Equal((int)ServicePeriodic.StatusTypes.Error, RunEmailQueues());
+                Assert.Equal(1, Convert.ToInt32(Sql("select count(*) from EmailQueue where Id = @p0", ehid)));
+            }
+            finally
+            {
+                Sql("delete from EmailQueue where Id = @p0; delete from XDoc_Email_Header where EHID = @p0; delete from XDoc_Email_Body where EHID = @p0", ehid);
             }
         }
     }

@@ -8,7 +8,7 @@ namespace WELTEREN.WPServer.Common
     /// <summary>
     /// Base of every server object that the WPServer host runs (see IServicePeriodic for how the
     /// host hands the routing over). OnActivate does the routing's work; the base body loads the
-    /// routing (Data) and readies the log.
+    /// routing (Data); Initialize readies the log.
     /// </summary>
     [ComVisible(true)]
     [ClassInterface(ClassInterfaceType.None)]
@@ -54,6 +54,7 @@ namespace WELTEREN.WPServer.Common
         {
             _nRoutingId = nRoutingId;
             Connection = string.IsNullOrEmpty(connection) ? new ServerDatabase().CreateConnectionString() : connection;
+            Log.Initialize(Connection);
         }
 
         public void Activate()
@@ -68,7 +69,6 @@ namespace WELTEREN.WPServer.Common
         /// </summary>
         protected virtual void OnActivate(int nRoutingId)
         {
-            Log.Initialize(Connection);
             using (var conn = new SqlConnection(Connection))
             {
                 conn.Open();

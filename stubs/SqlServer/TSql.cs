@@ -11,6 +11,8 @@
 //   CONVERT(type, x[, style])       -> CAST(x AS type), CAST(x AS type) with the type mapped;
 //                                      CONVERT(varbinary, '0x..', 1) decodes the hex text
 //   0x1234                          -> '\x1234'::bytea
+//   UPDATE a SET a.c = v FROM T a [INNER] JOIN U b ON x [WHERE w]
+//                                   -> UPDATE T a SET c = v FROM U b WHERE x AND (w)
 //   EXEC p @a, @x = b               -> SELECT * FROM p(@a, "x" => b)
 //   {call p(?, ?)} (ODBC escape)    -> SELECT * FROM p($1, $2)
 //   BEGIN/COMMIT/ROLLBACK TRAN      -> BEGIN/COMMIT/ROLLBACK
@@ -145,6 +147,7 @@ static class TSql
         if ((t[f].Is("begin") || t[f].Is("commit") || t[f].Is("rollback")) && (IsAt(t, f + 1, "tran") || IsAt(t, f + 1, "transaction")))
             return t[f].S;
         t = Chains(t);
+        if (t[f].Is("update")) t = UpdateFrom(t, f);
         if (t[f].Is("{") && IsAt(t, f + 1, "call"))
         {
             t[Nx(t, f + 1)] = new Tok(K.Word, "select * from");
@@ -235,6 +238,54 @@ static class TSql
         }
         Flush(0);
         return Join(o);
+    }
+
+    /// <summary>The index of the word at depth 0 from i on, or -1.</summary>
+    static int Top(List<Tok> t, int i, string word)
+    {
+        for (int depth = 0; i < t.Count; i++)
+        {
+            if (t[i].Is("(")) depth++;
+            if (t[i].Is(")")) depth--;
+            if (depth == 0 && t[i].Is(word)) return i;
+        }
+        return -1;
+    }
+
+    /// <summary>T-SQL's UPDATE of a table named or aliased in its FROM clause of inner joins, as PostgreSQL's
+    /// UPDATE of that table FROM the other tables, the join conditions joining the WHERE clause.</summary>
+    static List<Tok> UpdateFrom(List<Tok> t, int f)
+    {
+        int target = Nx(t, f + 1), from = Top(t, target, "from"), where = from < 0 ? -1 : Top(t, from, "where");
+        if (from < 0) return t;
+        if (where < 0) where = t.Count;
+        var tables = new List<List<Tok>> { new() };
+        var on = new List<List<Tok>>();
+        bool inOn = false;
+        for (int i = from + 1, depth = 0; i < where; i++)
+        {
+            if (t[i].Is("(")) depth++;
+            if (t[i].Is(")")) depth--;
+            if (depth == 0 && t[i].Is("inner") && IsAt(t, i + 1, "join")) continue;
+            if (depth == 0 && t[i].Is("join")) { tables.Add(new()); inOn = false; continue; }
+            if (depth == 0 && t[i].Is("on")) { on.Add(new()); inOn = true; continue; }
+            (inOn ? on[^1] : tables[^1]).Add(t[i]);
+        }
+        int own = tables.FindIndex(x => x.Any(y => y.Name && y.L == t[target].L));
+        if (own < 0) return t;
+        var o = new List<Tok>(t.GetRange(0, f + 1)) { new(K.Ws, " ") };
+        o.AddRange(tables[own]);
+        for (int i = target + 1; i < from; i++)
+            if (t[i].L == t[target].L && IsAt(t, i + 1, ".") && IsAt(t, Nx(t, Nx(t, i + 1) + 1) + 1, "=")) i = Nx(t, i + 1);
+            else o.Add(t[i]);
+        tables.RemoveAt(own);
+        if (where < t.Count) on.Add(t.GetRange(where, t.Count - where).Skip(1).Prepend(new(K.Punct, "(")).Append(new(K.Punct, ")")).ToList());
+        for (int k = 0; k < tables.Count + on.Count; k++)
+        {
+            o.Add(new Tok(K.Word, k < tables.Count ? (k == 0 ? " from " : ", ") : k == tables.Count ? " where " : " and "));
+            o.AddRange(k < tables.Count ? tables[k] : on[k - tables.Count]);
+        }
+        return o;
     }
 
     static bool PrevIs(List<Tok> t, int i, string s)
