@@ -39,19 +39,14 @@ namespace WELTEREN.WPServerUtil
         #region AssociateWebDatabasesToWPServer by DSN
 
         /// <summary>
-        /// A non-zero return means ODBC.ini has entries under a WPServer section, so that DSN is
-        /// used. Otherwise the WinPrism DSN is used.
+        /// The SqlClient connection string of the WPServer DSN when ODBC.INI has one, else of the
+        /// WinPrism DSN (SqlConnection takes no DSN keyword: the DSN's keys make the string).
         /// </summary>
         static public String GetConnectionString()
             {
-            String strBuf = "";
+            String strConnection = SelvaNix.GlobalFunctions.CreateConnectionFromDSN ( "WPServer", "wpserver", "CHANGE_ME" );
 
-            if ( SQLGetPrivateProfileString ( "WPServer", null, "", strBuf, 100, "ODBC.ini" ) != 0 )
-                {
-                return "DSN=WPServer;UID=wpserver;PWD=CHANGE_ME;Application Name=WPServer Application";
-                }
-
-            return "DSN=WinPrism;UID=wpserver;PWD=CHANGE_ME;App=WPServer Application";
+            return strConnection.Length > 0 ? strConnection : SelvaNix.GlobalFunctions.CreateConnectionFromDSN ( "WinPrism", "wpserver", "CHANGE_ME" );
             }
         
         //*****************************************************************************

@@ -13,7 +13,7 @@ namespace WELTEREN.WPServerUtil
         [DllImport ( "oleaut32.dll", CharSet = CharSet.Auto, SetLastError = true )]
         static extern int LoadTypeLib ( 
                 string filename, 
-                [MarshalAs ( UnmanagedType.IUnknown )] 
+                [In, Out, MarshalAs ( UnmanagedType.IUnknown )] 
                 ref object pTypeLib 
             );
 
