@@ -30,9 +30,6 @@ create table Location (
 create table Store_Information_Table (
     LocationID int primary key, MailState text, MailPostalCode text
 );
-create table POS_Setup (
-    POSID int primary key, LocationID int not null, POSNum int not null, Description text
-);
 create table POS_Register (
     RegisterID int primary key, POSID int not null, RegisterName varchar(30), RegisterDescr varchar(80),
     fActive tinyint not null default 1, TerminalId varchar(30)
