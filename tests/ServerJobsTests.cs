@@ -46,7 +46,7 @@ namespace WELTEREN.Tests
             string dir = TempDir();
             Environment.SetEnvironmentVariable("WPCOMM_DIR", dir);
             // 904 has no open-history row: it is only settled.
-            Sql("insert into POS_Setup values (903, 1), (904, 1), (905, 0); insert into POS_Open_History (POSID) values (903), (905)");
+            Sql("insert into POS_Setup (POSID, AutoClose) values (903, 1), (904, 1), (905, 0); insert into POS_Open_History (POSID) values (903), (905)");
             int id = Run(new PosAutoCloseStore(), "");
             Assert.Equal((int)ServicePeriodic.StatusTypes.Completed, Status(id));
             Assert.IsType<DateTime>(Sql("select CloseDate from POS_Open_History where POSID = 903"));
