@@ -1,9 +1,13 @@
 #!/usr/bin/env bash
-# Runs the examples that play the hosts of 001, 003 and 004 on made-up input, with the local peers
-# some jobs need (SMTP, HTTP, TLS; 127.0.0.1 only, stopped at the end), and prints what each job gives.
-#   bash scripts/example.sh crystal       001 as Crystal's add-in loader calls it: C1, C2
-#   bash scripts/example.sh sqlclr        003 as SQL Server calls it: Q1-Q4
-#   bash scripts/example.sh pos [JOB...]  004 as the POS program calls it: U5-U16 (all, or those named)
+# Runs the examples that play the hosts of 001, 003, 004, 007's rental wrapper and 008 on made-up input, with
+# the local peers some jobs need (SMTP, HTTP, TLS, the rental service, the WPServer host and its database;
+# 127.0.0.1 only, stopped at the end), and prints what each job gives.
+#   bash scripts/example.sh crystal          001 as Crystal's add-in loader calls it: C1, C2
+#   bash scripts/example.sh sqlclr           003 as SQL Server calls it: Q1-Q4
+#   bash scripts/example.sh pos [JOB...]     004 as the POS program calls it: U5-U16 (all, or those named)
+#   bash scripts/example.sh rental [JOB...]  007's TelrolixRentalProgram as a script calls it: T1-T6
+#   bash scripts/example.sh wpserver         008 as the configuration program calls it, and the host: D4, D3, D2, D1, H2
+#                                            (the database of scripts/db-start.sh: DB_STATE, PGPORT, SQLSERVER_PORT, ...)
 # Files (screenshots, logs) go to $EXAMPLE_OUT (default /tmp/welteren-examples).
 set -euo pipefail
 cd "$(dirname "$0")/.."
@@ -14,12 +18,18 @@ rm -rf "$out" && mkdir -p "$out"
 dotnet build WELTEREN.sln -nologo -v q >/dev/null
 
 pids=()
-trap 'for p in "${pids[@]}"; do kill "$p" 2>/dev/null || true; done' EXIT
+db=
+trap 'for p in "${pids[@]}"; do kill "$p" 2>/dev/null || true; done; [ -z "$db" ] || bash scripts/db-stop.sh' EXIT
 crystal() { mono examples/CrystalAddinHost/bin/Debug/CrystalAddinHost.exe "$@"; }
 sqlclr() { mono examples/SqlClrHost/bin/Debug/SqlClrHost.exe "$@"; }
 pos() { timeout 60 mono examples/PosComHost/bin/Debug/PosComHost.exe "$@"; }
+rental() { timeout 60 mono examples/RentalScript/bin/Debug/RentalScript.exe "$@"; }
+config() { timeout 60 mono examples/WPServerConfig/bin/Debug/WPServerConfig.exe "$@"; }
+sql() { psql -qX -h 127.0.0.1 -p "${PGPORT:-55432}" -U postgres -d postgres -c "set search_path = prism" -c "$1"; }
+# the message of the last event log entry of a source
+lastlog() { tail -qn1 "$(grep -l "Source: $1" $(ls -v "$out"/eventlog/Application/*.log) | tail -n1)" | tr -d '\0'; echo; }
 free_port() { python3 -c 'import socket; s=socket.socket(); s.bind(("127.0.0.1", 0)); print(s.getsockname()[1])'; }
-wait_port() { for _ in $(seq 50); do (echo >"/dev/tcp/127.0.0.1/$1") 2>/dev/null && return; sleep 0.2; done; echo "no server on $1"; }
+wait_port() { for _ in $(seq ${2:-50}); do (echo >"/dev/tcp/127.0.0.1/$1") 2>/dev/null && return; sleep 0.2; done; echo "no server on $1"; }
 job() { echo; echo "== $*"; }
 
 case "$1" in
@@ -114,5 +124,76 @@ pos)
     U16) pos U16 "Smith & Sons/Café 10%" ;;
     esac
   done
+  ;;
+rental)
+  shift
+  port=$(free_port)
+  openssl req -x509 -newkey rsa:2048 -nodes -days 1 -subj /CN=127.0.0.1 -addext subjectAltName=IP:127.0.0.1 \
+    -keyout "$out/rental.key" -out "$out/rental.pem" 2>/dev/null
+  dotnet stubs/RentalService/bin/Debug/RentalService.dll "$port" "$out/rental.pem" "$out/rental.key" "$out/rental.json" >"$out/rental.log" 2>&1 & pids+=($!)
+  wait_port "$port"
+  # the service's certificate trusted in a Mono certificate store of this run; no WPServer DSN in the registry of
+  # this run, so the wrapper logs to the event log only
+  export HOME="$out/home" MONO_REGISTRY_PATH="$out/registry" MONO_EVENTLOG_TYPE="local:$out/eventlog"
+  cert-sync --quiet --user "$out/rental.pem" >/dev/null
+  for j in ${@:-T1 T2 T3 T4 T5 T6}; do
+    job "$j"; rental "$j" "https://127.0.0.1:$port/WinPrismRentalService.svc" store store-password
+  done
+  if [ -d "$out/eventlog" ]; then
+    echo; echo "-- what the wrapper logged (event log, source WPServer):"
+    for f in $(ls -v "$out"/eventlog/Application/*.log); do tail -n1 "$f" | tr -d '\0'; echo; done
+  fi
+  ;;
+wpserver)
+  # the host and its database (scripts/start.sh) in the background; the host takes commands on port 8018
+  if (echo >/dev/tcp/127.0.0.1/8018) 2>/dev/null; then echo "port 8018 is taken: stop the WPServer host that runs"; exit 1; fi
+  export HOME="$out/home" MONO_EVENTLOG_TYPE="local:$out/eventlog"
+  mkdir -p "$HOME/Desktop"  # where Mono's file dialog opens
+  db=1
+  bash scripts/start.sh >"$out/host.log" 2>&1 & pids+=($!)
+  wait_port 8018 600
+
+  job "D4 GetInstalledAcctModules: the modules of the licence key (SystemParameters 4222, never seeded)"
+  config D4
+  sql "select count(*) as licence_keys from SystemParameters where ParamType = 4222"
+  echo "-- why, in the event log (source WPServerUtil):"; lastlog WPServerUtil
+
+  job "D3 WriteEventLog.AddEntry to the system log"
+  config D3 "Routings checked by the configuration program" 779
+  sql "select ModuleID, AppText, NativeDbText from SystemLog where ModuleID = 779"
+
+  job "D2 FormGuid: a server object's class GUID from WELTERENWPServerStandard.dll"
+  config D2 >"$out/D2.txt" & p=$!
+  w=$(timeout 30 xdotool search --sync --name "Select GUID" | head -n 1)
+  xdotool key --window "$w" Tab space  # the "..." button
+  timeout 30 xdotool search --sync --name "^Open$" >/dev/null; sleep 1
+  xdotool type "$PWD/007_WELTERENWPServerStandard/bin/Debug/WELTERENWPServerStandard.dll"; xdotool key Return
+  sleep 2; xdotool mousemove --window "$w" 135 126 click 1  # the first row
+  sleep 1; import -window root "$out/D2-list.png"
+  xdotool mousemove --window "$w" 421 331 click 1  # OK
+  wait $p; cat "$out/D2.txt"
+  guid=$(sed -n 's/.*Guid = //p' "$out/D2.txt")
+  echo "screenshot: $out/D2-list.png"
+
+  job "D1 formCmd: the command lines of a new routing of $guid"
+  config D1 "$guid" >"$out/D1.txt" & p=$!
+  w=$(timeout 30 xdotool search --sync --name "Command Line" | head -n 1)
+  sleep 1; xdotool mousemove --window "$w" 150 100 click 1
+  xdotool type Delay=1; xdotool key Return; xdotool type BatchQty=10
+  sleep 0.5; import -window root "$out/D1-cmdline.png"
+  xdotool mousemove --window "$w" 128 23 click 1  # the tab "Cmd File $(F1)"
+  sleep 0.5; xdotool mousemove --window "$w" 150 100 click 1; xdotool type Mode=2
+  sleep 0.5; import -window root "$out/D1-cmdfile.png"
+  xdotool mousemove --window "$w" 188 285 click 1  # OK
+  wait $p; cat "$out/D1.txt"
+  routing=$(sed -n 's/^routing \([0-9]*\),.*/\1/p' "$out/D1.txt")
+  sql "select Type, CommandLine from Web_CommandLine where Routing_Id = $routing"
+  sql "select ParamName, ParamValue from SystemParameters where ParamName = 'Routing $routing'"
+  echo "screenshots: $out/D1-cmdline.png, $out/D1-cmdfile.png"
+
+  job "H2 ServiceCommandClient to the host: routing $routing"
+  config H2 "$routing"
+  sql "select Routing_Id, Status from Web_Transfer where Routing_Id = $routing"
+  echo "-- the host's output:"; cat "$out/host.log"
   ;;
 esac
