@@ -3,7 +3,7 @@
 //
 // A report is a plain in-memory definition, read by Load from a small XML file and written by SaveAs.
 // Its records are the rows that SetDataSource binds or, for a table that nothing was bound to, the
-// rows that the table's location gives through System.Data.SqlClient: "Proc(name;1)" is a stored
+// rows that the table's location gives through System.Data.SqlClient (its server an ODBC DSN or a host): "Proc(name;1)" is a stored
 // procedure called with the report's parameters, anything else is selected from. Records come from
 // the first bound table, ordered by the groups and then the sorts; each shown section with objects
 // prints one line per occurrence (report and page headers once, group headers and footers when the
@@ -325,7 +325,11 @@ namespace CrystalDecisions.CrystalReports.Engine
                                                                && !string.IsNullOrEmpty(t.LogOnInfo.ConnectionInfo.ServerName)))
             {
                 ConnectionInfo ci = table.LogOnInfo.ConnectionInfo;
-                string connection = string.Format("Data Source={0};Initial Catalog={1};", ci.ServerName, ci.DatabaseName)
+                // A report made over ODBC names its DSN as the server; the DSN's keys say where that is.
+                string server = ci.ServerName;
+                using (Microsoft.Win32.RegistryKey dsn = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"Software\ODBC\ODBC.INI\" + server))
+                    server = dsn == null ? server : (string)dsn.GetValue("Server");
+                string connection = string.Format("Data Source={0};Initial Catalog={1};", server, ci.DatabaseName)
                     + (ci.IntegratedSecurity ? "Integrated Security=SSPI;" : string.Format("User ID={0};Password={1};", ci.UserID, ci.Password));
                 Match proc = new Regex(@"^Proc\((.*?)(;\d+)?\)$", System.Text.RegularExpressions.RegexOptions.IgnoreCase).Match(table.Location);
                 using (var conn = new SqlConnection(connection))
