@@ -1,9 +1,11 @@
 #!/usr/bin/env bash
-# Runs the examples that play the hosts of 001, 003 and 004 on made-up input, with the local peers
+# Runs the examples that play the hosts of 001, 003, 004 and 005 on made-up input, with the local peers
 # some jobs need (SMTP, HTTP, TLS; 127.0.0.1 only, stopped at the end), and prints what each job gives.
 #   bash scripts/example.sh crystal       001 as Crystal's add-in loader calls it: C1, C2
 #   bash scripts/example.sh sqlclr        003 as SQL Server calls it: Q1-Q4
 #   bash scripts/example.sh pos [JOB...]  004 as the POS program calls it: U5-U16 (all, or those named)
+#   bash scripts/example.sh reports [JOB...]  005 as the POS and back-office program calls it: R1-R14 but R8,
+#                                         on the database (scripts/db-start.sh, loaded anew) and a printer (CUPS)
 # Files (screenshots, logs) go to $EXAMPLE_OUT (default /tmp/welteren-examples).
 set -euo pipefail
 cd "$(dirname "$0")/.."
@@ -18,6 +20,17 @@ trap 'for p in "${pids[@]}"; do kill "$p" 2>/dev/null || true; done' EXIT
 crystal() { mono examples/CrystalAddinHost/bin/Debug/CrystalAddinHost.exe "$@"; }
 sqlclr() { mono examples/SqlClrHost/bin/Debug/SqlClrHost.exe "$@"; }
 pos() { timeout 60 mono examples/PosComHost/bin/Debug/PosComHost.exe "$@"; }
+reports() { timeout 60 mono examples/ReportCaller/bin/Debug/ReportCaller.exe "$@"; }
+# drive TITLE SHOT STEP...: the user at a dialog, by keys (k:KEYS) and typing (t:TEXT), a screenshot, then Return
+drive() {
+  local w s; w=$(timeout 30 xdotool search --sync --name "$1" | head -n 1); shift; sleep 1
+  for s in "${@:2}"; do
+    case $s in k:*) xdotool key --delay 150 --window "$w" ${s#k:};; t:*) xdotool type --window "$w" "${s#t:}";; esac 2>/dev/null
+    sleep 0.3
+  done
+  import -window root "$out/$1.png"; echo "screenshot: $out/$1.png"
+  xdotool key --window "$w" Return 2>/dev/null
+}
 free_port() { python3 -c 'import socket; s=socket.socket(); s.bind(("127.0.0.1", 0)); print(s.getsockname()[1])'; }
 wait_port() { for _ in $(seq 50); do (echo >"/dev/tcp/127.0.0.1/$1") 2>/dev/null && return; sleep 0.2; done; echo "no server on $1"; }
 job() { echo; echo "== $*"; }
@@ -114,5 +127,50 @@ pos)
     U16) pos U16 "Smith & Sons/Café 10%" ;;
     esac
   done
+  ;;
+reports)
+  shift
+  bash scripts/db-start.sh >/dev/null
+  bash scripts/printer-start.sh >/dev/null
+  # the printer; the file dialogs start on the desktop folder
+  export CUPS_SERVER=${PRINTER_STATE:-/tmp/welteren-cups}/cups.sock XDG_DESKTOP_DIR=$out EXAMPLE_OUT=$out
+  add='k:Down Down Down Tab space'   # in a generator dialog: choose the fourth field of the view, POSID
+  for j in ${@:-R1 R2 R3 R4 R5 R6 R7 R9 R10 R11 R12 R13 R14}; do
+    job "$j"
+    case $j in
+    R1) reports R1 42; reports R1 5 ;;
+    R2) reports R2 POSID desc ;;
+    R4)
+      reports R4 3 & p=$!
+      timeout 30 xdotool search --sync --name '^Registers$' >/dev/null; sleep 1; import -window root "$out/R4.png"
+      wait $p; echo "screenshot: $out/R4.png"
+      ;;
+    R5)
+      reports R5 Till; sleep 2
+      echo "-- the printer Till got: a PostScript page, then the raw slip:"
+      head -n 2 "${PRINTER_STATE:-/tmp/welteren-cups}/out/till.prn"; tail -n 1 "${PRINTER_STATE:-/tmp/welteren-cups}/out/till.prn"
+      ;;
+    R6)
+      reports R6 dialog "$out/default.csv" & p=$!
+      drive "Report Generator Export" R6-dialog "t:$out/registers.pdf" "k:Tab Tab p"; wait $p
+      head -c 300 "$out/registers.pdf"; echo
+      reports R6 pdf "$out/scheduled.pdf"; echo "-- $out/scheduled.pdf:"; grep -a "^(" "$out/scheduled.pdf"
+      reports R6 FormatTab "$out/registers.tab"; echo "-- $out/registers.tab:"; cat "$out/registers.tab"
+      ;;
+    R9)
+      reports R9 Column & p=$!; drive "Report Generator Columns" R9-column "$add" 'k:Shift+Tab Up Up Tab space' 'k:Tab Tab Tab Tab Tab' 't:closed' 'k:Tab Delete' 't:16'; wait $p
+      reports R9 Query & p=$!; drive "Report Generator Query" R9-query "$add" 'k:Tab Tab Tab Tab Tab Down Down' 'k:Tab Tab' 't:1'; wait $p
+      reports R9 Sort & p=$!; drive "Report Generator Sort" R9-sort "$add" 'k:Tab Tab Tab Tab Tab space'; wait $p
+      reports R9 Group & p=$!; drive "Report Generator Group" R9-group "$add" 'k:Tab Tab Tab Tab Tab space'; wait $p
+      ;;
+    R12)
+      reports R12 export & p=$!; drive "Save As" R12-export "t:$out/registers.xml"; wait $p
+      head -n 12 "$out/registers.xml"
+      reports R12 import & p=$!; drive "Open" R12-import "t:$out/registers.xml"; wait $p
+      ;;
+    *) reports "$j" ;;
+    esac
+  done
+  bash scripts/printer-start.sh --stop
   ;;
 esac
