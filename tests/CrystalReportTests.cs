@@ -4,6 +4,9 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
 using crystal::WELTEREN.CrystalReport;
 using Xunit;
 using CrystalGlobals = crystal::SelvaNix.GlobalFunctions;
@@ -17,11 +20,129 @@ namespace WELTEREN.Tests
         const string Template = "<report><area name=\"ReportHeaderArea1\"><section name=\"ReportHeaderSection1\">"
             + "<text name=\"ReportDesc\"/><text name=\"ReportHeader\" left=\"4000\"/></section></area></report>";
 
+        // A one-line report over a stored procedure, and a report over a view with a subreport.
+        const string Status = "<report><table name='Status' location='Proc(dbo.SP_POS_IsRegisterOpen;1)' server='WPServer' database='prism'/>"
+            + "<parameter name='@posid' default='1'/><area name='DetailArea1'><section name='DetailSection1'>"
+            + "<field name='Text' source='{Status.sp_pos_isregisteropen}' width='4000'/></section></area></report>";
+        const string Registers = "<report subject='Registers' comments='Openings'><table name='R' location='VW_POS_OPEN_HIST_MAX_ALL' server='WPServer' database='prism'>"
+            + "<field name='POSID'/><field name='POSHistoryID'/></table><parameter name='Pm-@posid' linked='true'/><area name='DetailArea1'><section name='DetailSection1'><field name='F' source='{R.POSID}'/>"
+            + "</section></area><sort field='{R.POSHistoryID}'/><subreport><table name='S' location='Proc(dbo.P_Sub;1)'/></subreport></report>";
+
+        static readonly string Server = CrystalGlobals.GetRegKeyForDSN("WPServer").GetValue("Server").ToString();
+
+        static SqlConnection Connect()
+        {
+            var c = new SqlConnection(CrystalGlobals.GetConnectionString(Server, "prism", false, "pos", "pos"));
+            c.Open();
+            return c;
+        }
+
         static void Exec(SqlConnection c, string sql, int value)
         {
             var cmd = new SqlCommand(sql, c);
             cmd.Parameters.AddWithValue("@v", value);
             cmd.ExecuteNonQuery();
+        }
+
+        // The rows of a query, each as its values joined by commas.
+        static List<string> Rows(string sql, int value = 0)
+        {
+            var rows = new List<string>();
+            using (SqlConnection c = Connect())
+            {
+                var cmd = new SqlCommand(sql, c);
+                cmd.Parameters.AddWithValue("@v", value);
+                using (SqlDataReader r = cmd.ExecuteReader())
+                    while (r.Read())
+                        rows.Add(string.Join(",", Enumerable.Range(0, r.FieldCount).Select(i => r[i])));
+            }
+            return rows;
+        }
+
+        static COMReportData Prepare(string definition)
+        {
+            string file = WriteTemp(definition);
+            var data = new COMReportData();
+            data.SetQuietMode(true);
+            Assert.True(data.InitReport(file, "Report " + Path.GetFileName(file)));
+            data.SetConnection(Server, "prism", false, "pos", "pos");
+            return data;
+        }
+
+        static COMReportGenerator Generator()
+        {
+            var generator = new COMReportGenerator();
+            generator.SetConnection(Server, "prism", false, "pos", "pos");
+            return generator;
+        }
+
+        static int Definition(string name)
+        {
+            using (SqlConnection c = Connect())
+            {
+                var add = new SqlCommand("P_ReportGenAdd", c) { CommandType = CommandType.StoredProcedure };
+                add.Parameters.AddWithValue("@Name", name);
+                add.Parameters.AddWithValue("@RGTID", 1);
+                add.Parameters.AddWithValue("@fLayout", 0);
+                add.Parameters.AddWithValue("@fShowDetails", 1);
+                add.Parameters.AddWithValue("@fColumnHeader", 1);
+                return Convert.ToInt32(add.ExecuteScalar());
+            }
+        }
+
+        static string[] Csv(object report)
+        {
+            string csv = Path.GetTempFileName();
+            var export = new COMReportExport();
+            if (report is COMReportData)
+                export.SetReportData((COMReportData)report);
+            else
+                export.SetReportData((COMReportGenerator)report);
+            export.Export(eFormat.FormatCSV, csv);
+            return File.ReadAllLines(csv);
+        }
+
+        // The user at a window: waits for the form with that title and acts on it on its own thread.
+        static void User(string title, Action<Form> act)
+        {
+            new Thread(() =>
+            {
+                Form form = null;
+                for (int i = 0; i < 300 && form == null; i++, Thread.Sleep(100))
+                    try { form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == title && f.Visible); }
+                    catch (InvalidOperationException) { }
+                form.Invoke(new Action(() => act(form)));
+            }) { IsBackground = true }.Start();
+        }
+
+        static T Get<T>(Control parent, string name) where T : Control
+        {
+            return (T)parent.Controls.Find(name, true)[0];
+        }
+
+        static void Choose(ListBox list, string field)
+        {
+            list.SelectedItem = list.Items.Cast<object>().First(i => i.ToString() == field);
+        }
+
+        // A field of the view into the chosen list of a generator dialog.
+        static void Add(Form form, string field)
+        {
+            Choose(Get<ListBox>(form, "lbAll"), field);
+            Get<Button>(form, "btnAdd").PerformClick();
+        }
+
+        // The file name into a file dialog, then Save or Open.
+        static void FileDialog(Form form, string file)
+        {
+            foreach (Control c in All(form).Where(c => c is ComboBox && ((ComboBox)c).DropDownStyle == ComboBoxStyle.DropDown))
+                c.Text = file;
+            All(form).OfType<Button>().First(b => b.Text == "Save" || b.Text == "Open").PerformClick();
+        }
+
+        static IEnumerable<Control> All(Control parent)
+        {
+            return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
         }
 
         [Fact]
@@ -66,6 +187,135 @@ namespace WELTEREN.Tests
 
             Assert.Equal(4, expected.Count);
             Assert.Equal(expected, File.ReadAllLines(csv));
+        }
+    
+        [Fact]
+        public void R1_R14_ReportTakesItsDefaultThenTheGivenParametersAndLogsItsErrorsQuietly()
+        {
+            COMReportData status = Prepare(Status);
+            Assert.Equal(1, status.GetParameterCount());
+            Assert.Equal("@posid", status.GetParameterName(0));
+            Assert.Equal(new[] { "\"\"" }, Csv(status));
+            status.SetParameterValue("posid", 97042);
+            Assert.Equal(new[] { "\"Register 97042 is not open.\"" }, Csv(status));
+            status.SetParameterValue(0, 97043);
+            Assert.Equal(new[] { "\"Register 97043 is not open.\"" }, Csv(status));
+
+            int logged = Convert.ToInt32(Rows("select coalesce(max(SystemLogID), 0) from SystemLog")[0]);
+            status.SetParameterValue("store", 1);
+            Assert.Throws<ArgumentOutOfRangeException>(() => status.GetParameterName(2));
+            Assert.Equal(new[] { "65421,Invalid parameter name: store", "65421,Index was out of range. Must be non-negative and less than the size of the collection.\nParameter name: index" },
+                Rows("select ModuleID, AppText from SystemLog where SystemLogID > @v order by SystemLogID", logged));
+        }
+
+        [Fact]
+        public void R2_R7_NewSortReplacesTheReportsAndReportInfoReadsItsFile()
+        {
+            COMReportData registers = Prepare(Registers);
+            registers.RemoveAllSortOrders();
+            registers.SetSortOrder("posid", false);
+            Assert.Equal(Rows("select POSID from VW_POS_OPEN_HIST_MAX_ALL order by POSID desc").Select(r => "\"" + r + "\""), Csv(registers));
+
+            var info = new COMReportInfo();
+            info.InitReport(WriteTemp(Registers));
+            Assert.Equal(new object[] { 0, 1, "vw_pos_open_hist_max_all", "", 1, "dbo.p_sub", "Registers", "Openings" }, new object[] { registers.GetParameterCount(), info.GetTableCount(),
+                info.GetTableName(0), info.GetTableName(1), info.GetSubReportCount(), info.GetSubReportTableName(0, 0), info.GetSummaryInfoSubject(), info.GetSummaryInfoComments() });
+        }
+
+        [Fact]
+        public void R3_R4_ViewerShowsTheReportAndClosingItDeletesTheReportsSelections()
+        {
+            string[] tables = { "DCC_Selection", "Course_Selection", "LocationSelections", "ReportSelection" };
+            using (SqlConnection c = Connect())
+                foreach (string table in tables)
+                {
+                    Exec(c, "insert into " + table + " values (@v)", 97301);
+                    Exec(c, "insert into " + table + " values (@v)", 97302);
+                }
+            COMReportData registers = Prepare(Registers);
+            foreach (CleanupType type in Enum.GetValues(typeof(CleanupType)))
+                registers.SetCleanupId(type, 97301);
+            var viewer = new COMReportViewer();
+            viewer.DisablePrinting(true);
+            viewer.ShowReport(registers);
+
+            Form form = null;
+            for (int i = 0; i < 100 && form == null; i++, Thread.Sleep(100))
+                form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == registers.Title);
+            var closed = new ManualResetEvent(false);
+            viewer.ViewerCleanupProc += () => closed.Set();
+            string[] lines = null;
+            bool print = true;
+            form.Invoke(new Action(() =>
+            {
+                lines = All(form).OfType<TextBox>().Single().Lines;
+                print = All(form).OfType<Button>().Single().Visible;
+                form.Close();
+            }));
+            Assert.True(closed.WaitOne(10000));
+            Assert.False(print);
+            Assert.Equal(Rows("select POSID from VW_POS_OPEN_HIST_MAX_ALL order by POSHistoryID"), lines);
+            Assert.Equal(new[] { "97302", "97302", "97302", "97302" }, tables.SelectMany(t => Rows("select * from " + t).Where(r => r.StartsWith("973"))));
+        }
+
+        [Fact]
+        public void R5_PrintsOnThePrinterAndRawPrintsTheProceduresRows()
+        {
+            string till = Path.Combine(Path.GetDirectoryName(Environment.GetEnvironmentVariable("CUPS_SERVER")), "out", "till.prn");
+            long start = File.Exists(till) ? new FileInfo(till).Length : 0;
+            var export = new COMReportExport();
+            export.SetReportData(Prepare(Registers));
+            export.Print("Till", 1, "");
+            COMReportData status = Prepare(Status);
+            status.SetParameterValue("posid", 97501);
+            export.SetReportData(status);
+            export.SetPrinterRaw(true);
+            export.Print("Till", 1, "");
+
+            string printed = "";
+            for (int i = 0; i < 100 && !printed.Contains("97501"); i++, Thread.Sleep(100))
+                using (var file = new FileStream(till, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                {
+                    file.Seek(start, SeekOrigin.Begin);
+                    printed = new StreamReader(file).ReadToEnd();
+                }
+            Assert.StartsWith("%!PS", printed);
+            Assert.EndsWith("showpage\n%%Trailer\n%%EOF\nRegister 97501 is not open.\n", printed);
+        }
+
+        [Fact]
+        public void R6_ExportsAsTheDialogOrTheSchedulerAsks()
+        {
+            var export = new COMReportExport();
+            COMReportData registers = Prepare(Registers);
+            export.SetReportData(registers);
+            string dir = Path.Combine(Path.GetTempPath(), "r6-" + Guid.NewGuid().ToString("N")), tab = Path.Combine(dir, "registers.txt"), pdf = Path.GetTempFileName();
+            var asked = DialogResult.OK;
+            // quiet mode answers No to making the missing folder, so the first OK keeps the dialog open
+            User("Report Generator Export", form =>
+            {
+                Get<TextBox>(form, "txFileName").Text = tab;
+                var format = Get<ComboBox>(form, "cbFormat");
+                format.SelectedItem = format.Items.Cast<KeyValuePair<Enum, string>>().First(f => f.Key.Equals(eFormat.FormatTab));
+                Get<Button>(form, "btnOk").PerformClick();
+                asked = form.DialogResult;
+                Directory.CreateDirectory(dir);
+                Get<Button>(form, "btnOk").PerformClick();
+            });
+            Assert.True(export.ShowExportDlg("default.csv"));
+            Assert.Equal(DialogResult.None, asked);
+            export.Export();
+            Assert.Equal(Csv(registers).Select(l => l.Trim('"')), File.ReadAllLines(tab));
+            export.SchedulerExportPdf(pdf);
+            export.Export();
+            Assert.StartsWith("%PDF-1.4", File.ReadAllText(pdf));
+        }
+
+        static string WriteTemp(string text)
+        {
+            string file = Path.GetTempFileName();
+            File.WriteAllText(file, text);
+            return file;
         }
     }
 }

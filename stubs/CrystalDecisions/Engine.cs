@@ -122,11 +122,20 @@ namespace CrystalDecisions.CrystalReports.Engine
             if (field == null)
                 throw new ArgumentException("Invalid parameter name: " + name);
             field.Set(value);
+            Refetch();
         }
 
         public void SetParameterValue(int index, object value)
         {
             DataDefinition.ParameterFields[index].Set(value);
+            Refetch();
+        }
+
+        // A new parameter value reads the tables from their locations again.
+        private void Refetch()
+        {
+            foreach (Table table in Database.Tables.Where(t => t.Location != ""))
+                table.Data = null;
         }
 
         public void Export(ExportOptions options)
