@@ -1,6 +1,6 @@
 #!/usr/bin/env bash
 # Builds the solution and runs the tests under Mono (the README's test command).
-# Installs Mono, Xvfb, OpenSSL, gcc and PostgreSQL from Debian's packages when they are missing.
+# Installs Mono, Xvfb, OpenSSL, gcc, PostgreSQL and CUPS from Debian's packages when they are missing.
 set -euo pipefail
 cd "$(dirname "$0")/.."
 
@@ -10,6 +10,7 @@ command -v xvfb-run >/dev/null || need="$need xvfb xauth"
 command -v openssl >/dev/null || need="$need openssl"
 command -v gcc >/dev/null || need="$need gcc"
 [ -x /usr/lib/postgresql/15/bin/initdb ] || need="$need postgresql"
+command -v lpr >/dev/null && [ -x /usr/sbin/cupsd ] || need="$need cups-daemon cups-client cups-bsd"
 if [ -n "$need" ]; then
   apt-get update -qq
   DEBIAN_FRONTEND=noninteractive apt-get install -y -qq $need >/dev/null
@@ -19,6 +20,9 @@ export MONO_IOMAP=all
 dotnet build WELTEREN.sln -nologo -v q
 # PostgreSQL, the SQL Server stand-in and the DSN settings
 bash scripts/db-start.sh
+# a private CUPS with the printer Till (005's printing)
+bash scripts/printer-start.sh
+export CUPS_SERVER=${PRINTER_STATE:-/tmp/welteren-cups}/cups.sock
 log=$(mktemp)
 set +e
 # No shadow copies: Mono looks for the native stand-ins (libWPComm.so, libuser32.so) next to the assembly.

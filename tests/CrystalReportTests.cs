@@ -226,15 +226,16 @@ namespace WELTEREN.Tests
         public void R3_R4_ViewerShowsTheReportAndClosingItDeletesTheReportsSelections()
         {
             string[] tables = { "DCC_Selection", "Course_Selection", "LocationSelections", "ReportSelection" };
+            int run = new Random().Next(100000, 999999);
             using (SqlConnection c = Connect())
                 foreach (string table in tables)
                 {
-                    Exec(c, "insert into " + table + " values (@v)", 97301);
-                    Exec(c, "insert into " + table + " values (@v)", 97302);
+                    Exec(c, "insert into " + table + " values (@v)", run);
+                    Exec(c, "insert into " + table + " values (@v)", run + 1);
                 }
             COMReportData registers = Prepare(Registers);
             foreach (CleanupType type in Enum.GetValues(typeof(CleanupType)))
-                registers.SetCleanupId(type, 97301);
+                registers.SetCleanupId(type, run);
             var viewer = new COMReportViewer();
             viewer.DisablePrinting(true);
             viewer.ShowReport(registers);
@@ -255,7 +256,8 @@ namespace WELTEREN.Tests
             Assert.True(closed.WaitOne(10000));
             Assert.False(print);
             Assert.Equal(Rows("select POSID from VW_POS_OPEN_HIST_MAX_ALL order by POSHistoryID"), lines);
-            Assert.Equal(new[] { "97302", "97302", "97302", "97302" }, tables.SelectMany(t => Rows("select * from " + t).Where(r => r.StartsWith("973"))));
+            Assert.Equal(Enumerable.Repeat((run + 1).ToString(), 4), tables.SelectMany(t => Rows("select * from " + t))
+                .Where(r => r == run.ToString() || r == (run + 1).ToString()));
         }
 
         [Fact]
@@ -309,6 +311,99 @@ namespace WELTEREN.Tests
             export.SchedulerExportPdf(pdf);
             export.Export();
             Assert.StartsWith("%PDF-1.4", File.ReadAllText(pdf));
+        }
+
+        // A definition's columns, query, sort and groups, a row each.
+        static List<string> Describe(int rghid)
+        {
+            return Rows("select Field, Length, HeaderText from ReportGenColumn where RGHID = @v order by FieldOrder", rghid)
+                .Concat(Rows("select Field, Operator, Value, fValue, fAnd from ReportGenQuery where RGHID = @v order by FieldOrder", rghid))
+                .Concat(Rows("select Field, fAsc from ReportGenSort where RGHID = @v order by FieldOrder", rghid))
+                .Concat(Rows("select g.Field, s.Operation from ReportGenGroup g left join ReportGenGroupSummary s on s.RGGID = g.RGGID where RGHID = @v order by FieldOrder", rghid)).ToList();
+        }
+
+        [Fact]
+        public void R9_R13_DialogsEditTheDefinitionAndItsUserListFollowsTheQuery()
+        {
+            Assert.Throws<ApplicationException>(() => new COMReportGenerator().EditData(1, EditTypes.Sort));
+            int rghid = Definition("R9");
+            using (SqlConnection c = Connect())
+            {
+                Exec(c, "insert into POS_Open_History (POSID) values (@v)", 97401);
+                Exec(c, "insert into POS_Open_History (POSID) values (@v)", 97402);
+            }
+            COMReportGenerator generator = Generator();
+            int list = generator.AddUserListQuery(rghid);
+            User("Report Generator Columns", form =>
+            {
+                Add(form, "POSID");
+                Get<TextBox>(form, "txHeader").Text = "Register";
+                Get<NumericUpDown>(form, "numLength").Value = 12;
+                Add(form, "POSHistoryID");
+                Get<Button>(form, "btnOK").PerformClick();
+            });
+            Assert.True(generator.EditData(rghid, EditTypes.Column));
+            User("Report Generator Query", form =>
+            {
+                Add(form, "POSID");
+                Get<ComboBox>(form, "cbOperator").SelectedIndex = 2;
+                Get<TextBox>(form, "txValue").Text = "97400";
+                Get<Button>(form, "btnOK").PerformClick();
+            });
+            Assert.True(generator.EditData(rghid, EditTypes.Query));
+            User("Report Generator Sort", form =>
+            {
+                Add(form, "POSID");
+                Get<CheckBox>(form, "cbAscending").Checked = false;
+                Get<Button>(form, "btnOK").PerformClick();
+            });
+            Assert.True(generator.EditData(rghid, EditTypes.Sort));
+            User("Report Generator Group", form =>
+            {
+                Add(form, "POSID");
+                Get<CheckBox>(form, "cbSummary").Checked = true;
+                Get<Button>(form, "btnOK").PerformClick();
+            });
+            Assert.True(generator.EditData(rghid, EditTypes.Group));
+
+            Assert.Equal(new[] { "POSID,12,Register", "POSHistoryID,0,", "POSID,2,97400,0,1", "POSID,0", "POSID,6" }, Describe(rghid));
+            Assert.Equal(new[] { "select POSID, POSHistoryID from VW_POS_OPEN_HIST_MAX_ALL with(NOLOCK) where [POSID] > '97400' " },
+                Rows("select Query from ReportGenUserList where EQListId = @v", list));
+            generator.InitReport(WriteTemp(Template), "R9");
+            Assert.True(generator.CreateReport(rghid));
+            var expected = new[] { "\"R9\",\"\"", "\"Register\",\"POSHistoryID\"" }.Concat(Rows("select POSID, POSHistoryID from VW_POS_OPEN_HIST_MAX_ALL where POSID > 97400 order by POSID desc")
+                .Select(r => "\"" + r.Replace(",", "\",\"") + "\"")).Concat(new[] { "\"2\"" });
+            Assert.Equal(expected, Csv(generator));
+        }
+
+        [Fact]
+        public void R10_R11_R12_TextsCopyAndDefinitionsThroughXml()
+        {
+            COMReportGenerator generator = Generator();
+            Assert.Equal(new[] { "StandardDeviation", "GreaterThan", "Predefined", "Yesterday", "", "" }, new[] { generator.GetGroupOperationText(3),
+                generator.GetQueryOperatorText(2), generator.GetQueryTypeText(2), generator.GetQueryPredefineText(1), generator.GetGroupOperationText(7), generator.GetQueryTypeText(-1) });
+
+            int from = Definition("R11"), to = Definition("R11 copy");
+            using (SqlConnection c = Connect())
+            {
+                Exec(c, "insert into ReportGenColumn (RGHID, FieldOrder, Field, Length, HeaderText) values (@v, 0, 'POSID', 5, 'Register')", from);
+                Exec(c, "insert into ReportGenQuery (RGHID, FieldOrder, Field, fLeftParen, fRightParen, fValue, Operator, Value, fAnd) values (@v, 0, 'POSID', 0, 0, 0, 1, '7', 1)", from);
+                Exec(c, "insert into ReportGenSort (RGHID, FieldOrder, Field, fAsc) values (@v, 0, 'POSHistoryID', 1)", from);
+                Exec(c, "insert into ReportGenGroup (RGHID, FieldOrder, Field) values (@v, 0, 'CloseDate')", from);
+            }
+            Assert.True(generator.CopyDetails(to, from));
+            List<string> definition = Describe(from);
+            Assert.Equal(new[] { "POSID,5,Register", "POSID,1,7,0,1", "POSHistoryID,1", "CloseDate," }, definition);
+            Assert.Equal(definition, Describe(to));
+
+            Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", Path.GetTempPath());
+            string xml = Path.Combine(Path.GetTempPath(), "r12-" + Guid.NewGuid().ToString("N") + ".xml");
+            User("Save As", form => FileDialog(form, xml));
+            Assert.True(generator.Export(new[] { from }));
+            User("Open", form => FileDialog(form, xml));
+            int imported = generator.Import();
+            Assert.Equal(new[] { "R11" }, Rows("select Name from ReportGenHeader where RGHID = @v", imported));
+            Assert.Equal(definition, Describe(imported));
         }
 
         static string WriteTemp(string text)
