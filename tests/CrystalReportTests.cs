@@ -120,15 +120,11 @@ namespace WELTEREN.Tests
             return (T)parent.Controls.Find(name, true)[0];
         }
 
-        static void Choose(ListBox list, string field)
-        {
-            list.SelectedItem = list.Items.Cast<object>().First(i => i.ToString() == field);
-        }
-
         // A field of the view into the chosen list of a generator dialog.
         static void Add(Form form, string field)
         {
-            Choose(Get<ListBox>(form, "lbAll"), field);
+            ListBox all = Get<ListBox>(form, "lbAll");
+            all.SelectedItem = all.Items.Cast<object>().First(i => i.ToString() == field);
             Get<Button>(form, "btnAdd").PerformClick();
         }
 
