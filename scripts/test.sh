@@ -9,7 +9,7 @@ command -v mono >/dev/null || need="$need mono-complete"
 command -v xvfb-run >/dev/null || need="$need xvfb xauth"
 command -v openssl >/dev/null || need="$need openssl"
 command -v gcc >/dev/null || need="$need gcc"
-[ -x /usr/lib/postgresql/15/bin/initdb ] || need="$need postgresql"
+ls /usr/lib/postgresql/*/bin/initdb >/dev/null 2>&1 || need="$need postgresql"
 command -v lpr >/dev/null && [ -x /usr/sbin/cupsd ] || need="$need cups-daemon cups-client cups-bsd"
 if [ -n "$need" ]; then
   apt-get update -qq
