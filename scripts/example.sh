@@ -27,7 +27,8 @@ sqlclr() { mono examples/SqlClrHost/bin/Debug/SqlClrHost.exe "$@"; }
 pos() { timeout 60 mono examples/PosComHost/bin/Debug/PosComHost.exe "$@"; }
 rental() { timeout 60 mono examples/RentalScript/bin/Debug/RentalScript.exe "$@"; }
 config() { timeout 60 mono examples/WPServerConfig/bin/Debug/WPServerConfig.exe "$@"; }
-sql() { psql -qX -h 127.0.0.1 -p "${PGPORT:-55432}" -U postgres -d postgres -c "set search_path = prism" -c "$1"; }
+# sql QUERY [routing]: the query on the prism schema, the routing id given to it as the psql variable :routing
+sql() { printf '%s\n' "set search_path = prism;" "$1" | psql -qX -h 127.0.0.1 -p "${PGPORT:-55432}" -U postgres -d postgres -v routing="${2:-0}"; }
 # the message of the last event log entry of a source
 lastlog() { tail -qn1 "$(grep -l "Source: $1" $(ls -v "$out"/eventlog/Application/*.log) | tail -n1)" | tr -d '\0'; echo; }
 reports() { timeout 60 mono examples/ReportCaller/bin/Debug/ReportCaller.exe "$@"; }
@@ -168,12 +169,12 @@ wpserver)
 
   job "D4 GetInstalledAcctModules: the modules of the licence key (SystemParameters 4222, never seeded)"
   config D4
-  sql "select count(*) as licence_keys from SystemParameters where ParamType = 4222"
+  sql "select count(*) as licence_keys from SystemParameters where ParamType = 4222;"
   echo "-- why, in the event log (source WPServerUtil):"; lastlog WPServerUtil
 
   job "D3 WriteEventLog.AddEntry to the system log"
   config D3 "Routings checked by the configuration program" 779
-  sql "select ModuleID, AppText, NativeDbText from SystemLog where ModuleID = 779"
+  sql "select ModuleID, AppText, NativeDbText from SystemLog where ModuleID = 779;"
 
   job "D2 FormGuid: a server object's class GUID from WELTERENWPServerStandard.dll"
   config D2 >"$out/D2.txt" & p=$!
@@ -200,13 +201,13 @@ wpserver)
   xdotool mousemove --window "$w" 188 285 click 1  # OK
   wait $p; cat "$out/D1.txt"
   routing=$(sed -n 's/^routing \([0-9]*\),.*/\1/p' "$out/D1.txt")
-  sql "select Type, CommandLine from Web_CommandLine where Routing_Id = $routing"
-  sql "select ParamName, ParamValue from SystemParameters where ParamName = 'Routing $routing'"
+  sql "select Type, CommandLine from Web_CommandLine where Routing_Id = :routing;" "$routing"
+  sql "select ParamName, ParamValue from SystemParameters where ParamName = 'Routing ' || :'routing';" "$routing"
   echo "screenshots: $out/D1-cmdline.png, $out/D1-cmdfile.png"
 
   job "H2 ServiceCommandClient to the host: routing $routing"
   config H2 "$routing"
-  sql "select Routing_Id, Status from Web_Transfer where Routing_Id = $routing"
+  sql "select Routing_Id, Status from Web_Transfer where Routing_Id = :routing;" "$routing"
   echo "-- the host's output:"; cat "$out/host.log"
   ;;
 reports)

@@ -217,24 +217,28 @@ namespace WELTEREN.Tests
             Assert.Equal(2, returns.GetReturnItem(0).ReturnCount);
         }
 
-        static object Sql(string sql)
+        /// <summary>Runs the SQL with its values as @p0, @p1, ...</summary>
+        static object Sql(string sql, params object[] values)
         {
             using (var c = new SqlConnection(GlobalFunctions.CreateConnectionFromDSN("WPServer", "wpserver", "wpserver")))
             {
                 c.Open();
-                return new SqlCommand(sql, c).ExecuteScalar();
+                var cmd = new SqlCommand(sql, c);
+                for (int i = 0; i < values.Length; i++)
+                    cmd.Parameters.AddWithValue("@p" + i, values[i]);
+                return cmd.ExecuteScalar();
             }
         }
 
         int RunExport(string password)
         {
             int routing = Convert.ToInt32(Sql("insert into Web_Routing (ProgId, Transfer_Type_Id, Routing_Type, WeekDays) values ('WELTEREN.Wpserver.WebPrismExport', 1, 1, 0); select scope_identity()"));
-            Sql(string.Format("insert into Web_CommandLine (Type, Routing_Id, CommandLine) values (0, {0}, 'Endpoint=https://127.0.0.1:{1}/DIService/\r\nTimeout=1\r\nSiteId=12\r\nPassword={2}')",
-                routing, _services.DiPort, password));
+            Sql("insert into Web_CommandLine (Type, Routing_Id, CommandLine) values (0, @p0, @p1)", routing,
+                string.Format("Endpoint=https://127.0.0.1:{0}/DIService/\r\nTimeout=1\r\nSiteId=12\r\nPassword={1}", _services.DiPort, password));
             IServicePeriodic export = new WebPrismExport();
             export.Initialize(routing, null);
             export.Activate();
-            return Convert.ToInt32(Sql("select Status from Web_Transfer where WebTransferId = (select max(WebTransferId) from Web_Transfer where Routing_Id = " + routing + ")"));
+            return Convert.ToInt32(Sql("select Status from Web_Transfer where WebTransferId = (select max(WebTransferId) from Web_Transfer where Routing_Id = @p0)", routing));
         }
 
         [Fact]
@@ -243,9 +247,9 @@ namespace WELTEREN.Tests
             string media = Path.Combine(_services.Dir, "cover.jpg"), stage = Path.Combine(_services.Dir, "stage");
             Directory.CreateDirectory(stage);
             File.WriteAllText(media, "jpeg");
-            Sql("insert into SystemParameters (ParamType, ParamValue) values (5031, '" + stage + "')");
-            int id = Convert.ToInt32(Sql("insert into Media (FilePath) values ('" + media + "'); select scope_identity()"));
-            Sql("insert into CatalogMediaQueue (MediaId) values (" + id + ")");
+            Sql("insert into SystemParameters (ParamType, ParamValue) values (5031, @p0)", stage);
+            int id = Convert.ToInt32(Sql("insert into Media (FilePath) values (@p0); select scope_identity()", media));
+            Sql("insert into CatalogMediaQueue (MediaId) values (@p0)", id);
             try
             {
                 Assert.Equal((int)ServicePeriodic.StatusTypes.Success, RunExport("secret"));
