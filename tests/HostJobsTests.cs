@@ -188,6 +188,14 @@ namespace WELTEREN.Tests
         }
 
         [Fact]
+        public void U11_MacAddressIsOneOfThisMachinesInterfacesInWmiForm()
+        {
+            string mac = new GetInfo().GetMacAddress();
+            Assert.Matches("^([0-9A-F]{2}:){5}[0-9A-F]{2}$", mac);
+            Assert.Contains(mac.ToLower(), Directory.GetDirectories("/sys/class/net").Select(d => File.ReadAllText(Path.Combine(d, "address")).Trim()));
+        }
+
+        [Fact]
         public void U12_CodeSiteLogsToTheFileTheRegistryNames()
         {
             const string keyPath = @"Software\Valvitec Book Company\WPPOSReg\Config\CodeSite";
