@@ -4,7 +4,8 @@
 # printer; 127.0.0.1 only, stopped at the end), and prints what each job gives.
 #   bash scripts/example.sh crystal          001 as Crystal's add-in loader calls it: C1, C2
 #   bash scripts/example.sh sqlclr           003 as SQL Server calls it: Q1-Q4
-#   bash scripts/example.sh pos [JOB...]     004 as the POS program calls it: U5-U16 (all, or those named)
+#   bash scripts/example.sh pos [JOB...]     004 as the POS program calls it: U1, U2, U5-U16 (all, or those named);
+#                                            U1, U2 and U10 on the database (scripts/db-start.sh, loaded anew)
 #   bash scripts/example.sh reports [JOB...] 005 as the POS and back-office program calls it: R1-R14 but R8,
 #                                            on the database (scripts/db-start.sh, loaded anew) and a printer (CUPS)
 #   bash scripts/example.sh rental [JOB...]  007's TelrolixRentalProgram as a script calls it: T1-T6
@@ -74,9 +75,36 @@ sqlclr)
   ;;
 pos)
   shift
-  for j in ${@:-U5 U6 U7 U8 U9 U11 U12 U13 U14 U15 U16}; do
+  todo=${*:-U1 U2 U5 U6 U7 U8 U9 U10 U11 U12 U13 U14 U15 U16}
+  if [[ " $todo " =~ \ U(1|2|10)\  ]]; then db=1; bash scripts/db-start.sh >/dev/null; fi
+  for j in $todo; do
     job "$j"
     case $j in
+    U1)
+      pos U1 7 & p=$!
+      timeout 30 xdotool search --sync --onlyvisible --name '^OK$' >/dev/null; sleep 1
+      import -window root "$out/U1-not-open.png"; xdotool key Return
+      wait $p
+      echo "screenshot: $out/U1-not-open.png (the message box of the second CloseStore)"
+      ;;
+    U2)
+      # a made-up catalogue: catalogue 1, its product families 11 and 12, their items 111, 112 and 121 (each id is
+      # its media set's too), and the base file names of each media set
+      sql "insert into Catalog values (1, 1);
+        insert into CatalogProductFamily values (11, 1, 11), (12, 1, 12);
+        insert into CatalogItem values (111, 11, 111), (112, 11, 112), (121, 12, 121);
+        insert into MediaBaseFileName values (1, 'spring-list', false, 1), (11, 'fiction', false, 1), (11, 'novels', false, 2),
+          (12, 'poetry', true, 1), (12, 'verse', false, 2), (111, '9780000000011', false, 1),
+          (112, '9780000000028', false, 1), (112, 'sku-112', false, 2), (121, '9780000000035', false, 1);"
+      # the media base folder: files named <base file name><suffix of a display type>.<extension>
+      mkdir -p "$out/media/covers"
+      touch "$out"/media/{spring-list.jpg,fiction.jpg,fiction_thumb.jpg,novels.jpg,poetry.png,verse_zoom.png,sku-112.jpg,notes.txt} \
+        "$out"/media/covers/{9780000000011.jpg,9780000000011_thumb.jpg,9780000000028_zoom.jpg}
+      echo "-- the whole catalogue, base folder $out/media:"; pos U2 "$out/media" 1 0 0
+      sql "delete from Media;"
+      echo "-- item 112 of product family 11:"; pos U2 "$out/media" 1 11 112
+      echo "-- a base folder that does not exist:"; pos U2 "$out/missing" 1 0 0
+      ;;
     U5)
       convert -size 800x600 gradient:gold-navy "$out/swatch.png"
       pos U5 "$out/swatch.png" 50 25 & p=$!
@@ -103,6 +131,10 @@ pos)
       ;;
     U8) pos U8 1000 234 ;;
     U9) pos U9 password1 ;;
+    U10)
+      pos U10 WL9PO-SB9K1-M9DEV-NOKEY-RFTV7
+      sql "select count(*) as licence_keys_and_hardware_strings from SystemParameters where ParamType in (4221, 4222);"
+      ;;
     U11) pos U11 ;;
     U12)
       mkdir -p "$out/codesite"

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
+using System.IO;
 using SelvaNix;
 using WELTEREN.Utility;
 using Xunit;
@@ -36,6 +37,35 @@ namespace WELTEREN.Tests
             closer.ErrorMessage += errors.Add;
             Assert.False(closer.Close("WPServer", "pos", "pos", 901, hist));
             Assert.Equal(new[] { "Register 901 is not open." }, errors);
+        }
+
+        [Fact]
+        public void U2_LinkMediaAddsTheFilesOfEachBaseFileNameInOrderOnce()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            foreach (string file in new[] { "list.jpg", "fiction.jpg", "novels.jpg", "poetry.png", "verse_thumb.png", "978.jpg", "notes.txt" })
+                File.WriteAllText(Path.Combine(dir, file), "");
+            int id = Convert.ToInt32(Scalar("select coalesce(max(CatalogId), @v) + 10 from Catalog", 900));
+            Scalar("insert into Catalog values (@v, @v); insert into CatalogProductFamily values (@v + 1, @v, @v + 1), (@v + 2, @v, @v + 2); "
+                + "insert into CatalogItem values (@v + 3, @v + 1, @v + 3); insert into MediaBaseFileName values (@v, 'list', false, 1), "
+                + "(@v + 1, 'fiction', false, 1), (@v + 1, 'novels', false, 2), (@v + 2, 'poetry', true, 1), (@v + 2, 'verse', false, 2), (@v + 3, '978', false, 1)", id);
+            Scalar("delete from SystemParameters where ParamType = 5030; insert into SystemParameters (ParamType, ParamValue) values (5030, @v)", dir);
+
+            var linker = new COMCatalogMediaLinker();
+            linker.SetConnection("WPServer", "pos", "pos");
+            linker.LinkMedia(id, 0, 0);
+            var linked = new List<string>();
+            using (var c = new SqlConnection(Conn))
+            {
+                c.Open();
+                var cmd = new SqlCommand("select MediaSetId, FilePath from Media where MediaSetId >= @v order by MediaId", c);
+                cmd.Parameters.AddWithValue("@v", id);
+                using (SqlDataReader r = cmd.ExecuteReader())
+                    while (r.Read())
+                        linked.Add((r.GetInt32(0) - id) + " " + r.GetString(1).Replace(dir, "~"));
+            }
+            Assert.Equal(new[] { "0 ~/list.jpg", "1 ~/fiction.jpg", "2 ~/poetry.png", "2 ~/verse_thumb.png", "3 ~/978.jpg" }, linked);
         }
 
         [Fact]

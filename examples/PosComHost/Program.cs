@@ -1,10 +1,12 @@
 using System;
+using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Text;
 using Microsoft.Win32;
+using SelvaNix;
 using WELTEREN.Utility;
 
 namespace PosComHost
@@ -29,10 +31,55 @@ namespace PosComHost
             finally { Marshal.ZeroFreeBSTR(bstr); }
         }
 
+        // SQL on the database of the WPServer DSN; prints the rows if asked, returns the first value
+        static object Sql(bool print, string sql, params object[] values)
+        {
+            using (var conn = new SqlConnection(GlobalFunctions.CreateConnectionFromDSN("WPServer", "pos", "pos")))
+            {
+                conn.Open();
+                var cmd = new SqlCommand(sql, conn);
+                for (int i = 0; i < values.Length; i++)
+                    cmd.Parameters.AddWithValue("@p" + i, values[i]);
+                using (SqlDataReader r = cmd.ExecuteReader())
+                {
+                    object first = null;
+                    while (r.Read())
+                    {
+                        first = first ?? r[0];
+                        if (print)
+                            Console.WriteLine("  " + string.Join(", ", Enumerable.Range(0, r.FieldCount).Select(i => r[i])));
+                    }
+                    return first;
+                }
+            }
+        }
+
         static void Main(string[] args)
         {
             switch (args[0])
             {
+                case "U1": // posId: the POS program opens the register, then closes the store twice
+                    object hist = Sql(false, "insert into POS_Open_History (POSID, OpenDate) values (@p0, getdate()); select scope_identity()", int.Parse(args[1]));
+                    Console.WriteLine("register {0} opened: POSHistoryID {1}", args[1], hist);
+                    var close = (ICloseStore)CreateObject("WELTEREN.Utility.CloseStore");
+                    Console.WriteLine("CloseStore = " + close.CloseStore("WPServer", "pos", "pos", int.Parse(args[1]), Convert.ToInt32(hist)));
+                    Sql(true, "select POSHistoryID, POSID, OpenDate, CloseDate from POS_Open_History where POSHistoryID = @p0", hist);
+                    // the refusal comes in a message box
+                    Console.WriteLine("CloseStore again = " + close.CloseStore("WPServer", "pos", "pos", int.Parse(args[1]), Convert.ToInt32(hist)));
+                    break;
+
+                case "U2": // baseFolder catalogId productFamilyId itemId
+                    // the media base folder of the store's settings (SystemParameters 5030)
+                    Sql(false, "delete from SystemParameters where ParamType = 5030; insert into SystemParameters (ParamType, ParamValue) values (5030, @p0)", args[1]);
+                    object media = Sql(false, "select coalesce(max(MediaId), 0) from Media"), logged = Sql(false, "select coalesce(max(SystemLogID), 0) from SystemLog");
+                    var linker = (ICatalogMediaLinker)CreateObject("WELTEREN.Utility.CatalogMediaLinker");
+                    linker.SetConnection("WPServer", "pos", "pos");
+                    linker.LinkMedia(int.Parse(args[2]), int.Parse(args[3]), int.Parse(args[4]));
+                    Console.WriteLine("LinkMedia done; the media it linked (MediaSetId, FilePath) and the system log rows (ModuleID, AppText):");
+                    Sql(true, "select MediaSetId, FilePath from Media where MediaId > @p0 order by MediaId", media);
+                    Sql(true, "select ModuleID, AppText from SystemLog where SystemLogID > @p0", logged);
+                    break;
+
                 case "U5": // image x y
                     var swatch = (ISwatchSelection)CreateObject("WELTEREN.Utility.SwatchSelection");
                     swatch.SwatchDialog(args[1], int.Parse(args[2]), int.Parse(args[3]));
@@ -82,6 +129,21 @@ namespace PosComHost
                     hash.UseStaticSalt(true);
                     Console.WriteLine("ComputeHash (static salt) = {0}, again = {1}", hash.ComputeHash(args[1]), hash.ComputeHash(args[1]));
                     Console.WriteLine("HubComputeHashSHA256 = " + hash.HubComputeHashSHA256(args[1]));
+                    break;
+
+                case "U10": // key text
+                    var licence = (ILicence)CreateObject("WELTEREN.Utility.COMObjLicenceKey");
+                    Console.WriteLine("ValidateKey = " + licence.ValidateKey(args[1]));
+                    try { licence.ReadInKey(args[1]); Console.WriteLine("ReadInKey done"); }
+                    catch (Exception e) { Console.WriteLine("ReadInKey: {0}: {1}", e.GetType().Name, e.Message); }
+                    // the key the database keeps (SystemParameters 4222), on a new object
+                    licence = (ILicence)CreateObject("WELTEREN.Utility.COMObjLicenceKey");
+                    ((COMObjLicenceKey)licence).LoadKeyFromDB(new SqlConnection(GlobalFunctions.CreateConnectionFromDSN("WPServer", "pos", "pos")));
+                    Console.WriteLine("LoadKeyFromDB done\nGetProductsAsInt = " + licence.GetProductsAsInt());
+                    foreach (PurchasedProductsMask product in Enum.GetValues(typeof(PurchasedProductsMask)))
+                        Console.WriteLine("IsMaskFlagSet({0}) = {1}", product, licence.IsMaskFlagSet((int)product));
+                    Console.WriteLine("GetDateCreated = {0}, GetIsKeyDateValid = {1}, GetNumberOfUsersAllowed = {2}",
+                        licence.GetDateCreated(), licence.GetIsKeyDateValid(), licence.GetNumberOfUsersAllowed());
                     break;
 
                 case "U11":
