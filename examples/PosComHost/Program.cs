@@ -59,13 +59,14 @@ namespace PosComHost
             switch (args[0])
             {
                 case "U1": // posId: the POS program opens the register, then closes the store twice
-                    object hist = Sql(false, "insert into POS_Open_History (POSID, OpenDate) values (@p0, getdate()); select scope_identity()", int.Parse(args[1]));
-                    Console.WriteLine("register {0} opened: POSHistoryID {1}", args[1], hist);
+                    int posId = int.Parse(args[1]);
+                    int hist = Convert.ToInt32(Sql(false, "insert into POS_Open_History (POSID, OpenDate) values (@p0, getdate()); select scope_identity()", posId));
+                    Console.WriteLine("register {0} opened: POSHistoryID {1}", posId, hist);
                     var close = (ICloseStore)CreateObject("WELTEREN.Utility.CloseStore");
-                    Console.WriteLine("CloseStore = " + close.CloseStore("WPServer", "pos", "pos", int.Parse(args[1]), Convert.ToInt32(hist)));
+                    Console.WriteLine("CloseStore = " + close.CloseStore("WPServer", "pos", "pos", posId, hist));
                     Sql(true, "select POSHistoryID, POSID, OpenDate, CloseDate from POS_Open_History where POSHistoryID = @p0", hist);
                     // the refusal comes in a message box
-                    Console.WriteLine("CloseStore again = " + close.CloseStore("WPServer", "pos", "pos", int.Parse(args[1]), Convert.ToInt32(hist)));
+                    Console.WriteLine("CloseStore again = " + close.CloseStore("WPServer", "pos", "pos", posId, hist));
                     break;
 
                 case "U2": // baseFolder catalogId productFamilyId itemId
@@ -148,9 +149,7 @@ namespace PosComHost
 
                 case "U11":
                     var info = (IGetInfo)CreateObject("WELTERENUtility.GetInfo");
-                    Console.WriteLine("GetMachineName = {0}\nGetMachineUserName = {1}", info.GetMachineName(), info.GetMachineUserName());
-                    try { Console.WriteLine("GetMacAddress = " + info.GetMacAddress()); }
-                    catch (Exception e) { Console.WriteLine("GetMacAddress: {0}: {1}", e.GetType().Name, e.Message); }
+                    Console.WriteLine("GetMachineName = {0}\nGetMachineUserName = {1}\nGetMacAddress = {2}", info.GetMachineName(), info.GetMachineUserName(), info.GetMacAddress());
                     break;
 
                 case "U12": // logDir message
