@@ -22,13 +22,14 @@ begin
 end $$;
 create trigger POS_Update_tmDate before update on POS_Update for each row execute function POS_Update_tmDate();
 
--- The store, its POSs (POSNum: the POS's bit in Pos_Flag), their registers and who may use them.
+-- The store (its e-mail address and SMTP server: the e-mail queues, db/wpserver.sql), its POSs (POSNum: the POS's bit
+-- in Pos_Flag), their registers and who may use them.
 create table Location (
     LocationID numeric(10,0) primary key, Description text, ShortDescription text, Abbreviation text,
     StoreNumber int not null
 );
 create table Store_Information_Table (
-    LocationID int primary key, MailState text, MailPostalCode text
+    LocationID int primary key, MailState text, MailPostalCode text, EMailAddress text, EmailServer text
 );
 create table POS_Register (
     RegisterID int primary key, POSID int not null, RegisterName varchar(30), RegisterDescr varchar(80),
@@ -334,7 +335,7 @@ create table Rental_Xref (
     RentalXrefId int primary key, SKU int not null, Xref text, Comment text
 );
 create table Rental_History (
-    RentalHistoryId int primary key, Xref text, RentalPId int not null, CustomerId int, AgencyId int,
+    RentalHId int primary key, LocationID int, Xref text, RentalPId int not null, CustomerId int, AgencyId int,
     TenderCodeLocId int, RentedDate timestamp not null, DueDate timestamp not null,
     RefundExpDate timestamp not null, ReturnDate timestamp, ReturnStatus int, Price numeric(19,4) not null,
     NonReturnCost numeric(19,4) not null, NonReturnFee numeric(19,4) not null, Comment text

@@ -112,33 +112,34 @@ namespace WELTEREN.Tests
             swatch.CleanUp();
         }
 
-        /// <summary>A one-mail SMTP server on 127.0.0.1: the text of the mail it receives.</summary>
-        internal static Task<string> SmtpServer(TcpListener listener)
+        /// <summary>An SMTP server on 127.0.0.1 for that many mails: the text of the mails it receives.</summary>
+        internal static Task<string> SmtpServer(TcpListener listener, int mails = 1)
         {
             listener.Start();
             return Task.Run(() =>
             {
-                using (TcpClient client = listener.AcceptTcpClient())
-                {
-                    client.ReceiveTimeout = 10000;
-                    var r = new StreamReader(client.GetStream());
-                    var w = new StreamWriter(client.GetStream()) { AutoFlush = true, NewLine = "\r\n" };
-                    var data = new StringBuilder();
-                    bool inData = false;
-                    w.WriteLine("220 test");
-                    for (string line; (line = r.ReadLine()) != null && !line.StartsWith("QUIT");)
+                var data = new StringBuilder();
+                for (int i = 0; i < mails; i++)
+                    using (TcpClient client = listener.AcceptTcpClient())
                     {
-                        if (inData && line != ".")
-                            data.AppendLine(line);
-                        else
+                        client.ReceiveTimeout = 10000;
+                        var r = new StreamReader(client.GetStream());
+                        var w = new StreamWriter(client.GetStream()) { AutoFlush = true, NewLine = "\r\n" };
+                        bool inData = false;
+                        w.WriteLine("220 test");
+                        for (string line; (line = r.ReadLine()) != null && !line.StartsWith("QUIT");)
                         {
-                            inData = line == "DATA";
-                            w.WriteLine(inData ? "354 go on" : "250 ok");
+                            if (inData && line != ".")
+                                data.AppendLine(line);
+                            else
+                            {
+                                inData = line == "DATA";
+                                w.WriteLine(inData ? "354 go on" : "250 ok");
+                            }
                         }
+                        w.WriteLine("221 bye");
                     }
-                    w.WriteLine("221 bye");
-                    return data.ToString();
-                }
+                return data.ToString();
             });
         }
 

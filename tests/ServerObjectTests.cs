@@ -48,19 +48,28 @@ namespace WELTEREN.Tests
         }
 
         [Fact]
-        public void S3_AQueuedMailIsSentLoggedAndDeleted()
+        public void S3_AQueuedMailOfEachQueueIsSentLoggedAndDeleted()
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
-            Task<string> server = HostJobsTests.SmtpServer(listener);
+            Task<string> server = HostJobsTests.SmtpServer(listener, 5);
             try
             {
-                int ehid = QueueEdi("buyer@example.test", "127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port);
+                string smtp = "127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port;
+                int ehid = QueueEdi("buyer@example.test", smtp);
+                Sql("insert into EmailQueue (EmailQueueTypeId, Id) values (2, @p0)", Sql("insert into WebAlertEmailRouting (WebRoutingID, Subject, AdminEmail, AdminName, EmailServer, FromAddress, FromName) values (1, 'Routing failed', 'admin@example.test', 'Admin', @p0, 'store@example.test', 'Store'); select scope_identity()", smtp));
+                Sql("insert into EmailQueue (EmailQueueTypeId, Id) values (4, @p0)", Sql("insert into CtoGmSkuRequest (SKU, ToAddress, Subject, EmailServer, FromAddress, FromName) values (7, 'gm@example.test', 'New SKU', @p0, 'store@example.test', 'Store'); select scope_identity()", smtp));
+                // Rental 901 and order 902 of a customer of store 2, whose mail goes through this server.
+                Sql("update Store_Information_Table set EmailServer = @p0 where LocationID = 2", smtp);
+                int customer = Convert.ToInt32(Sql("insert into Customer_Table (AccountNumber, FirstName, LastName, EMail, fCantRent, NMRPStatus) values ('A901', 'Rita', 'Renter', 'renter@example.test', @p0, 0); select scope_identity()", false));
+                Sql("insert into Rental_History (RentalHId, LocationID, CustomerId, Xref, RentalPId, RentedDate, DueDate, RefundExpDate, Price, NonReturnCost, NonReturnFee) values (901, 2, @p0, 'R901', 1, getdate(), '2026-12-14', getdate(), 0, 0, 0); insert into Order_Tracking values (902, 2, @p0, '1Z999'); insert into EmailQueue (EmailQueueTypeId, Id) values (1, 901), (5, 902)", customer);
                 Assert.Equal((int)ServicePeriodic.StatusTypes.Success, RunEmailQueues());
                 Assert.True(server.Wait(10000));
-                Assert.Contains("Subject: Your order", server.Result);
-                Assert.Contains("It has shipped", server.Result);
-                Assert.Equal(false, Sql("select IsError from EmailQueueLog where Text = 'Email sent to buyer@example.test'"));
-                Assert.Equal(0, Convert.ToInt32(Sql("select count(*) from EmailQueue where Id = @p0", ehid)));
+                foreach (string text in new[] { "Subject: Rental return", "Please return R901 by 2026-12-14.", "Subject: Routing failed", "Subject: Your order", "It has shipped", "Subject: New SKU", "Subject: Order 902 has shipped", "Tracking number: 1Z999" })
+                    Assert.Contains(text, server.Result);
+                // Rental mail logs failures only.
+                foreach (string to in new[] { "admin@example.test", "buyer@example.test", "gm@example.test", "renter@example.test" })
+                    Assert.Equal(false, Sql("select IsError from EmailQueueLog where Text = @p0", "Email sent to " + to));
+                Assert.Equal(0, Convert.ToInt32(Sql("select count(*) from EmailQueue")));
                 Assert.Equal(0, Convert.ToInt32(Sql("select count(*) from XDoc_Email_Header where EHID = @p0", ehid)));
             }
             finally

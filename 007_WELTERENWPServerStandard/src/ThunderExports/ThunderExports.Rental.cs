@@ -113,7 +113,7 @@ namespace WELTEREN.WPServer.Standard.ThunderExports
 		private EntityRef<Customer_Table> _Customer_Table;
 		private EntityRef<Tender_Codes_Location> _Tender_Codes_Location;
 
-		[Column(IsPrimaryKey=true)] public int RentalHistoryId { get; set; }
+		[Column(Name="RentalHId", IsPrimaryKey=true)] public int RentalHistoryId { get; set; }
 		[Column] public string Xref { get; set; }
 		[Column] public int RentalPId { get; set; }
 		[Column] public System.Nullable<int> CustomerId { get; set; }
