@@ -40,8 +40,10 @@ drive() {
     sleep 0.3
   done
   import -window root "$out/$1.png"; echo "screenshot: $out/$1.png"
-  xdotool key --window "$w" Return 2>/dev/null
+  xdotool key --window "$w" Return 2>/dev/null || true  # (fails when the window closes before the key's release)
 }
+# click TITLE X Y: the mouse on a dialog (once its message box closed, it takes no keys: Xvfb has no window manager)
+click() { sleep 1; xdotool mousemove --window "$(xdotool search --name "$1" | head -n 1)" "$2" "$3" click 1 2>/dev/null; }
 free_port() { python3 -c 'import socket; s=socket.socket(); s.bind(("127.0.0.1", 0)); print(s.getsockname()[1])'; }
 wait_port() { for _ in $(seq ${2:-50}); do (echo >"/dev/tcp/127.0.0.1/$1") 2>/dev/null && return; sleep 0.2; done; echo "no server on $1"; }
 job() { echo; echo "== $*"; }
@@ -74,9 +76,38 @@ sqlclr)
   ;;
 pos)
   shift
-  for j in ${@:-U5 U6 U7 U8 U9 U11 U12 U13 U14 U15 U16}; do
+  for j in ${@:-U3 U4 U5 U6 U7 U8 U9 U11 U12 U13 U14 U15 U16}; do
     job "$j"
     case $j in
+    U3)
+      # the database (loaded anew); cmd.exe and sqlcmd, which the dialog runs, are the stand-ins under stubs/.
+      # Each try: current password, new one, confirmation; the dialog's message, then Cancel (but after the change).
+      [ -n "$db" ] || { db=1; bash scripts/db-start.sh >/dev/null; }
+      for try in "mismatch register1 drawer22 drawer23" "wrong register9 drawer22 drawer22" "good register1 drawer22 drawer22"; do
+        read -r name current new confirm <<<"$try"
+        PATH="$PWD/stubs/cmd:$PWD/stubs/sqlcmd:$PATH" pos U3 "127.0.0.1,${SQLSERVER_PORT:-1433}" WPServer cashier1 "Your password has expired." "$new" & p=$!
+        drive "Change User Password" "U3-$name" "t:$current" k:Tab "t:$new" k:Tab "t:$confirm"
+        drive "^Password$" "U3-$name-message"
+        [ "$name" = good ] || click "Change User Password" 227 265
+        wait $p
+      done
+      ;;
+    U4)
+      # the passphrase of SystemParameters 2013 (db/security.sql): ledger2019 + vault. Each try: the old passphrase's
+      # parts, the new one's first part after a capital R (Rack7, Register2025; and again as its confirmation), second
+      # part till; the dialog's message, then Cancel (but after the change). xdotool's shift reaches Mono as a key.
+      [ -n "$db" ] || { db=1; bash scripts/db-start.sh >/dev/null; }
+      id=$(sql "select SysParamID from SystemParameters where ParamType = 2013;" | sed -n '3s/ //gp')
+      sql "select SysParamID, ParamType, ParamValue from SystemParameters where SysParamID = $id;"
+      for try in "wrong-old ledger2018 vault egister2025" "pattern ledger2019 vault ack7" "good ledger2019 vault egister2025"; do
+        read -r name old1 old2 new1 <<<"$try"
+        pos U4 "127.0.0.1,${SQLSERVER_PORT:-1433}" pos pos "$id" & p=$!
+        drive "^Password$" "U4-$name" "t:$old1" 'k:Tab shift+r' "t:$new1" 'k:Tab shift+r' "t:$new1" k:Tab "t:$old2" k:Tab t:till k:Tab t:till
+        [ "$name" = good ] || { drive "^Change Password$" "U4-$name-message"; click "^Password$" 291 206; }
+        wait $p
+      done
+      sql "select SysParamID, ParamType, ParamValue from SystemParameters where SysParamID = $id; select * from OldPassword;"
+      ;;
     U5)
       convert -size 800x600 gradient:gold-navy "$out/swatch.png"
       pos U5 "$out/swatch.png" 50 25 & p=$!

@@ -15,7 +15,7 @@ namespace WELTEREN.Tests
     {
         internal static object Sql(string sql, params object[] values)
         {
-            using (var c = new SqlConnection(GlobalFunctions.CreateConnectionFromDSN("WPServer", "wpserver", "wpserver")))
+            using (var c = new SqlConnection(GlobalFunctions.CreateConnectionFromDSN("WPServer", "wpserver", "CHANGE_ME")))
             {
                 c.Open();
                 var cmd = new SqlCommand(sql, c);

@@ -220,7 +220,7 @@ namespace WELTEREN.Tests
         /// <summary>Runs the SQL with its values as @p0, @p1, ...</summary>
         static object Sql(string sql, params object[] values)
         {
-            using (var c = new SqlConnection(GlobalFunctions.CreateConnectionFromDSN("WPServer", "wpserver", "wpserver")))
+            using (var c = new SqlConnection(GlobalFunctions.CreateConnectionFromDSN("WPServer", "wpserver", "CHANGE_ME")))
             {
                 c.Open();
                 var cmd = new SqlCommand(sql, c);

@@ -15,7 +15,7 @@ namespace WELTEREN.Tests
     /// POS 5 open with all registers and the location waiting, POS 6 with a changed and a deleted register).</summary>
     public class ThunderExportTests
     {
-        static readonly string Connection = GlobalFunctions.CreateConnectionFromDSN("WPServer", "wpserver", "wpserver");
+        static readonly string Connection = GlobalFunctions.CreateConnectionFromDSN("WPServer", "wpserver", "CHANGE_ME");
 
         static ServerLog Log()
         {

@@ -95,7 +95,7 @@ namespace WELTEREN.Tests
 
         static object Sql(string sql, object value)
         {
-            using (var c = new SqlConnection(SelvaNix.GlobalFunctions.CreateConnectionFromDSN("WPServer", "wpserver", "wpserver")))
+            using (var c = new SqlConnection(SelvaNix.GlobalFunctions.CreateConnectionFromDSN("WPServer", "wpserver", "CHANGE_ME")))
             {
                 c.Open();
                 var cmd = new SqlCommand(sql, c);

@@ -1,4 +1,5 @@
 using System;
+using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -33,6 +34,34 @@ namespace PosComHost
         {
             switch (args[0])
             {
+                case "U3": // server dsn user message newPassword
+                    var change = (IChangeUserPassword)CreateObject("WELTEREN.Utility.ChangeUserPassword");
+                    change.Init(args[1], args[2], args[3], args[4]);
+                    uint shown = change.Show();
+                    Console.WriteLine("Show = " + shown);
+                    change.CleanUp();
+                    // The cashier's next sign-in, with the new password
+                    if (shown != 1)
+                        break;
+                    using (var conn = new SqlConnection(SelvaNix.GlobalFunctions.CreateConnectionFromDSN(args[2], args[3], args[5])))
+                    {
+                        conn.Open();
+                        var user = new SqlCommand("select Password, CryptPassword from prism_security.dbo.PrismUser where UserName = @user", conn) { Parameters = { new SqlParameter("@user", args[3]) } }.ExecuteReader();
+                        user.Read();
+                        Console.WriteLine("Signed in as {0} with the new password. PrismUser: Password = {1} (VerifyHash of the new password = {2}), CryptPassword = {3}",
+                            args[3], user[0], ((IStringHash)CreateObject("WELTERENUtility.StringHash")).VerifyHash(args[5], user[0].ToString()), user[1]);
+                    }
+                    break;
+
+                case "U4": // server user password sysParamId
+                    var secure = (ISecurePassword)CreateObject("WELTEREN.Utility.SecurePassword");
+                    secure.Init(args[1], "prism", false, args[2], args[3], int.Parse(args[4]), true);
+                    secure.SystemKeyDlg(false);
+                    Console.WriteLine("Show = " + secure.Show());
+                    Console.WriteLine("GetOldKey = {0}\nGetNewKey = {1}\nSave = {2}", secure.GetOldKey(), secure.GetNewKey(), secure.Save());
+                    secure.CleanUp();
+                    break;
+
                 case "U5": // image x y
                     var swatch = (ISwatchSelection)CreateObject("WELTEREN.Utility.SwatchSelection");
                     swatch.SwatchDialog(args[1], int.Parse(args[2]), int.Parse(args[3]));

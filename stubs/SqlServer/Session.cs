@@ -71,6 +71,9 @@ sealed class Session
     void Login(byte[] d)
     {
         string Field(int at) => Encoding.Unicode.GetString(d, BinaryPrimitives.ReadUInt16LittleEndian(d.AsSpan(at)), BinaryPrimitives.ReadUInt16LittleEndian(d.AsSpan(at + 2)) * 2);
+        // The password as LOGIN7 hides it: each byte's halves swapped, then XOR 0xA5.
+        string Password(int at) => Encoding.Unicode.GetString(d.AsSpan(BinaryPrimitives.ReadUInt16LittleEndian(d.AsSpan(at)), BinaryPrimitives.ReadUInt16LittleEndian(d.AsSpan(at + 2)) * 2)
+            .ToArray().Select(b => (byte)((b ^ 0xA5) << 4 | (b ^ 0xA5) >> 4)).ToArray());
         var db = Field(68);
         _loginDb = _db = db.Length > 0 ? db : "master";
         var o = new Out();
@@ -78,6 +81,13 @@ sealed class Session
         {
             _pg = new NpgsqlConnection(Program.PgConnection);
             _pg.Open();
+            // A SQL login (not integrated security, OptionFlags2 0x80) must match its password in sql_logins.
+            using (var login = new NpgsqlCommand("select password from sql_logins where lower(name) = lower($1)", _pg) { Parameters = { new() { Value = Field(40) } } })
+                if ((d[25] & 0x80) == 0 && login.ExecuteScalar() as string != Password(44))
+                {
+                    _w.Write(0, o.Error(18456, 14, $"Login failed for user '{Field(40)}'.").Done(0xFD, 2, 0, 0).ToArray());
+                    return;
+                }
             UseDatabase(_db);
         }
         catch (Exception e) when (e is NpgsqlException or InvalidOperationException)
@@ -123,6 +133,15 @@ sealed class Session
             var was = _db;
             UseDatabase(use.Groups[1].Value);
             o.EnvChange(1, _db, was).Done(0xFD, 0, 0, 0);
+            return;
+        }
+        var alter = Regex.Match(text, @"^\s*alter\s+login\s+\[?([^\]\s]+)\]?\s+with\s+password\s*=\s*N?'((?:[^']|'')*)'", RegexOptions.IgnoreCase);
+        if (alter.Success)
+        {
+            using var c = new NpgsqlCommand("update sql_logins set password = $2 where lower(name) = lower($1)", _pg)
+                { Parameters = { new() { Value = alter.Groups[1].Value }, new() { Value = alter.Groups[2].Value.Replace("''", "'") } } };
+            c.ExecuteNonQuery();
+            o.Done(0xFD, 0, 0, 0);
             return;
         }
         foreach (var (sql, _) in TSql.Rewrite(text))

@@ -158,7 +158,9 @@ static class TSql
         }
         if (t[f].Is("exec") || t[f].Is("execute"))
         {
-            int name = Nx(t, f + 1), args = Nx(t, name + 1);
+            int name = Nx(t, f + 1);
+            while (name + 2 < t.Count && t[name + 1].Is(".")) name += 2;  // db.p
+            int args = Nx(t, name + 1);
             for (int i = args; i < t.Count; i++)
                 if (t[i].K == K.Var && IsAt(t, i + 1, "=") && (i == args || PrevIs(t, i, ",")))
                 {

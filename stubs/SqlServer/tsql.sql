@@ -15,3 +15,8 @@ select $3 + $2 * case lower($1) when 'yy' then interval '1 year' when 'yyyy' the
   else interval '1 day' end $$;
 -- tinyint: a table or view column of this domain goes out as tinyint (Session.TinyInt), other smallints as smallint.
 do $$ begin create domain public.tinyint as smallint check (value between 0 and 255); exception when duplicate_object then null; end $$;
+-- SQL Server's SQL logins and their passwords (LOGIN7 is checked against them; ALTER LOGIN ... WITH PASSWORD changes
+-- one): the logins that the code, scripts, examples and tests use. Made anew on every start.
+drop table if exists public.sql_logins;
+create table public.sql_logins (name varchar(128) primary key, password varchar(128) not null);
+insert into public.sql_logins values ('wpserver', 'CHANGE_ME'), ('pos', 'pos'), ('cashier1', 'register1');
