@@ -103,7 +103,7 @@ namespace WELTEREN.Tests
         }
 
         // The user at a window: waits for the form with that title and acts on it on its own thread.
-        static void User(string title, Action<Form> act)
+        internal static void User(string title, Action<Form> act)
         {
             new Thread(() =>
             {
@@ -115,7 +115,7 @@ namespace WELTEREN.Tests
             }) { IsBackground = true }.Start();
         }
 
-        static T Get<T>(Control parent, string name) where T : Control
+        internal static T Get<T>(Control parent, string name) where T : Control
         {
             return (T)parent.Controls.Find(name, true)[0];
         }

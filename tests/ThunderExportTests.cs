@@ -2,11 +2,14 @@ using System;
 using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Xml.Linq;
 using System.Xml.Serialization;
 using SelvaNix;
 using WELTEREN.WPServer.Common;
+using WELTEREN.Utility;
 using WELTEREN.WPServer.Standard;
+using WELTEREN.WPServer.Standard.ThunderExports;
 using Xunit;
 
 namespace WELTEREN.Tests
@@ -59,6 +62,36 @@ namespace WELTEREN.Tests
             Assert.Equal("T-100", (string)register.Element("CreditCardTerminalId"));
             Assert.Equal("30", (string)set.Element("RegisterReceiptTemplates").Element("RegisterReceiptTemplate").Element("ReceiptUniqueId"));
             Assert.Equal("College Store", (string)set.Element("Locations").Element("Location").Element("Name"));
+        }
+
+        [Fact]
+        public void S1_AFullDownloadCarriesTheCashiersAndTheirRightsEncryptedWithTheSeededKeys()
+        {
+            // POS 9 (bit 8) of store 2: a full download waits; cashier1 (db/security.sql) is in a group there.
+            Sql("insert into POS_Update (LocationID, Pos_Flag, Type, Code) values (2, 8, 10000, 0)");
+            Sql("insert into POS_Cashier_Permission values (1, 2, 9, 'Cashiers', 'Front cashiers', 1, 0, 1, 1, 1, 0)");
+            try
+            {
+                var set = Export(9, 8);
+                Assert.True((bool)set.Element("IsFullDownload"));
+                var cashier = set.Element("Cashiers").Elements("Cashier").Single();
+                Assert.Equal("Pat Lee", (string)cashier.Element("DisplayName"));
+                var role = cashier.Element("Roles").Elements("CashierRoleImport").Single();
+                Assert.Equal("Cashiers", (string)role.Element("Name"));
+                using (var c = new SqlConnection(Connection))
+                {
+                    c.Open();
+                    // the key that CashierExport.InitAes builds from seeds A and B, the salt and the universal passphrase
+                    var aes = (AESRijndael)typeof(CashierExport).GetMethod("InitAes", BindingFlags.NonPublic | BindingFlags.Instance)
+                        .Invoke(new CashierExport(new PosUpdateFilters { Connection = c }), null);
+                    Assert.Equal("Pat Lee101110", aes.Decrypt((string)role.Element("UserRights")));
+                }
+            }
+            finally
+            {
+                Sql("delete from POS_Update where Pos_Flag = @id", 8);
+                Sql("delete from POS_Cashier_Permission where POSID = @id", 9);
+            }
         }
 
         [Fact]

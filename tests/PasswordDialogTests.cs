@@ -1,0 +1,90 @@
+using System;
+using System.Data.SqlClient;
+using System.IO;
+using System.Windows.Forms;
+using SelvaNix;
+using WELTEREN.Utility;
+using Xunit;
+using static WELTEREN.Tests.CrystalReportTests;
+
+namespace WELTEREN.Tests
+{
+    /// <summary>004's password dialogs on the SQL Server stand-in and the key material of db/security.sql, the user at
+    /// the dialog played from code.</summary>
+    public class PasswordDialogTests
+    {
+        static readonly string Server = GlobalFunctions.GetRegKeyForDSN("WPServer").GetValue("Server").ToString();
+
+        static object Scalar(string user, string password, string sql, object value = null)
+        {
+            using (var c = new SqlConnection(GlobalFunctions.CreateConnectionFromDSN("WPServer", user, password)))
+            {
+                c.Open();
+                var cmd = new SqlCommand(sql, c);
+                if (value != null)
+                    cmd.Parameters.AddWithValue("@v", value);
+                return cmd.ExecuteScalar();
+            }
+        }
+
+        [Fact]
+        public void U3_TheDialogChangesTheLoginsPasswordThroughSqlcmdAndStoresItsHash()
+        {
+            // cmd.exe and sqlcmd, which the dialog runs, are the stand-ins under stubs/
+            string root = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(root, "WELTEREN.sln")))
+                root = Path.GetDirectoryName(root.TrimEnd('/'));
+            string stubs = Path.Combine(root, "stubs");
+            Environment.SetEnvironmentVariable("PATH", Path.Combine(stubs, "cmd") + ":" + Path.Combine(stubs, "sqlcmd") + ":" + Environment.GetEnvironmentVariable("PATH"));
+            var dialog = new COMChangeUserPassword();
+            dialog.Init(Server, "WPServer", "cashier1", "Your password has expired.");
+            User("Change User Password", f =>
+            {
+                Get<TextBox>(f, "txtCurrentPass").Text = "register1";
+                Get<TextBox>(f, "txtNewPass").Text = Get<TextBox>(f, "txtConfirmPass").Text = "drawer22";
+                User("Password", box => box.Close());  // "Your password has been changed."
+                Get<Button>(f, "btnSave").PerformClick();
+            });
+            Assert.Equal(1u, dialog.Show());
+            dialog.CleanUp();
+
+            string hash = (string)Scalar("cashier1", "drawer22", "select Password from prism_security.dbo.PrismUser where UserName = @v", "cashier1");
+            Assert.True(new StringHashWrapper().VerifyHash("drawer22", hash));
+            var old = Assert.Throws<SqlException>(() => Scalar("cashier1", "register1", "select 1"));
+            Assert.Equal(18456, old.Number);
+            Scalar("cashier1", "drawer22", "alter login [cashier1] with password = 'register1'");
+        }
+
+        [Fact]
+        public void U4_TheDialogStoresTheNewPassphraseAndTheOldOnesHash()
+        {
+            int id = Convert.ToInt32(Scalar("pos", "pos", "select SysParamID from SystemParameters where ParamType = @v", 2013));
+            string stored = (string)Scalar("pos", "pos", "select ParamValue from SystemParameters where SysParamID = @v", id);
+            var dialog = new COMSecurePassword();
+            dialog.Init(Server, "prism", false, "pos", "pos", id, true);
+            dialog.SystemKeyDlg(false);
+            User("Password", f =>
+            {
+                Get<TextBox>(f, "tbOldKey1").Text = "ledger2019";
+                Get<TextBox>(f, "tbOldKey2").Text = "vault";
+                Get<TextBox>(f, "tbNewKey1").Text = Get<TextBox>(f, "tbNewKeyConfirm1").Text = "Register2025";
+                Get<TextBox>(f, "tbNewKey2").Text = Get<TextBox>(f, "tbNewKeyConfirm2").Text = "till";
+                Get<Button>(f, "btnOK").PerformClick();
+            });
+            try
+            {
+                Assert.Equal(1u, dialog.Show());
+                Assert.Equal("Register2025till", dialog.GetNewKey());
+                dialog.CleanUp();
+                Assert.NotEqual(stored, Scalar("pos", "pos", "select ParamValue from SystemParameters where SysParamID = @v", id));
+                Assert.Equal(2, Convert.ToInt32(Scalar("pos", "pos", "select OPassTypeId from OldPassword where RecordId = @v", id)));
+                Assert.True(new StringHashWrapper().VerifyHash("ledger2019vault", (string)Scalar("pos", "pos", "select Password from OldPassword where RecordId = @v", id)));
+            }
+            finally
+            {
+                Scalar("pos", "pos", "delete from OldPassword where RecordId = @v", id);
+                Scalar("pos", "pos", "update SystemParameters set ParamValue = @v where ParamType = 2013", stored);
+            }
+        }
+    }
+}
