@@ -5,7 +5,7 @@
 set search_path = prism, public;
 
 -- P_GetLockingParameter (SelvaNix.GlobalFunctions.GetLockingParam): the value of a parameter type at a location, one
--- string; each type has one row, so the group (12026, the locking parameters) picks none further.
+-- string. Each type has one row there, so GroupingId (12026, the group of the locking parameters) is not needed.
 create function P_GetLockingParameter(LocationId int, ParamType int, GroupingId int) returns varchar language sql stable as $$
     select ParamValue from SystemParameters where LocationID = $1 and ParamType = $2
 $$;

@@ -95,10 +95,11 @@ pos)
     U4)
       # the passphrase of SystemParameters 2013 (db/security.sql): ledger2019 + vault. Each try: the old passphrase's
       # parts, the new one's first part after a capital R (Rack7, Register2025; and again as its confirmation), second
-      # part till; the dialog's message, then Cancel (but after the change). xdotool's shift reaches Mono as a key.
+      # part till; the dialog's message, then Cancel (but after the change). Mono takes xdotool's typed capitals as
+      # lower case, so the shift goes as a key of its own.
       [ -n "$db" ] || { db=1; bash scripts/db-start.sh >/dev/null; }
       id=$(sql "select SysParamID from SystemParameters where ParamType = 2013;" | sed -n '3s/ //gp')
-      sql "select SysParamID, ParamType, ParamValue from SystemParameters where SysParamID = $id;"
+      sql "select SysParamID, ParamType, ParamValue from SystemParameters where ParamType = 2013;"
       for try in "wrong-old ledger2018 vault egister2025" "pattern ledger2019 vault ack7" "good ledger2019 vault egister2025"; do
         read -r name old1 old2 new1 <<<"$try"
         pos U4 "127.0.0.1,${SQLSERVER_PORT:-1433}" pos pos "$id" & p=$!
@@ -106,7 +107,7 @@ pos)
         [ "$name" = good ] || { drive "^Change Password$" "U4-$name-message"; click "^Password$" 291 206; }
         wait $p
       done
-      sql "select SysParamID, ParamType, ParamValue from SystemParameters where SysParamID = $id; select * from OldPassword;"
+      sql "select SysParamID, ParamType, ParamValue from SystemParameters where ParamType = 2013; select * from OldPassword;"
       ;;
     U5)
       convert -size 800x600 gradient:gold-navy "$out/swatch.png"

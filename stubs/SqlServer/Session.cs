@@ -71,7 +71,7 @@ sealed class Session
     void Login(byte[] d)
     {
         string Field(int at) => Encoding.Unicode.GetString(d, BinaryPrimitives.ReadUInt16LittleEndian(d.AsSpan(at)), BinaryPrimitives.ReadUInt16LittleEndian(d.AsSpan(at + 2)) * 2);
-        // The password as LOGIN7 hides it: each byte's halves swapped, then XOR 0xA5.
+        // The password, which LOGIN7 hides by swapping the halves of each byte and then XOR 0xA5.
         string Password(int at) => Encoding.Unicode.GetString(d.AsSpan(BinaryPrimitives.ReadUInt16LittleEndian(d.AsSpan(at)), BinaryPrimitives.ReadUInt16LittleEndian(d.AsSpan(at + 2)) * 2)
             .ToArray().Select(b => (byte)((b ^ 0xA5) << 4 | (b ^ 0xA5) >> 4)).ToArray());
         var db = Field(68);
