@@ -4,7 +4,7 @@
 # printer; 127.0.0.1 only, stopped at the end), and prints what each job gives.
 #   bash scripts/example.sh crystal          001 as Crystal's add-in loader calls it: C1, C2
 #   bash scripts/example.sh sqlclr           003 as SQL Server calls it: Q1-Q4
-#   bash scripts/example.sh pos [JOB...]     004 as the POS program calls it: U5-U16 (all, or those named)
+#   bash scripts/example.sh pos [JOB...]     004 as the POS program calls it: U3-U16 but U10 (all, or those named)
 #   bash scripts/example.sh reports [JOB...] 005 as the POS and back-office program calls it: R1-R14 but R8,
 #                                            on the database (scripts/db-start.sh, loaded anew) and a printer (CUPS)
 #   bash scripts/example.sh rental [JOB...]  007's TelrolixRentalProgram as a script calls it: T1-T6
