@@ -1,5 +1,4 @@
 using System;
-using System.Data.SqlClient;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
@@ -8,7 +7,6 @@ using System.Security.Cryptography.X509Certificates;
 using System.ServiceModel;
 using System.Text;
 using System.Xml;
-using SelvaNix;
 using WELTEREN.WPServer.Common;
 using WELTEREN.WPServer.Standard;
 using WELTEREN.WPServer.Standard.nbcservices.WholesaleServices;
@@ -220,14 +218,7 @@ namespace WELTEREN.Tests
         /// <summary>Runs the SQL with its values as @p0, @p1, ...</summary>
         static object Sql(string sql, params object[] values)
         {
-            using (var c = new SqlConnection(GlobalFunctions.CreateConnectionFromDSN("WPServer", "wpserver", "CHANGE_ME")))
-            {
-                c.Open();
-                var cmd = new SqlCommand(sql, c);
-                for (int i = 0; i < values.Length; i++)
-                    cmd.Parameters.AddWithValue("@p" + i, values[i]);
-                return cmd.ExecuteScalar();
-            }
+            return ServerObjectTests.Sql(sql, values);
         }
 
         int RunExport(string password)
