@@ -5,7 +5,7 @@
 #   bash scripts/example.sh crystal          001 as Crystal's add-in loader calls it: C1, C2
 #   bash scripts/example.sh sqlclr           003 as SQL Server calls it: Q1-Q4
 #   bash scripts/example.sh pos [JOB...]     004 as the POS program calls it: U1-U16 (all, or those named);
-#                                            U1-U4 and U10 on the database (scripts/db-start.sh, loaded anew)
+#                                            U1-U4, U6 and U10 on the database (scripts/db-start.sh, loaded anew)
 #   bash scripts/example.sh reports [JOB...] 005 as the POS and back-office program calls it: R1-R14 but R8,
 #                                            on the database (scripts/db-start.sh, loaded anew) and a printer (CUPS)
 #   bash scripts/example.sh rental [JOB...]  007's TelrolixRentalProgram as a script calls it: T1-T6
@@ -78,7 +78,7 @@ sqlclr)
 pos)
   shift
   todo=${*:-U1 U2 U3 U4 U5 U6 U7 U8 U9 U10 U11 U12 U13 U14 U15 U16}
-  if [[ " $todo " =~ \ U(1|2|3|4|10)\  ]]; then db=1; bash scripts/db-start.sh >/dev/null; fi
+  if [[ " $todo " =~ \ U(1|2|3|4|6|10)\  ]]; then db=1; bash scripts/db-start.sh >/dev/null; fi
   for j in $todo; do
     job "$j"
     case $j in
@@ -152,7 +152,7 @@ pos)
       wait_port "$port"
       echo "till receipt" >"$out/receipt.txt"
       pos U6 "127.0.0.1:$port" store@example.test buyer@example.test "Your receipt" "Thank you for shopping" "$out/receipt.txt"
-      for _ in $(seq 25); do grep -q "END MESSAGE" "$out/smtp.log" && break; sleep 0.2; done
+      for _ in $(seq 25); do [ "$(grep -c "END MESSAGE" "$out/smtp.log")" -ge 3 ] && break; sleep 0.2; done
       echo "-- what the SMTP server got:"; cat "$out/smtp.log"
       ;;
     U7)

@@ -79,6 +79,16 @@ namespace WELTEREN.Tests
         }
 
         [Fact]
+        public void S3_ARentalRowWhoseCustomerHasNoAddressIsLoggedToRentalProcessLogAndDropped()
+        {
+            int customer = Convert.ToInt32(Sql("insert into Customer_Table (AccountNumber, FirstName, LastName, EMail, fCantRent, NMRPStatus) values ('A903', 'Nora', 'Noaddress', '', @p0, 0); select scope_identity()", false));
+            Sql("insert into Rental_History (RentalHId, LocationID, CustomerId, Xref, RentalPId, RentedDate, DueDate, RefundExpDate, Price, NonReturnCost, NonReturnFee) values (903, 2, @p0, 'R903', 1, getdate(), getdate(), getdate(), 0, 0, 0); insert into EmailQueue (EmailQueueTypeId, Id) values (1, 903)", customer);
+            Assert.Equal((int)ServicePeriodic.StatusTypes.Error, RunEmailQueues());
+            Assert.Equal(0, Convert.ToInt32(Sql("select count(*) from EmailQueue where Id = 903")));
+            Assert.Equal(true, Sql("select Error from RentalProcessLog where CustomerId = @p0 and RentalProcessTypeID = 1 and Text like '%blank email address for customer account:  A903%'", customer));
+        }
+
+        [Fact]
         public void S3_AQueuedMailThatCannotBeReadStaysQueuedAndEndsTheTransferInError()
         {
             // MailAddress refuses the customer's address before anything is sent.

@@ -3,6 +3,9 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading.Tasks;
 using SelvaNix;
 using WELTEREN.Utility;
 using Xunit;
@@ -66,6 +69,41 @@ namespace WELTEREN.Tests
                         linked.Add((r.GetInt32(0) - id) + " " + r.GetString(1).Replace(dir, "~"));
             }
             Assert.Equal(new[] { "0 ~/list.jpg", "1 ~/fiction.jpg", "2 ~/poetry.png", "2 ~/verse_thumb.png", "3 ~/978.jpg" }, linked);
+        }
+
+        [Fact]
+        public void U6_TheServerAndRentalMailsLogEachSendInTheirOwnTable()
+        {
+            string prefix = "Register " + Guid.NewGuid(), isbn = Guid.NewGuid().ToString("N");
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            Task<string> server = HostJobsTests.SmtpServer(listener, 2);
+            string smtp = "127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port;
+            try
+            {
+                var serverMail = new COMSmtpWPServerEmail();
+                serverMail.AddLogginInfo("pos", "pos", prefix, 12);
+                var rental = new COMSmtpRentalEmail();
+                rental.AddLogginInfo("pos", "pos", isbn, 901);
+                foreach (ISmtpEmail mail in new ISmtpEmail[] { serverMail, rental })
+                {
+                    mail.AddFromAddress("store@example.test", "Store");
+                    mail.AddRecipients("buyer@example.test", "");
+                    mail.AddSubject("Rental return");
+                    mail.AddBody("Please return R901.");
+                    Assert.True(mail.Send(smtp, "", "", false));
+                }
+                Assert.True(server.Wait(10000));
+                listener.Stop();
+                Assert.False(rental.Send(smtp, "", "", false));
+            }
+            finally
+            {
+                listener.Stop();
+            }
+            Assert.Equal(12, Convert.ToInt32(Scalar("select ModuleID from SystemLog where ReasonCodeID = 2 and AppText = @v", prefix + ": Email sent to buyer@example.test")));
+            Assert.Equal(2, Convert.ToInt32(Scalar("select count(*) from RentalProcessLog where ISBN = @v and CustomerId = 901 and Email = 'buyer@example.test' and RentalProcessTypeID is null", isbn)));
+            Assert.Equal(false, Scalar("select Error from RentalProcessLog where ISBN = @v and Text = 'Email sent to buyer@example.test'", isbn));
+            Assert.Equal(true, Scalar("select Error from RentalProcessLog where ISBN = @v and Text <> 'Email sent to buyer@example.test'", isbn));
         }
 
         [Fact]

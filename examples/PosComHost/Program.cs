@@ -2,6 +2,8 @@ using System;
 using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Text;
@@ -52,6 +54,16 @@ namespace PosComHost
                     return first;
                 }
             }
+        }
+
+        // A mail from the store, as the POS program fills it in
+        static ISmtpEmail Compose(ISmtpEmail mail, string from, string to, string subject, string body)
+        {
+            mail.AddFromAddress(from, "Store");
+            mail.AddRecipients(to, "");
+            mail.AddSubject(subject);
+            mail.AddBody(body);
+            return mail;
         }
 
         static void Main(string[] args)
@@ -116,15 +128,33 @@ namespace PosComHost
                     swatch.CleanUp();
                     break;
 
-                case "U6": // server[:port] from to subject body [attachment]
-                    var mail = (ISmtpEmail)CreateObject("WELTEREN.Utility.SMTPEmail");
-                    mail.AddFromAddress(args[2], "Store");
-                    mail.AddRecipients(args[3], "");
-                    mail.AddSubject(args[4]);
-                    mail.AddBody(args[5]);
+                case "U6": // server[:port] from to subject body [attachment]; then the two mails that log
+                    ISmtpEmail mail = Compose((ISmtpEmail)CreateObject("WELTEREN.Utility.SMTPEmail"), args[2], args[3], args[4], args[5]);
                     if (args.Length > 6)
                         mail.AddAttachment(args[6]);
                     Console.WriteLine("Send = " + mail.Send(args[1], "", "", false));
+
+                    // The mails that log: the register's closing report to the system log (module 12, prefix "Register 7")
+                    object serverLogged = Sql(false, "select coalesce(max(SystemLogID), 0) from SystemLog");
+                    var serverMail = (ISmtpWPServerEmail)CreateObject("WELTEREN.Utility.SMTPWPServerEmail");
+                    serverMail.AddLogginInfo("pos", "pos", "Register 7", 12);
+                    Compose(serverMail, args[2], args[2], "Register 7 closed", "Closed at the end of the day");
+                    Console.WriteLine("SMTPWPServerEmail Send = " + serverMail.Send(args[1], "", "", false));
+                    Console.WriteLine("the system log rows (ModuleID, ReasonCodeID, AppText):");
+                    Sql(true, "select ModuleID, ReasonCodeID, AppText from SystemLog where SystemLogID > @p0", serverLogged);
+
+                    // a rental return notice of customer 42 to RentalProcessLog, sent, then to a port where nothing listens
+                    var rental = (ISmtpRentalEmail)CreateObject("WELTEREN.Utility.SMTPRentalEmail");
+                    rental.AddLogginInfo("pos", "pos", "9780000000011", 42);
+                    Compose(rental, args[2], args[3], "Rental return", "Please return your books by 2026-12-31.");
+                    Console.WriteLine("SMTPRentalEmail Send = " + rental.Send(args[1], "", "", false));
+                    var unused = new TcpListener(IPAddress.Loopback, 0);
+                    unused.Start();
+                    int closed = ((IPEndPoint)unused.LocalEndpoint).Port;
+                    unused.Stop();
+                    Console.WriteLine("SMTPRentalEmail Send to 127.0.0.1:{0}, where nothing listens = {1}", closed, rental.Send("127.0.0.1:" + closed, "", "", false));
+                    Console.WriteLine("the RentalProcessLog rows (Email, ISBN, CustomerId, Text, Error, RentalProcessTypeID):");
+                    Sql(true, "select Email, ISBN, CustomerId, Text, Error, RentalProcessTypeID from RentalProcessLog order by RentalProcessLogId");
                     break;
 
                 case "U7": // passphrase text icvKey icvIV hubPassword file

@@ -13,6 +13,9 @@ select $3 + $2 * case lower($1) when 'yy' then interval '1 year' when 'yyyy' the
   when 'hh' then interval '1 hour' when 'hour' then interval '1 hour' when 'mi' then interval '1 minute' when 'n' then interval '1 minute'
   when 'minute' then interval '1 minute' when 'ss' then interval '1 second' when 's' then interval '1 second' when 'second' then interval '1 second'
   else interval '1 day' end $$;
+-- bit: SQL Server converts an int to bit where a value is stored (insert, update); PostgreSQL's int-to-boolean cast
+-- is explicit only, so it is made an assignment cast.
+update pg_catalog.pg_cast set castcontext = 'a' where castsource = 'int'::regtype and casttarget = 'boolean'::regtype;
 -- tinyint: a table or view column of this domain goes out as tinyint (Session.TinyInt), other smallints as smallint.
 do $$ begin create domain public.tinyint as smallint check (value between 0 and 255); exception when duplicate_object then null; end $$;
 -- SQL Server's SQL logins and their passwords (LOGIN7 is checked against them; ALTER LOGIN ... WITH PASSWORD changes
