@@ -66,5 +66,11 @@ namespace WELTEREN.Tests
             Assert.Equal("123", ufl.DecryptMasking("report phrase", aes.Encrypt(" 123 ")));
             Assert.Equal("", ufl.Decrypt("", ""));
         }
+
+        [Fact]
+        public void C2_DecryptMaskingPassesAnEmptyFieldThrough()
+        {
+            Assert.Null(new WELTERENCrystal_UFL().DecryptMasking("report phrase", null));
+        }
     }
 }

@@ -47,6 +47,7 @@ namespace CRUFL_WELTEREN_Addin
         public string DecryptMasking(string strPassPhrase, string strEncryptedText)
         {
             string result = Decrypt(strPassPhrase, strEncryptedText);
+            if (result == null) return result;
             result = result.Trim();
 
             // Trimmed values of four characters or fewer are returned unmasked.
