@@ -87,7 +87,7 @@ namespace SelvaNix
 
         public static string GetSqlQueryString(SqlCommand sqlCmd)
         {
-            return GetSqlQuery(sqlCmd, 0).ToString();
+            return Convert.ToString(GetSqlQuery(sqlCmd, 0));
         }
         
         public static Object GetSqlQuery(SqlCommand sqlCmd, int nColumn)

@@ -160,7 +160,7 @@ namespace SelvaNix
         /// <returns>Returns a string value if the command is text based.</returns>
         public static string GetSqlQueryString(SqlCommand sqlCmd)
         {
-            return GetSqlQuery(sqlCmd, 0).ToString();
+            return Convert.ToString(GetSqlQuery(sqlCmd, 0));
         }
 
         /// <summary>
