@@ -105,7 +105,7 @@ namespace WELTEREN.Utility
 			aes.GenerateKey = false;
 			aes.PassPhrase = strKey; 
 			aes.MaxSaltLen = 0;
-			aes.PCI = false;
+			aes.PCI = PCI;
 			aes.IV = strIV;
 			aes.Init();
 			return aes.EncryptToBytes(PlainText);
