@@ -43,6 +43,18 @@ namespace WELTEREN.Tests
         }
 
         [Fact]
+        public void U1_CloseStoreFailsWhenTheFinalCheckFindsTheHistoryNotOpen()
+        {
+            int closed = Convert.ToInt32(Scalar("insert into POS_Open_History (POSID, CloseDate) values (@v, getdate()); select scope_identity()", 902));
+            Scalar("insert into POS_Open_History (POSID) values (@v)", 902);
+            var errors = new List<string>();
+            var closer = new PosCloseStore();
+            closer.ErrorMessage += errors.Add;
+            Assert.False(closer.Close("WPServer", "pos", "pos", 902, closed));
+            Assert.Equal(new[] { "Register history " + closed + " is not open." }, errors);
+        }
+
+        [Fact]
         public void U2_LinkMediaAddsTheFilesOfEachBaseFileNameInOrderOnce()
         {
             string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));

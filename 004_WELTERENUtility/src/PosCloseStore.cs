@@ -97,12 +97,10 @@ namespace WELTEREN.Utility
 			cmd.Parameters.Add(new SqlParameter("@POSHistoryID", nPosHistoryId));
 			string strRetVal = GlobalFunctions.GetSqlQueryString(cmd);
 
-			// Unlike the other checks this reports without throwing, so Close still goes on to
-			// CloseStore.
+			// Like the other checks this throws, so Close stops before CloseStore.
 			if (strRetVal.Length > 0)
 			{
-				this.HandleError(strRetVal);
-				return;
+				throw new Exception(strRetVal);
 			}
 		}
 
