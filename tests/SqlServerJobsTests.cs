@@ -84,6 +84,33 @@ namespace WELTEREN.Tests
         }
 
         [Fact]
+        public void U2_StageFileKeepsAMediaWhoseCopyFailedQueuedAndUnstaged()
+        {
+            string stage = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(stage);
+            Scalar("delete from SystemParameters where ParamType = 5031; insert into SystemParameters (ParamType, ParamValue) values (5031, @v)", stage);
+            int id = Convert.ToInt32(Scalar("insert into Media (FilePath) values (@v); select scope_identity()", Path.Combine(stage, "missing.jpg")));
+            Scalar("insert into CatalogMediaQueue (MediaId) values (@v)", id);
+            try
+            {
+                using (var c = new SqlConnection(Conn))
+                {
+                    c.Open();
+                    var linker = new CatalogMediaLinker();
+                    linker.Log += msg => { };
+                    linker.SetConnection(c);
+                    Assert.False(linker.StageFile());
+                }
+                Assert.Equal(1, Convert.ToInt32(Scalar("select count(*) from CatalogMediaQueue where MediaId = @v", id)));
+                Assert.Equal(DBNull.Value, Scalar("select WebFileName from Media where MediaId = @v", id));
+            }
+            finally
+            {
+                Scalar("delete from CatalogMediaQueue where MediaId = @v; delete from Media where MediaId = @v; delete from SystemParameters where ParamType = 5031", id);
+            }
+        }
+
+        [Fact]
         public void U6_TheServerAndRentalMailsLogEachSendInTheirOwnTable()
         {
             string prefix = "Register " + Guid.NewGuid(), isbn = Guid.NewGuid().ToString("N");

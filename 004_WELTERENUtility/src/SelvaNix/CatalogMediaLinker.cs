@@ -50,6 +50,7 @@ namespace SelvaNix
         {
             public string Original { get; set; }
             public string Destination { get; set; }
+            public int MediaId { get; set; }
         }
 
         private SqlConnection _connection;
@@ -77,6 +78,7 @@ namespace SelvaNix
                         throw new BaseFolderAccessException(_baseFolder);
                     }
 
+                    _files.Clear();
                     foreach (var file in Directory.GetFiles(_baseFolder, "*.*", SearchOption.AllDirectories))
                     {
                         var baseFileName = Path.GetFileNameWithoutExtension((file)).ToLower();
@@ -102,6 +104,7 @@ namespace SelvaNix
         {
             try
             {
+                _catalogs = null;
                 BaseFolder = ""; // force the property to reload
                 LinkMediaSub(catalogId, catalogProductFamilyId, catalogItemId);
             }
@@ -174,7 +177,7 @@ namespace SelvaNix
                 var queueCutoff = GlobalFunctions.GetSqlQueryInt(cmd);
 
                 var sql = new StringBuilder();
-                sql.Append("select sf.OriginalFilePath, sf.DestinationFilePath ")
+                sql.Append("select sf.MediaId, sf.OriginalFilePath, sf.DestinationFilePath ")
                     .Append("from VW_Media_StageFile sf ")
                     .Append("inner join CatalogMediaQueue q on sf.MediaId = q.MediaId ")
                     .AppendFormat("where q.CatalogMediaQueueID <= {0}", queueCutoff);
@@ -182,8 +185,10 @@ namespace SelvaNix
                 var filePathes = GlobalFunctions.RetrieveQuery(_connection, sql.ToString()).Select(a => new StagingFilePath
                 {
                     Destination = a["DestinationFilePath"].ToString(),
-                    Original = a["OriginalFilePath"].ToString()
+                    Original = a["OriginalFilePath"].ToString(),
+                    MediaId = Convert.ToInt32(a["MediaId"])
                 }).ToList();
+                var failedMediaIds = new List<int>();
 
                 
                 foreach (var local in filePathes)                
@@ -200,6 +205,7 @@ namespace SelvaNix
                     {
                         LogError(0, ex.Message);
                         bResult = false;
+                        failedMediaIds.Add(local.MediaId);
                     }
                 }
 
@@ -210,6 +216,8 @@ namespace SelvaNix
                    .Append("inner join CatalogMediaQueue q on q.MediaId = sf.MediaId ")
                    .Append("where Media.MediaId = q.MediaId ")
                    .AppendFormat("and q.CatalogMediaQueueID <= {0}", queueCutoff);
+                var failedFilter = failedMediaIds.Count == 0 ? "" : string.Format(" and MediaId not in ({0})", string.Join(",", failedMediaIds.Select((id, i) => "@Failed" + i).ToArray()));
+                sql.Append(failedFilter.Replace(" and MediaId", " and q.MediaId"));
 
                 var cmdUpdate = new SqlCommand
                 {
@@ -217,18 +225,21 @@ namespace SelvaNix
                     Connection = _connection,
                     CommandType = CommandType.Text
                 };
+                cmdUpdate.Parameters.AddRange(failedMediaIds.Select((id, i) => new SqlParameter("@Failed" + i, id)).ToArray());
 
                 cmdUpdate.ExecuteNonQuery();
 
                 //cleanup
                 sql = new StringBuilder();
                 sql.AppendFormat("delete from CatalogMediaQueue where CatalogMediaQueueID <= {0}", queueCutoff);
+                sql.Append(failedFilter);
                 cmdUpdate = new SqlCommand
                 {
                     CommandText = sql.ToString(),
                     Connection = _connection,
                     CommandType = CommandType.Text
                 };
+                cmdUpdate.Parameters.AddRange(failedMediaIds.Select((id, i) => new SqlParameter("@Failed" + i, id)).ToArray());
 
                 cmdUpdate.ExecuteNonQuery();
             }
