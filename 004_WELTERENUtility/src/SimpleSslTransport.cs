@@ -289,8 +289,9 @@ namespace WELTEREN.Utility
                 throw (new InternalBufferOverflowException("Internal buffer not large enough for received message"));
             }
 
-            // The whole buffer is returned, not just the bytes read. For example, 10 bytes
-            // received into 4096 gives a 4096-byte array whose last 4086 bytes are zero.
+            // Only the bytes read are returned. For example, 10 bytes received into 4096
+            // gives a 10-byte array.
+            Array.Resize(ref ReceiveBuffer, ReceivedBytes);
             return ReceiveBuffer;
         }
         /// <summary>
