@@ -165,7 +165,7 @@ namespace WELTEREN.Utility
                     ProcessInfoCollction.Add(new ProcessInfo(pid, sid, pName, account, domain, category.ToString()));
                     
                     // Goto next pProcessInfo
-                    m_WtsPp = (System.IntPtr)((Int32)m_WtsPp + Marshal.SizeOf(
+                    m_WtsPp = (System.IntPtr)((Int64)m_WtsPp + Marshal.SizeOf(
                                                             typeof(WTS_PROCESS_INFO)));
                 }
             }
