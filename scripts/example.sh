@@ -108,11 +108,10 @@ pos)
       echo "-- a base folder that does not exist:"; pos U2 "$out/missing" 1 0 0
       ;;
     U3)
-      # cmd.exe and sqlcmd, which the dialog runs, are the stand-ins under stubs/.
       # Each try: current password, new one, confirmation; the dialog's message, then Cancel (but after the change).
       for try in "mismatch register1 drawer22 drawer23" "wrong register9 drawer22 drawer22" "good register1 drawer22 drawer22"; do
         read -r name current new confirm <<<"$try"
-        PATH="$PWD/stubs/cmd:$PWD/stubs/sqlcmd:$PATH" pos U3 "127.0.0.1,${SQLSERVER_PORT:-1433}" WPServer cashier1 "Your password has expired." "$new" & p=$!
+        pos U3 "127.0.0.1,${SQLSERVER_PORT:-1433}" WPServer cashier1 "Your password has expired." "$new" & p=$!
         drive "Change User Password" "U3-$name" "t:$current" k:Tab "t:$new" k:Tab "t:$confirm"
         drive "^Password$" "U3-$name-message"
         [ "$name" = good ] || click "Change User Password" 227 265

@@ -1,6 +1,5 @@
 using System;
 using System.Data.SqlClient;
-using System.IO;
 using System.Windows.Forms;
 using SelvaNix;
 using WELTEREN.Utility;
@@ -28,14 +27,8 @@ namespace WELTEREN.Tests
         }
 
         [Fact]
-        public void U3_TheDialogChangesTheLoginsPasswordThroughSqlcmdAndStoresItsHash()
+        public void U3_TheDialogChangesTheLoginsPasswordAndStoresItsHash()
         {
-            // cmd.exe and sqlcmd, which the dialog runs, are the stand-ins under stubs/
-            string root = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(root, "WELTEREN.sln")))
-                root = Path.GetDirectoryName(root.TrimEnd('/'));
-            string stubs = Path.Combine(root, "stubs");
-            Environment.SetEnvironmentVariable("PATH", Path.Combine(stubs, "cmd") + ":" + Path.Combine(stubs, "sqlcmd") + ":" + Environment.GetEnvironmentVariable("PATH"));
             var dialog = new COMChangeUserPassword();
             dialog.Init(Server, "WPServer", "cashier1", "Your password has expired.");
             User("Change User Password", f =>

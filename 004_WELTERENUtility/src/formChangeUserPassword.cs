@@ -90,24 +90,30 @@ namespace WELTEREN.Utility
                 return;
             }
 
-            // Each value is wrapped in double quotes on the command line below, so a double quote
-            // inside a password would end its argument early.
+            // Double quotes are not accepted in either password.
             if (_newPassword.Contains("\"") || strCurrent.Contains("\""))
             {
                 MessageBox.Show(this, "Invalid password. Please do not use double quotes (\") in your password.", _dlgName);
                 return;
             }
 
-            // /C makes cmd run sqlcmd and then exit. -Z gives sqlcmd the new password for the
-            // login named by -U and -P, and -m-1 makes it print every server message, including
-            // informational ones.
-            string args = string.Format("/C sqlcmd -S \"{0}\" -U \"{1}\" -P \"{2}\" -Z \"{3}\" -m-1", _serverName,
-                                            _userName, strCurrent, _newPassword);
-
+            // The login and current password go into a connection string, and the server sets the
+            // new password for that login. Any error text is kept for the checks below.
             string outputLine = null;
-            ExecuteSQL(args, ref outputLine);
+            try
+            {
+                SqlConnectionStringBuilder csb = new SqlConnectionStringBuilder();
+                csb.DataSource = _serverName;
+                csb.UserID = _userName;
+                csb.Password = strCurrent;
+                SqlConnection.ChangePassword(csb.ConnectionString, _newPassword);
+            }
+            catch (Exception ex)
+            {
+                outputLine = ex.Message;
+            }
 
-            // Success is inferred only from sqlcmd printing nothing on either stream.
+            // Success is inferred only from no error text being returned.
             if (String.IsNullOrEmpty(outputLine))
             {
                 MessageBox.Show("Your password has been changed.", _dlgName);

@@ -4,7 +4,8 @@
 //   dotnet SqlServer.dll <port> [<Npgsql connection string>] [<folder of db/*.sql>]
 //
 // What it takes: PRELOGIN (no encryption), LOGIN7 (a SQL login whose password matches the one kept in the table
-// sql_logins (tsql.sql), else error 18456 "Login failed for user '<name>'."; a login with integrated security would be
+// sql_logins (tsql.sql), else error 18456 "Login failed for user '<name>'."; one that asks to change its password
+// (SqlConnection.ChangePassword) has the new one stored; a login with integrated security would be
 // taken unchecked, but Mono's client fails before it sends one: its GSSAPI finds no Kerberos), SQL batches, RPC (sp_executesql and stored procedures), transaction manager
 // requests, MARS (SMP), attention, reset of a pooled connection, USE and ChangeDatabase, ALTER LOGIN [x] WITH PASSWORD = '...'
 // (the new password in sql_logins). Errors go back as ERROR tokens (number 50000, class 16) carrying PostgreSQL's message.

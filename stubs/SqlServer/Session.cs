@@ -88,6 +88,10 @@ sealed class Session
                     _w.Write(0, o.Error(18456, 14, $"Login failed for user '{Field(40)}'.").Done(0xFD, 2, 0, 0).ToArray());
                     return;
                 }
+            // A login that asks to change its password (OptionFlags3 0x01) gives the new one at ibChangePassword.
+            if ((d[27] & 0x01) != 0)
+                using (var change = new NpgsqlCommand("update sql_logins set password = $2 where lower(name) = lower($1)", _pg) { Parameters = { new() { Value = Field(40) }, new() { Value = Password(86) } } })
+                    change.ExecuteNonQuery();
             UseDatabase(_db);
         }
         catch (Exception e) when (e is NpgsqlException or InvalidOperationException)
