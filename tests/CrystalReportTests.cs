@@ -205,6 +205,15 @@ namespace WELTEREN.Tests
         }
 
         [Fact]
+        public void R1_ParametersAreNamedAndSetByTheirIndexAmongTheUnlinkedOnes()
+        {
+            COMReportData status = Prepare(Status.Replace("<parameter name='@posid'", "<parameter name='Pm-@store' linked='true'/><parameter name='@posid'"));
+            Assert.Equal(new object[] { 1, "@posid" }, new object[] { status.GetParameterCount(), status.GetParameterName(0) });
+            status.SetParameterValue(0, 97044);
+            Assert.Equal(new[] { "\"Register 97044 is not open.\"" }, Csv(status));
+        }
+
+        [Fact]
         public void R2_R7_NewSortReplacesTheReportsAndReportInfoReadsItsFile()
         {
             COMReportData registers = Prepare(Registers);

@@ -157,9 +157,8 @@ namespace WELTEREN.CrystalReport
                 if (_reportDoc == null)
                     return;
 
-                // The index follows the report's full parameter list, linked parameters included,
-                // unlike GetParameterCount.
-                _reportDoc.SetParameterValue(nParamIdx, paramVal);    
+                // The index follows GetParameterCount and GetParameterName: unlinked parameters only.
+                _reportDoc.SetParameterValue(new List<String>(_parameterDict.Keys)[nParamIdx], paramVal);    
             }
             catch (Exception e)
             {
@@ -266,7 +265,7 @@ namespace WELTEREN.CrystalReport
                 if (_reportDoc == null)
                     return "";
 
-                return _reportDoc.DataDefinition.ParameterFields[nIdx].Name;
+                return new List<String>(_parameterDict.Keys)[nIdx];
             }
             catch (Exception e)
             {
