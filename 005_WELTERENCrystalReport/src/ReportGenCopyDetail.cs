@@ -85,13 +85,22 @@ namespace WELTEREN.CrystalReport
 
         private void Copy(ReportGenData data)
         {
-            var fromList = GetFromList(data);
+            try
+            {
+                var fromList = GetFromList(data);
 
-            // The same data object is pointed at the destination id before saving, so the loaded
-            // items are written under the new id.
-            data.RGHID = _ToId;
+                // The same data object is pointed at the destination id before saving, so the loaded
+                // items are written under the new id.
+                data.RGHID = _ToId;
 
-            data.Save(fromList);
+                data.Save(fromList);
+            }
+            finally
+            {
+                var disposable = data as IDisposable;
+                if (disposable != null)
+                    disposable.Dispose();
+            }
         }
     }
 }
