@@ -186,6 +186,18 @@ namespace WELTEREN.Tests
         }
     
         [Fact]
+        public void R8_AFirstColumnWiderThanTheDetailSectionStillGivesTheReport()
+        {
+            ReportErrorHandler.SetSilentMode(true);
+            int rghid = Definition("R8 wide");
+            using (SqlConnection c = Connect())
+                Exec(c, "insert into ReportGenColumn (RGHID, FieldOrder, Field, Length, HeaderText) values (@v, 0, 'POSID', 200, 'Register')", rghid);
+            COMReportGenerator generator = Generator();
+            generator.InitReport(WriteTemp(Template), "R8 wide");
+            Assert.True(generator.CreateReport(rghid));
+        }
+
+        [Fact]
         public void R1_R14_ReportTakesItsDefaultThenTheGivenParametersAndLogsItsErrorsQuietly()
         {
             COMReportData status = Prepare(Status);

@@ -204,7 +204,7 @@ namespace WELTEREN.CrystalReport
         private void ApplySummaryFooterFormatting()
         {
             ReportObjects fields = _reportClientDocument.ReportDefinition.ReportFooterArea.Sections[0].ReportObjects;
-            foreach (ISCRFieldObject fieldObj in fields)
+            foreach (ISCRFieldObject fieldObj in fields.OfType<ISCRFieldObject>())
             {
                 ModifySummary(fieldObj);
             }
@@ -216,7 +216,7 @@ namespace WELTEREN.CrystalReport
             ISCRArea area = _reportClientDocument.ReportDefinition.get_GroupFooterArea(nIdx);
             while (area != null)
             {
-                foreach (ISCRFieldObject fieldObj in area.Sections[0].ReportObjects)
+                foreach (ISCRFieldObject fieldObj in area.Sections[0].ReportObjects.OfType<ISCRFieldObject>())
                 {
                     ModifySummary(fieldObj);
                 }
@@ -250,8 +250,10 @@ namespace WELTEREN.CrystalReport
             {
                 source = fieldObj.DataSource.Substring(nBegin, nEnd - nBegin);
             }
-            foreach (ISCRFieldObject detailFieldObj in detailSection.ReportObjects)
+            foreach (ISCRReportObject detailObj in detailSection.ReportObjects)
             {
+                var detailFieldObj = detailObj as ISCRFieldObject;
+                if (detailFieldObj == null) continue;
                 // The first detail field whose data source appears in the summary text gives the
                 // summary its position and size. With no match, the summary keeps its own
                 // placement.
@@ -357,7 +359,7 @@ namespace WELTEREN.CrystalReport
             }
             
             // If we are going to go off then we need to move ourselves to the next line
-            if ((current.Left + current.Width) > moveField.ReportWidth)
+            if (prev != null && (current.Left + current.Width) > moveField.ReportWidth)
             {
                 current.Left = moveField.ReportLeft;
                 // Wrapping starts a new row 100 units below the previous field's bottom edge. The
