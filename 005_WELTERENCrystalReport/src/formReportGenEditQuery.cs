@@ -137,7 +137,11 @@ namespace WELTEREN.CrystalReport
                 {
                     // A field comparison stores the other field's name, because ValueMember is
                     // "Field".
-                    _CurrentData.Value = cbFields.SelectedValue.ToString();
+                    // With no same-type field to pick, the stored field name is kept.
+                    if (cbFields.SelectedValue != null)
+                    {
+                        _CurrentData.Value = cbFields.SelectedValue.ToString();
+                    }
                 }
             }
 
