@@ -64,7 +64,7 @@ namespace WELTEREN.CrystalReport
             this.cbFormat.Location = new System.Drawing.Point(72, 12);
             this.cbFormat.Name = "cbFormat";
             this.cbFormat.Size = new System.Drawing.Size(216, 21);
-            this.cbFormat.Sorted = true;
+            this.cbFormat.Sorted = false;
             this.cbFormat.TabIndex = 3;
             // 
             // label2
