@@ -74,7 +74,7 @@ namespace WELTEREN.WPServer.Standard
             DownloadFileResponse response = ((IFileStreamingService)Proxy).DownloadFile(request);
 
             // The reader reads straight from the streamed response, not from a buffered copy.
-            return XmlReader.Create(response.TransferStream);
+            return XmlReader.Create(response.TransferStream, new XmlReaderSettings { CloseInput = true });
         }
 
         //---------------------
