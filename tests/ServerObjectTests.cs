@@ -79,6 +79,29 @@ namespace WELTEREN.Tests
         }
 
         [Fact]
+        public void S3_ARowWhoseMailIsGoneDoesNotResendThePreviousRowsMail()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            HostJobsTests.SmtpServer(listener, 2);
+            int first = 0, gone = 0;
+            try
+            {
+                first = QueueEdi("once@example.test", "127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port);
+                // A header without its body: the view gives no row for it.
+                gone = Convert.ToInt32(Sql("insert into XDoc_Email_Header (Subject) values ('No body'); select scope_identity()"));
+                Sql("insert into EmailQueue (EmailQueueTypeId, Id) values (3, @p0)", gone);
+                Assert.Equal((int)ServicePeriodic.StatusTypes.Success, RunEmailQueues());
+                Assert.Equal(1, Convert.ToInt32(Sql("select count(*) from EmailQueueLog where Text = 'Email sent to once@example.test'")));
+                Assert.Equal(0, Convert.ToInt32(Sql("select count(*) from EmailQueue")));
+            }
+            finally
+            {
+                listener.Stop();
+                Sql("delete from EmailQueue where EmailQueueTypeId = 3; delete from XDoc_Email_Header where EHID in (@p0, @p1); delete from XDoc_Email_Body where EHID = @p0", first, gone);
+            }
+        }
+
+        [Fact]
         public void S3_ARentalRowWhoseCustomerHasNoAddressIsLoggedToRentalProcessLogAndDropped()
         {
             int customer = Convert.ToInt32(Sql("insert into Customer_Table (AccountNumber, FirstName, LastName, EMail, fCantRent, NMRPStatus) values ('A903', 'Nora', 'Noaddress', '', @p0, 0); select scope_identity()", false));

@@ -91,6 +91,14 @@ namespace WELTEREN.WPServer.Standard
 
                     try
                     {
+                        this.Server = null;
+                        this.ServerUser = null;
+                        this.ServerPassword = null;
+                        this.Subject = null;
+                        this.Body = null;
+                        this.FromAddress = null;
+                        this.ToAddress = null;
+
                         this.Fill(sqlConnection, vals.Id, vals.QId);
 
                         // With no server from Fill nothing is sent, but the row is still deleted
