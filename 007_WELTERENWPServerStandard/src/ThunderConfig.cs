@@ -242,6 +242,7 @@ namespace WELTEREN.WPServer.Standard
                 Log.LogError(e1);
                 _sqlConnectionSecurity.Close();
                 _sqlConnectionSecurity.Open();
+                _sqlConnectionSecurity.ChangeDatabase("prism_security");
             }
 
             return _sqlConnectionSecurity;
