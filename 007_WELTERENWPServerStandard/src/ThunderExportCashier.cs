@@ -53,6 +53,7 @@ namespace WELTEREN.WPServer.Standard
 
             int cashierIndex = -1;
             int userRoleIndex = -1, locationIndex = -1, posIndex = -1;
+            int lastSecGroupId = 0, lastLocationId = 0;
             Cashiers = new List<ExportCashier>();
 
             // The first Init uses the stored SHA-256 salt so the password is hashed with the same
@@ -110,7 +111,7 @@ namespace WELTEREN.WPServer.Standard
                     }
 
                     // add user roles for cashiers
-                    if ((secGroupId != 0 && (userRoleIndex == -1 || secGroupId != 0)) || (secGroupId == 0 && Cashiers[cashierIndex].IsDelete))
+                    if ((secGroupId != 0 && (userRoleIndex == -1 || secGroupId != lastSecGroupId)) || (secGroupId == 0 && Cashiers[cashierIndex].IsDelete))
                     {
                         Cashiers[cashierIndex].Roles.Add(new ExportWelterenUserRole
                                                          {
@@ -123,6 +124,7 @@ namespace WELTEREN.WPServer.Standard
                                                                  + table.Rows[i][(int) Column.InsertCustomerAccount])
                                                          });
                         userRoleIndex++;
+                        lastSecGroupId = secGroupId;
                         // A new role starts its own location list.
                         locationIndex = -1;
                     }
@@ -131,12 +133,13 @@ namespace WELTEREN.WPServer.Standard
 
                     // Location 0 means none and is skipped; a location is added only once some
                     // role exists for the cashier.
-                    if (locationId != 0 && ((locationIndex == -1) || (locationId != 0)))
+                    if (locationId != 0 && ((locationIndex == -1) || (locationId != lastLocationId)))
                     {
                         if (userRoleIndex != -1)
                         {
                             Cashiers[cashierIndex].Roles[userRoleIndex].LocationIds.Add(locationId);
                             locationIndex++;
+                            lastLocationId = locationId;
                         }
                     }
 
