@@ -123,6 +123,7 @@ namespace WELTEREN.WPServer.Standard
                         // The new rule goes to the most recently added discount, which is why
                         // grouping order is required.
                         PosDiscounts[currentDiscountIndex].Discount.DiscountDccs.Add(dcc);
+                        currentDiscountDccId = discountDccId;
                     }
                 }
 
