@@ -236,7 +236,7 @@ namespace WELTEREN.WPServer.Standard
                                             CatalogNumber = tblItems.Rows[i][(int)Column.CatalogNumber].ToString(),
                                             Color = tblItems.Rows[i][(int)Column.Color].ToString().Length == 0 ? null : tblItems.Rows[i][(int)Column.Color].ToString(),
                                             Size = tblItems.Rows[i][(int)Column.Size].ToString().Length == 0 ? null : tblItems.Rows[i][(int)Column.Size].ToString(),
-                                            UseScaleInterface = Convert.ToInt32((tblItems.Rows[i][(int)Column.UseScaleInterface] ?? "0").ToString()) == 1,
+                                            UseScaleInterface = !string.IsNullOrWhiteSpace((tblItems.Rows[i][(int)Column.UseScaleInterface] ?? string.Empty).ToString()) && Convert.ToInt32(tblItems.Rows[i][(int)Column.UseScaleInterface].ToString()) == 1,
                                             TareWeight = tareWeight                                            
                                         };
                                     // The new item is appended at priorItemNdx + 1. The increment
