@@ -17,9 +17,10 @@ namespace WELTEREN.WPServer.Standard
             {
                 using (WinPrismEntities entities = new WinPrismEntities(Config.Db, ThunderConnection.Server.Main))
                 {
-                    // Matches a row for this register or a shared row with POSID 0; FirstOrDefault
-                    // does not prefer one, so with both present either may be used.
-                    var memberSetup = entities.Acct_Memb_Setup.FirstOrDefault(setupRow => setupRow.POSID == Config.PosId || setupRow.POSID == 0);
+                    // Uses the row for this register; the shared row with POSID 0 is used only
+                    // when no register-specific row exists.
+                    var memberSetup = entities.Acct_Memb_Setup.FirstOrDefault(setupRow => setupRow.POSID == Config.PosId)
+                                      ?? entities.Acct_Memb_Setup.FirstOrDefault(setupRow => setupRow.POSID == 0);
 
                     if (memberSetup == null) return null;
 
