@@ -131,13 +131,12 @@ namespace WELTEREN.WPServer.Standard
                     if (isDelete && newCurr == 0)
                     {
                         newCurr = Convert.ToInt32(dt.Rows[i][(int)ColumnRental.RhRentalId].ToString());
-                        // curr is not updated in this branch. Every such row whose id differs from
-                        // the last grouped rental therefore adds another rental.
+                        // curr and rl are updated in this branch, so a repeated id adds no
+                        // further rental.
                         if (newCurr != curr)
                         {
-                            // The placeholder children below are all attached through index 0
-                            // (Rentals[0]), not to the rental just added. This only lines up when
-                            // this rental is the first one in the list.
+                            // The placeholder children below are attached to the rental just added
+                            // (Rentals[rl]).
                             Rentals.Add(new ExportRental()
                             {
                                 Description = dt.Rows[i][(int)ColumnRental.RentalDescription].ToString(),
@@ -145,9 +144,12 @@ namespace WELTEREN.WPServer.Standard
                                 Template = dt.Rows[i][(int)ColumnRental.Template].ToString(),
                                 IsDelete = Convert.ToInt32(dt.Rows[i][(int)ColumnRental.IsDelete].ToString()) == 1
                             });
+                            curr = newCurr;
+                            rl = Rentals.Count - 1;
+                            rile = 0;
 
                             //create placeholder RentalItembecause rentals is not being deleted properly
-                            Rentals[0].RentalItems.Add(
+                            Rentals[rl].RentalItems.Add(
                                 new ExportRentalItem
                                 {
                                     Sku = Convert.ToInt32(dt.Rows[i][(int)ColumnRental.Sku].ToString()),
@@ -156,7 +158,7 @@ namespace WELTEREN.WPServer.Standard
                                 });
 
                             //create placeholder RentalItemPeriod because rentals is not being deleted properly
-                            Rentals[0].RentalItems[0].RentalItemPeriods.Add(
+                            Rentals[rl].RentalItems[0].RentalItemPeriods.Add(
                                 new ExportRentalItemPeriod()
                                 {
                                     Price = Convert.ToDecimal(dt.Rows[i][(int) ColumnRental.RipPrice].ToString()),
@@ -170,7 +172,7 @@ namespace WELTEREN.WPServer.Standard
                                 });
 
                             //create placeholder xref because it is not being deleted properly
-                            Rentals[0].RentalItems[0].RentalXrefs.Add(
+                            Rentals[rl].RentalItems[0].RentalXrefs.Add(
                                 new ExportRentalXref()
                                 {
                                     Xref = dt.Rows[i][(int)ColumnRental.XRef].ToString(),
@@ -179,7 +181,7 @@ namespace WELTEREN.WPServer.Standard
                                 });
 
                             //create placeholder rental history
-                            var hih = Rentals[0].RentalItems[0].RentalXrefs[0].RentalHistories;
+                            var hih = Rentals[rl].RentalItems[0].RentalXrefs[0].RentalHistories;
                             // UniqueId is cast directly, so that column must hold a Guid.
                             // RentalPeriodUniqueId is instead parsed from its text.
                             hih.Add(
@@ -201,7 +203,7 @@ namespace WELTEREN.WPServer.Standard
                                 });
 
                             //create placeholder RentalItemPeriodRentalPeriod because it is not being deleted properly
-                            var ripp = Rentals[0].RentalItems[0].RentalItemPeriods[0];
+                            var ripp = Rentals[rl].RentalItems[0].RentalItemPeriods[0];
                             // An empty open-batch value becomes 0 rather than null, so the export
                             // cannot tell "no batch" apart from batch 0.
                             ripp.RentalPeriod = new ExportRentalPeriod
@@ -285,9 +287,9 @@ namespace WELTEREN.WPServer.Standard
                         }
 
                         int newRDCur = Convert.ToInt32(dt.Rows[i][(int)ColumnRental.RentalDId].ToString());
-                        // A zero RentalDId means the row has no xref. "ripd == 0" lets the second
+                        // A zero RentalDId means the row has no xref. "ripd == -1" lets the first
                         // xref under an item through even when its id equals the previous one.
-                        if (newRDCur != 0 && (ripd == 0 || newRDCur != ripdh))
+                        if (newRDCur != 0 && (ripd == -1 || newRDCur != ripdh))
                         {
                             Rentals[rl].RentalItems[rile].RentalXrefs.Add(
                                 new ExportRentalXref()
@@ -304,9 +306,8 @@ namespace WELTEREN.WPServer.Standard
                         // treated as 0, meaning "no history".
                         var newRentHisCur = (dt.Rows[i][(int)ColumnRental.RentalHId].ToString() == string.Empty) ? 0 : Convert.ToInt32(dt.Rows[i][(int)ColumnRental.RentalHId].ToString());
                         // A history is added only when the row carries a history id and a non-zero
-                        // RentalPeriodUniqueId. That value is read with ToInt32 here but parsed as
-                        // a Guid below, so this condition relies on it being numeric text.
-                        if (newRentHisCur != 0 && (ripdhe == 0 || newRentHisCur != rh) && Convert.ToInt32(dt.Rows[i][(int)ColumnRental.RentalPeriodUniqueId].ToString()) != 0)
+                        // RentalPeriodUniqueId. That value is read as a Guid here and below.
+                        if (newRentHisCur != 0 && (ripdhe == -1 || newRentHisCur != rh) && IsNonEmptyGuid(dt.Rows[i][(int)ColumnRental.RentalPeriodUniqueId]))
                         {
                             // The history goes under the current xref (ripd). That index must
                             // already point at an xref added for this item.
@@ -335,10 +336,9 @@ namespace WELTEREN.WPServer.Standard
                         }
 
                         var newRPCur = (dt.Rows[i][(int)ColumnRental.RentalPId].ToString() == string.Empty) ? 0 : Convert.ToInt32(dt.Rows[i][(int)ColumnRental.RentalPId].ToString());
-                        // Because && binds tighter than ||, a period is also written whenever the
-                        // current item period has none yet, even if RentalPId is 0. In that case
-                        // the period columns must still be parseable.
-                        if (newRPCur != 0 && (rpe == 0 || newRPCur != rp) || Rentals[rl].RentalItems[rile].RentalItemPeriods[ripe].RentalPeriod == null)
+                        // A period is also written whenever the current item period has none yet,
+                        // provided RentalPId is not 0.
+                        if (newRPCur != 0 && (rpe == 0 || newRPCur != rp || Rentals[rl].RentalItems[rile].RentalItemPeriods[ripe].RentalPeriod == null))
                         {
                             var ripp = Rentals[rl].RentalItems[rile].RentalItemPeriods[ripe];
                             ripp.RentalPeriod = new ExportRentalPeriod
@@ -371,6 +371,12 @@ namespace WELTEREN.WPServer.Standard
                 ErrorCount++;
                 return null;
             }
+        }
+
+        private static bool IsNonEmptyGuid(object value)
+        {
+            Guid parsed;
+            return Guid.TryParse(value.ToString(), out parsed) && parsed != Guid.Empty;
         }
     }
 }
