@@ -102,7 +102,7 @@ namespace WELTEREN.WPServer.Standard
 
                     #region User Role
                     int secGroupId = 0;
-                    if (table.Rows[i][(int)Column.SecGroupId] != null)
+                    if (table.Rows[i][(int)Column.SecGroupId] != DBNull.Value)
                     {
                         if (table.Rows[i][(int) Column.SecGroupId].ToString() != null)
                         {

@@ -53,6 +53,7 @@ namespace WELTEREN.WPServer.Standard
             // TaxItems when the type id changes, and once more after the loop.
             String itId = "0";
             int por = -1;
+            String grpId = null;
             
             try
             {
@@ -73,13 +74,15 @@ namespace WELTEREN.WPServer.Standard
                             PosId = Convert.ToInt32(dt.Rows[i][(int)Column.PosId].ToString()),
                             UniqueId = dt.Rows[i][(int)Column.ItemTaxTypeId].ToString()
                         };
+                        grpId = null;
                     }
 
                     var newItGrpId = dt.Rows[i][(int)Column.TaxGroupId].ToString();
-                    // A group is created only on the first row of each type. Later rows with a
-                    // different TaxGroupId still add their codes to that first group.
-                    if (newItGrpId != "-1" && newItId != itId)
+                    // A group is created whenever the TaxGroupId changes within a type. Rows with
+                    // the same TaxGroupId add their codes to that group.
+                    if (newItGrpId != "-1" && newItGrpId != grpId)
                     {
+                        grpId = newItGrpId;
                         itemGrp = new ExportTaxGroup()
                         {
                             Name = dt.Rows[i][(int)Column.GroupName].ToString(),
@@ -112,7 +115,7 @@ namespace WELTEREN.WPServer.Standard
                                                             UniqueId = dt.Rows[i][(int) Column.TaxTableId].ToString()
                                                         }
                                                   : null,
-                                          IsBracketSystemTax = dt.Rows[i][(int)Column.IsBracketSystemTax] != null && Convert.ToInt32(dt.Rows[i][(int)Column.IsBracketSystemTax].ToString()) == 1
+                                          IsBracketSystemTax = dt.Rows[i][(int)Column.IsBracketSystemTax] != null && dt.Rows[i][(int)Column.IsBracketSystemTax] != DBNull.Value && Convert.ToInt32(dt.Rows[i][(int)Column.IsBracketSystemTax].ToString()) == 1
                                       };
                         // por indexes the code just added. It is reset to -1 only when a new group
                         // is created.
