@@ -135,6 +135,28 @@ namespace WELTEREN.Tests
         }
 
         [Fact]
+        public void S1_ABookWithNoRequestOptionGoesOutAsNoneInTheChangeAndTheFullExport()
+        {
+            Sql("insert into CR_Term (TermID, CampusID, fEnrollTerm, bSequence) values (900, 1, 1, 0)");
+            Sql("insert into CR_Header (CourseReqID, TermID, DeptID, fStatus, fContinuing) values (900, 900, 1, 0, 0)");
+            Sql("insert into CR_Detail (CRDUID, CourseReqID, SKU, fCancelFlg, SubstitutionAllowed) values (900, 900, 1001, 0, 0)");
+            Sql("insert into POS_Update (LocationID, Pos_Flag, Type, Code) values (2, 8, 73, 900)");
+            try
+            {
+                Assert.Equal("None", (string)Export(9, 8).Element("CourseRequestBooks").Element("CourseRequestBook").Element("RequestOption"));
+                Sql("insert into POS_Update (LocationID, Pos_Flag, Type, Code) values (2, 8, 224, 0)");
+                Assert.Equal("None", (string)Export(9, 8).Element("CourseRequestBooks").Element("CourseRequestBook").Element("RequestOption"));
+            }
+            finally
+            {
+                Sql("delete from POS_Update where Pos_Flag = @id", 8);
+                Sql("delete from CR_Detail where CRDUID = @id", 900);
+                Sql("delete from CR_Header where CourseReqID = @id", 900);
+                Sql("delete from CR_Term where TermID = @id", 900);
+            }
+        }
+
+        [Fact]
         public void S2_ASaleIsImportedOnceAndItsFileTakenAway()
         {
             var dir = Path.Combine(Path.GetTempPath(), "thunder-" + Guid.NewGuid());

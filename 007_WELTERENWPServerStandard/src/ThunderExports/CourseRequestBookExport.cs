@@ -31,13 +31,8 @@ namespace WELTEREN.WPServer.Standard.ThunderExports
                 returnValue = details.Join(headers.Join(enrollTerms, h => h.TermID, t => t.TermID, (h, t) => h),
                                            d => d.CourseReqID, h => h.CourseReqID, (d, h) => d)
                     .Where(d => d.SKU > 0)
-                    .Select(d => new CourseRequestBook
-                                     {
-                                         Sku = d.SKU,
-                                         CourseRequestUniqueId = d.CourseReqID.ToString(),
-                                         UniqueId = d.CRDUID.ToString(),
-                                         RequestOption = (CourseRequestBook.RequestOptions) d.fReqOptRec
-                                     }).ToList();
+                    .ToList()
+                    .Select(Map).ToList();
             }
             return returnValue;
         }
@@ -85,8 +80,8 @@ namespace WELTEREN.WPServer.Standard.ThunderExports
         }
 
         /// <summary>
-        /// Map reads fReqOptRec.Value, so a detail with a null request option throws here during
-        /// ExportChanges.
+        /// Map reads fReqOptRec with GetValueOrDefault, so a detail with a null request option gets
+        /// the default request option, in ExportAll and ExportChanges.
         /// </summary>
         CourseRequestBook Map(CR_Detail d)
         {
@@ -96,7 +91,7 @@ namespace WELTEREN.WPServer.Standard.ThunderExports
                                      Sku = d.SKU,
                                      UniqueId = d.CRDUID.ToString(),
                                      IsDelete = false,
-                                     RequestOption = (CourseRequestBook.RequestOptions) d.fReqOptRec.Value
+                                     RequestOption = (CourseRequestBook.RequestOptions) d.fReqOptRec.GetValueOrDefault()
                                  };
         }
 
