@@ -156,6 +156,30 @@ namespace WELTEREN.Tests
             }
         }
 
+        /// <summary>A changed account of the agency of the given type whose customer row is gone (type 4); the change set.</summary>
+        static XElement ExportAccountWithoutCustomer(int agencyTypeId)
+        {
+            Sql("insert into Acct_Agency (AgencyID, AgencyTypeID, HalfReceiptTemplateID, FullReceiptTemplateID, NonMerchOptID, fPrintBalance, fDispCustCmnt, fPrtCustCmnt, PrtStartExpDate, TextbookValidation, ValidateTextbooksOnly) values (900, @id, 0, 0, 0, 0, 0, 0, 0, 0, 0)", agencyTypeId);
+            Sql("insert into Acct_Agency_Customer (AgencyCustID, AgencyID, CustomerID) values (900, 900, 99999)");
+            Sql("insert into POS_Update (LocationID, Pos_Flag, Type, Code) values (2, 8, 4, 900)");
+            try
+            {
+                return Export(9, 8);
+            }
+            finally
+            {
+                Sql("delete from POS_Update where Pos_Flag = @id", 8);
+                Sql("delete from Acct_Agency_Customer where AgencyCustID = @id", 900);
+                Sql("delete from Acct_Agency where AgencyID = @id", 900);
+            }
+        }
+
+        [Fact]
+        public void S1_ACustomerAccountWhoseCustomerIsGoneIsLeftOut()
+        {
+            Assert.Empty(ExportAccountWithoutCustomer(1).Element("CustomerAccountBalances").Elements());
+        }
+
         [Fact]
         public void S2_ASaleIsImportedOnceAndItsFileTakenAway()
         {

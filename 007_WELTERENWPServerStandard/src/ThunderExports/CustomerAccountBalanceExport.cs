@@ -84,7 +84,7 @@ namespace WELTEREN.WPServer.Standard.ThunderExports
                     .Where(u => u.LocationID == _filters.LocationId && (u.Pos_Flag & _filters.PosNum) > 0 && Util.Compare(_filters.LastRecord, u.tmDate) >= 0)
                     .Where(u => u.Type == (byte)WELTEREN.WPServer.Standard.Helpers.PosUpdateType.PU_AGENCY)
                     .GroupJoin(db.Acct_Agency_Customers, u => u.Code, a => a.AgencyCustID, (u, a) => new { u, a = a.FirstOrDefault() })
-                    .Where(a => a.u.fDelete == 1 || (a.a.Acct_Agency != null && a.a.Acct_Agency.AgencyTypeID != 5) || (a.a.Customer_Table != null && a.a.Customer_Table.fARGiftCertificate != 1))
+                    .Where(a => a.u.fDelete == 1 || ((a.a.Acct_Agency != null && a.a.Acct_Agency.AgencyTypeID != 5) && (a.a.Customer_Table != null && a.a.Customer_Table.fARGiftCertificate != 1)))
                     .ToList().Select(a => a.u.fDelete == 1 ? new AccountBalance()
                 {
                     IsDelete = true,
