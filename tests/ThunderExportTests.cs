@@ -181,6 +181,12 @@ namespace WELTEREN.Tests
         }
 
         [Fact]
+        public void S1_AGiftCardAccountWhoseCustomerIsGoneIsLeftOut()
+        {
+            Assert.Empty(ExportAccountWithoutCustomer(5).Element("GiftCardAccountBalances").Elements());
+        }
+
+        [Fact]
         public void S2_ASaleIsImportedOnceAndItsFileTakenAway()
         {
             var dir = Path.Combine(Path.GetTempPath(), "thunder-" + Guid.NewGuid());

@@ -70,7 +70,7 @@ namespace WELTEREN.WPServer.Standard.ThunderExports
                         u => u.Code,
                         a => a.AgencyCustID,
                         (u, a) => new { u, a = a.FirstOrDefault() })
-                    .Where(a => a.u.fDelete == 1 || (a.a.Acct_Agency != null && a.a.Acct_Agency.AgencyTypeID == 5) || (a.a.Customer_Table != null && a.a.Customer_Table.fARGiftCertificate == 1))
+                    .Where(a => a.u.fDelete == 1 || ((a.a.Acct_Agency != null && a.a.Acct_Agency.AgencyTypeID == 5) && (a.a.Customer_Table != null && a.a.Customer_Table.fARGiftCertificate == 1)))
                     .ToList()
                     .Select(a =>
                     {
