@@ -187,6 +187,24 @@ namespace WELTEREN.Tests
         }
 
         [Fact]
+        public void S1_ADeletedGiftCardGoesOutAsADelete()
+        {
+            // the deleted customer row is gone; a later change of another customer waits too
+            Sql("insert into POS_Update (LocationID, Pos_Flag, Type, Code, fDelete, DeleteKey) values (2, 8, 3, 902, 1, 'GC-902')");
+            Sql("insert into POS_Update (LocationID, Pos_Flag, Type, Code) values (2, 8, 3, 903)");
+            try
+            {
+                var card = Export(9, 8).Element("GiftCards").Elements("GiftCard").Single();
+                Assert.Equal("GC-902", (string)card.Element("Number"));
+                Assert.True((bool)card.Element("IsDelete"));
+            }
+            finally
+            {
+                Sql("delete from POS_Update where Pos_Flag = @id", 8);
+            }
+        }
+
+        [Fact]
         public void S2_ASaleIsImportedOnceAndItsFileTakenAway()
         {
             var dir = Path.Combine(Path.GetTempPath(), "thunder-" + Guid.NewGuid());

@@ -48,17 +48,17 @@ namespace WELTEREN.WPServer.Standard.ThunderExports
                 loadOptions.LoadWith<Customer_Table>(o => o.Acct_Agency_Customers);
                 data.LoadOptions = loadOptions;
                 // Only queue rows for this location, for a register whose bit is set in Pos_Flag,
-                // and dated at or after LastRecord are taken.
+                // and dated at or before LastRecord are taken.
                 var update =
                      (from u in data.Pos_Updates
                       where (u.LocationID == _filters.LocationId) &&
                             (u.Pos_Flag & _filters.PosNum) > 0 &&
-                            Util.Compare(_filters.LastRecord, u.tmDate) <= 0
+                            Util.Compare(_filters.LastRecord, u.tmDate) >= 0
                       select u)
                         .Where(u => u.Type == 3)
                         .GroupJoin(data.Customer_Tables, u => u.Code, c => c.CustomerID,
                                    (u, c) => new { u, c = c.FirstOrDefault() })
-                        .Where(a => a.c.fARGiftCertificate == 1)
+                        .Where(a => (a.c == null && a.u.fDelete == 1) || a.c.fARGiftCertificate == 1)
                         .ToList()
                         .Select(a =>
                         {
