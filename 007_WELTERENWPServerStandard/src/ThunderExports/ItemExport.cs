@@ -169,8 +169,8 @@ namespace WELTEREN.WPServer.Standard.ThunderExports
                                                       && (u.Pos_Flag & _filters.PosNum) > 0
                                                       && Util.Compare(_filters.LastRecord, u.tmDate) >= 0);
 
-            return term.Where(u => u.Type == 1 && u.fDelete == 1).Select(u => new ItemQueryResult{ SKU = u.Code, IsDelete = true })
-                .Union(term.Where(u => u.Type == 49 && u.fDelete == 1).Select(u => new ItemQueryResult { SKU = u.Code, IsDelete = true }));
+            return term.Where(u => u.Type == 1 && u.fDelete == 1).Select(u => new ItemQueryResult{ SKU = u.Code, IsDelete = true, Type = u.Type })
+                .Union(term.Where(u => u.Type == 49 && u.fDelete == 1).Select(u => new ItemQueryResult { SKU = u.Code, IsDelete = true, Type = u.Type }));
         }
 
         /// <summary>
