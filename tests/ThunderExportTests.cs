@@ -205,6 +205,24 @@ namespace WELTEREN.Tests
         }
 
         [Fact]
+        public void S1_APageSettingOfAReceiptGoesOutWithItsDetailType()
+        {
+            Sql("insert into ThunderReceiptTemplateVW values (900, 30, 131, null, '40', 0, 1)");
+            Sql("insert into POS_Update (LocationID, Pos_Flag, Type, Code) values (2, 8, 23, 30)");
+            try
+            {
+                var details = Export(9, 8).Element("ReceiptDetails").Elements("ReceiptDetail").Where(d => (string)d.Element("ReceiptTemplateUniqueId") == "30").ToList();
+                Assert.Equal(new[] { "131", "17" }, details.Take(2).Select(d => (string)d.Element("DetailType")));
+                Assert.Equal("40", (string)details[0].Element("Text"));
+            }
+            finally
+            {
+                Sql("delete from POS_Update where Pos_Flag = @id", 8);
+                Sql("delete from ThunderReceiptTemplateVW where Id = @id", 900);
+            }
+        }
+
+        [Fact]
         public void S2_ASaleIsImportedOnceAndItsFileTakenAway()
         {
             var dir = Path.Combine(Path.GetTempPath(), "thunder-" + Guid.NewGuid());

@@ -88,7 +88,7 @@ namespace WELTEREN.WPServer.Standard.ThunderExports
 
                             resultItems.Add(new Dto.ReceiptDetail
                             {
-                                DetailType = rentalAgreementDetailRow.ReceiptTypeID,
+                                DetailType = (int)(rentalAgreementDetailRow.ReceiptDetailType ?? 0),
                                 Justification = 0,
                                 Text = rentalAgreementText,
                                 Positiion = index++,
