@@ -223,6 +223,29 @@ namespace WELTEREN.Tests
         }
 
         [Fact]
+        public void S1_ATaxTypeDisabledHereGoesOutDisabledThoughAnotherStoreUsesIt()
+        {
+            Sql("insert into Item_Tax_Type values (900, 'Books')");
+            Sql("insert into Tax_Code_Group values (900, 'State')");
+            Sql("insert into Item_Tax_Type_Grouping values (900, 900, 900, 2, 9)");
+            Sql("insert into Tax_Codes_Location values (900, 900, 2, 1), (901, 900, 3, 0)");
+            Sql("insert into POS_Update (LocationID, Pos_Flag, Type, Code) values (2, 8, 206, 0)");
+            try
+            {
+                var tax = Export(9, 8).Element("TaxItems").Elements("TaxItem").Single(t => (string)t.Element("UniqueId") == "900");
+                Assert.True((bool)tax.Element("IsDisabled"));
+            }
+            finally
+            {
+                Sql("delete from POS_Update where Pos_Flag = @id", 8);
+                Sql("delete from Tax_Codes_Location where TaxGroupID = @id", 900);
+                Sql("delete from Item_Tax_Type_Grouping where ItemTaxTypeGroupingID = @id", 900);
+                Sql("delete from Tax_Code_Group where TaxGroupID = @id", 900);
+                Sql("delete from Item_Tax_Type where ItemTaxTypeID = @id", 900);
+            }
+        }
+
+        [Fact]
         public void S2_ASaleIsImportedOnceAndItsFileTakenAway()
         {
             var dir = Path.Combine(Path.GetTempPath(), "thunder-" + Guid.NewGuid());

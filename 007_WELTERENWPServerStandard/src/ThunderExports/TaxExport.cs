@@ -48,7 +48,7 @@ namespace WELTEREN.WPServer.Standard.ThunderExports
                 UniqueId = itt.ItemTaxTypeID.ToString(),
                 Name = (itt.Description ?? "").Trim(),
                 PosId = _filters.PosId,
-                IsDisabled = itt.Item_Tax_Type_Groupings.All(g => g.Tax_Code_Group.Tax_Codes_Locations.All(l => l.LocationID == _filters.LocationId && l.fDisabled == 1)),
+                IsDisabled = itt.Item_Tax_Type_Groupings.All(g => g.Tax_Code_Group.Tax_Codes_Locations.Where(l => l.LocationID == _filters.LocationId).All(l => l.fDisabled == 1)),
                 TaxGroups = itt.Item_Tax_Type_Groupings
                     .Where(g => g.POSID == _filters.PosId && g.LocationID == _filters.LocationId)
                     .Select(g => new TaxGroup
