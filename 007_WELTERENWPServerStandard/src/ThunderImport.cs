@@ -94,18 +94,18 @@ namespace WELTEREN.WPServer.Standard
                     }
                 }
 
-                // Sales and Customers are read without a null check even though either may be null
-                // after deserializing, so a file holding only one of them can throw here.
+                // Sales and Customers may each be null after deserializing; a missing one is read
+                // as empty.
                 if ((xml.Sales != null && xml.Sales.Any()) || (xml.Customers != null && xml.Customers.Any()))
                 {
                     //pull all the POS ids in file into a list.
                     List<Int32> saleFilePosIds =
-                        xml.Sales.Select(saleRow => saleRow.PosId)
+                        (xml.Sales ?? Enumerable.Empty<ImportSale>()).Select(saleRow => saleRow.PosId)
                             .Distinct()
                             .ToList();
                     //pull all the Customer ids in file into a list.
                     List<String> customerFileNumbers =
-                        xml.Customers.Select(customer => customer.Number)
+                        (xml.Customers ?? Enumerable.Empty<ImportCustomer>()).Select(customer => customer.Number)
                             .Distinct()
                             .ToList();
 
