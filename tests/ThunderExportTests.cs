@@ -271,5 +271,26 @@ namespace WELTEREN.Tests
                 Assert.Equal(1, Convert.ToInt32(count));
             }
         }
+
+        [Fact]
+        public void S2_ACustomerWithAnEmptyAddressListIsImportedWithItsPhone()
+        {
+            var dir = Path.Combine(Path.GetTempPath(), "thunder-" + Guid.NewGuid());
+            Directory.CreateDirectory(dir);
+            int number = new Random().Next(100000000, int.MaxValue);
+            var customer = new ImportCustomer { Number = number.ToString(), LastName = "Empty", CreateDate = DateTime.Now, Addresses = new ImportAddress[0], Phones = new[] { new ImportPhone { Number = "555-0100", UniqueId = Guid.NewGuid() } } };
+            using (var stream = File.Create(Path.Combine(dir, "ExportPos1.xml")))
+                new XmlSerializer(typeof(ThunderImportTemplate)).Serialize(stream, new ThunderImportTemplate { TransportVersion = "3", Customers = { customer } });
+            var config = new ThunderConfig(Connection, Log(), 1) { ImportDirectory = dir };
+            try
+            {
+                Assert.True(new ThunderImport(config).Execute());
+                Assert.Equal("555-0100", Sql("select a.Phone1 from Customer_Address a join Customer_Table t on t.CustomerID = a.CustomerID where t.AccountNumber = cast(@id as varchar(52))", number));
+            }
+            finally
+            {
+                Sql("delete from Customer_Address where CustomerID in (select CustomerID from Customer_Table where AccountNumber = cast(@id as varchar(52))); delete from Customer_Table where AccountNumber = cast(@id as varchar(52))", number);
+            }
+        }
     }
 }

@@ -277,84 +277,82 @@ namespace WELTEREN.WPServer.Standard
                 guidCustomer
             });
 
-            // A customer with neither addresses nor phones stops here, which also skips its
-            // accounts and memberships.
-            if (cust.Addresses == null && cust.Phones == null) return;
-
-            Guid guidCustomerAddress;
-            // When there are phones but no addresses, an empty address row is still added so the
-            // phone row has a GuidCustomerAddress to point to.
-            if(cust.Addresses==null)
+            // A customer with neither addresses nor phones gets no address or phone row.
+            if (cust.Addresses != null || cust.Phones != null)
             {
-                guidCustomerAddress = Guid.NewGuid();
-                _importTableCustomerAddress.Rows.Add(new Object[]
+                Guid guidCustomerAddress;
+                // When there are phones but no addresses, an empty address row is still added so the
+                // phone row has a GuidCustomerAddress to point to.
+                if (cust.Addresses == null || !cust.Addresses.Any())
                 {
-                    DBNull.Value,
-                    DBNull.Value,
-                    DBNull.Value,
-                    DBNull.Value,
-                    DBNull.Value,
-                    DBNull.Value,
-                    guidMaster,
-                    guidCustomer,
-                    guidCustomerAddress
-                });          
-            }
-            else
-            {
-                // An empty but non-null Addresses list gives null here, and reading UniqueId then
-                // throws, which fails the whole load.
-                ImportAddress cAddress = cust.Addresses.FirstOrDefault();
-                guidCustomerAddress = cAddress.UniqueId;
-                _importTableCustomerAddress.Rows.Add(new Object[]
+                    guidCustomerAddress = Guid.NewGuid();
+                    _importTableCustomerAddress.Rows.Add(new Object[]
+                    {
+                        DBNull.Value,
+                        DBNull.Value,
+                        DBNull.Value,
+                        DBNull.Value,
+                        DBNull.Value,
+                        DBNull.Value,
+                        guidMaster,
+                        guidCustomer,
+                        guidCustomerAddress
+                    });          
+                }
+                else
                 {
-                    cAddress.Description,
-                    cAddress.Address,
-                    cAddress.City,
-                    cAddress.State,
-                    cAddress.Country,
-                    cAddress.PostalCode,    
-                    guidMaster,
-                    guidCustomer,
-                    guidCustomerAddress
-                });  
-                
+                    // Addresses holds at least one entry here.
+                    ImportAddress cAddress = cust.Addresses.FirstOrDefault();
+                    guidCustomerAddress = cAddress.UniqueId;
+                    _importTableCustomerAddress.Rows.Add(new Object[]
+                    {
+                        cAddress.Description,
+                        cAddress.Address,
+                        cAddress.City,
+                        cAddress.State,
+                        cAddress.Country,
+                        cAddress.PostalCode,    
+                        guidMaster,
+                        guidCustomer,
+                        guidCustomerAddress
+                    });  
+                    
+                }
+
+                // Only the first phone is added, when there is one.
+                ImportPhone phone = cust.Phones == null ? null : cust.Phones.FirstOrDefault();
+                if (phone != null)
+                {
+                    _importTableCustomerPhone.Rows.Add(new Object[]
+                    {
+                        phone.Number,
+                        phone.Extension,
+                        guidMaster,
+                        guidCustomer,
+                        guidCustomerAddress,
+                        phone.UniqueId
+                    });
+                }
             }
-
-            // The early returns below are chained: with no phone, accounts and memberships are
-            // never added either.
-            if (cust.Phones == null) return;
-
-            ImportPhone phone = cust.Phones.FirstOrDefault();
-            if (phone == null) return;
-            _importTableCustomerPhone.Rows.Add(new Object[]
-            {
-                phone.Number,
-                phone.Extension,
-                guidMaster,
-                guidCustomer,
-                guidCustomerAddress,
-                phone.UniqueId
-            });
-
-            if (cust.CustomerAccounts == null) return;
 
             ImportCustomerAccount[] customerAccounts = cust.CustomerAccounts;
-            if (customerAccounts == null) return;
-            foreach (ImportCustomerAccount customerAccount in customerAccounts)
+            if (customerAccounts != null)
             {
-                _importTableCustomerAccounts.Rows.Add(new Object[]
+                foreach (ImportCustomerAccount customerAccount in customerAccounts)
                 {
-                    customerAccount.AccountBalanceId,
-                    customerAccount.AccountNumber,
-                    customerAccount.Balance,
-                    customerAccount.Limit,
-                    customerAccount.IsActive,
-                    customerAccount.Starts,
-                    customerAccount.Expires,
-                    guidMaster,
-                    guidCustomer
-                });
+                    _importTableCustomerAccounts.Rows.Add(new Object[]
+                    {
+                        customerAccount.AccountBalanceId,
+                        customerAccount.AccountNumber,
+                        customerAccount.Balance,
+                        customerAccount.Limit,
+                        customerAccount.IsActive,
+                        customerAccount.Starts,
+                        customerAccount.Expires,
+                        guidMaster,
+                        guidCustomer
+                    });
+                }
             }
 
             if (cust.CustomerMemberships == null) return;
