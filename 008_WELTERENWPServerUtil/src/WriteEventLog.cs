@@ -86,9 +86,10 @@ namespace WELTEREN.WPServerUtil
                 {
                 if (CanAccessDB(SqlConn))
                     {
-                    // Thirteen parameters follow, one per placeholder and in the same order, so
-                    // the two lists must stay aligned.
-                    SqlCommand SqlCmd = new SqlCommand("{call SP_SystemLog_Entry_Add(?,?,?,?,?,?,?,?,?,?,?,?,?)}", SqlConn);
+                    // Thirteen parameters follow, bound by name to the stored procedure's
+                    // parameters.
+                    SqlCommand SqlCmd = new SqlCommand("SP_SystemLog_Entry_Add", SqlConn);
+                    SqlCmd.CommandType = CommandType.StoredProcedure;
 
                     SqlCmd.Parameters.Add(new SqlParameter("@locationid", SqlDbType.Int));
                     SqlCmd.Parameters["@locationid"].Value = lLocationID;
