@@ -320,6 +320,12 @@ namespace WELTEREN.WPServerUtil
           if (strCmd.Length > 0)
           {
             bSuccess = AddRecord(row);
+            if (bSuccess)
+            {
+              // With its new WCLID, a later edit of the saved row updates it.
+              row[COL_WCLID] = new SqlCommand("select @@identity", _SqlConn).ExecuteScalar();
+              row.AcceptChanges();
+            }
           }
         }
         else if (row.RowState == DataRowState.Modified)
