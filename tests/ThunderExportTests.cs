@@ -205,6 +205,22 @@ namespace WELTEREN.Tests
         }
 
         [Fact]
+        public void S1_ADeletedDepartmentGoesOutAsADelete()
+        {
+            Sql("insert into POS_Update (LocationID, Pos_Flag, Type, Code, fDelete) values (2, 8, 36, 904, 1)");
+            try
+            {
+                var dcc = Export(9, 8).Element("Dccs").Elements("Dcc").Single();
+                Assert.Equal(904, (int)dcc.Element("DccId"));
+                Assert.True((bool)dcc.Element("IsDelete"));
+            }
+            finally
+            {
+                Sql("delete from POS_Update where Pos_Flag = @id", 8);
+            }
+        }
+
+        [Fact]
         public void S1_APageSettingOfAReceiptGoesOutWithItsDetailType()
         {
             Sql("insert into ThunderReceiptTemplateVW values (900, 30, 131, null, '40', 0, 1)");

@@ -38,12 +38,12 @@ namespace WELTEREN.WPServer.Standard.ThunderExports
             {
                 context.ObjectTrackingEnabled = false;
                 // Keeps only log rows for this store that flag this register in the Pos_Flag bit
-                // mask and are newer than LastRecord. For example, PosNum 4 matches a flag of 6
-                // but not a flag of 3.
+                // mask and are not newer than LastRecord, the newest waiting update. For example,
+                // PosNum 4 matches a flag of 6 but not a flag of 3.
                 var data = context.Pos_Updates
                     .Where(u => u.LocationID == _filters.LocationId &&
                                 (u.Pos_Flag & _filters.PosNum) > 0 &&
-                                Util.Compare(_filters.LastRecord, u.tmDate) < 0)
+                                Util.Compare(_filters.LastRecord, u.tmDate) >= 0)
                     .Where(u => u.Type == (int) ChangeLogConstants.Dcc)
                     .GroupJoin(context.VW_DCC_LOOKUPs,
                                    u => u.Code,
