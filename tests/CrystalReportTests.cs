@@ -186,6 +186,18 @@ namespace WELTEREN.Tests
         }
     
         [Fact]
+        public void R8_AFirstColumnWiderThanTheDetailSectionStillGivesTheReport()
+        {
+            ReportErrorHandler.SetSilentMode(true);
+            int rghid = Definition("R8 wide");
+            using (SqlConnection c = Connect())
+                Exec(c, "insert into ReportGenColumn (RGHID, FieldOrder, Field, Length, HeaderText) values (@v, 0, 'POSID', 200, 'Register')", rghid);
+            COMReportGenerator generator = Generator();
+            generator.InitReport(WriteTemp(Template), "R8 wide");
+            Assert.True(generator.CreateReport(rghid));
+        }
+
+        [Fact]
         public void R1_R14_ReportTakesItsDefaultThenTheGivenParametersAndLogsItsErrorsQuietly()
         {
             COMReportData status = Prepare(Status);
@@ -202,6 +214,15 @@ namespace WELTEREN.Tests
             Assert.Throws<ArgumentOutOfRangeException>(() => status.GetParameterName(2));
             Assert.Equal(new[] { "65421,Invalid parameter name: store", "65421,Index was out of range. Must be non-negative and less than the size of the collection.\nParameter name: index" },
                 Rows("select ModuleID, AppText from SystemLog where SystemLogID > @v order by SystemLogID", logged));
+        }
+
+        [Fact]
+        public void R1_ParametersAreNamedAndSetByTheirIndexAmongTheUnlinkedOnes()
+        {
+            COMReportData status = Prepare(Status.Replace("<parameter name='@posid'", "<parameter name='Pm-@store' linked='true'/><parameter name='@posid'"));
+            Assert.Equal(new object[] { 1, "@posid" }, new object[] { status.GetParameterCount(), status.GetParameterName(0) });
+            status.SetParameterValue(0, 97044);
+            Assert.Equal(new[] { "\"Register 97044 is not open.\"" }, Csv(status));
         }
 
         [Fact]

@@ -43,6 +43,18 @@ namespace WELTEREN.Tests
         }
 
         [Fact]
+        public void U1_CloseStoreFailsWhenTheFinalCheckFindsTheHistoryNotOpen()
+        {
+            int closed = Convert.ToInt32(Scalar("insert into POS_Open_History (POSID, CloseDate) values (@v, getdate()); select scope_identity()", 902));
+            Scalar("insert into POS_Open_History (POSID) values (@v)", 902);
+            var errors = new List<string>();
+            var closer = new PosCloseStore();
+            closer.ErrorMessage += errors.Add;
+            Assert.False(closer.Close("WPServer", "pos", "pos", 902, closed));
+            Assert.Equal(new[] { "Register history " + closed + " is not open." }, errors);
+        }
+
+        [Fact]
         public void U2_LinkMediaAddsTheFilesOfEachBaseFileNameInOrderOnce()
         {
             string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
@@ -69,6 +81,33 @@ namespace WELTEREN.Tests
                         linked.Add((r.GetInt32(0) - id) + " " + r.GetString(1).Replace(dir, "~"));
             }
             Assert.Equal(new[] { "0 ~/list.jpg", "1 ~/fiction.jpg", "2 ~/poetry.png", "2 ~/verse_thumb.png", "3 ~/978.jpg" }, linked);
+        }
+
+        [Fact]
+        public void U2_StageFileKeepsAMediaWhoseCopyFailedQueuedAndUnstaged()
+        {
+            string stage = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(stage);
+            Scalar("delete from SystemParameters where ParamType = 5031; insert into SystemParameters (ParamType, ParamValue) values (5031, @v)", stage);
+            int id = Convert.ToInt32(Scalar("insert into Media (FilePath) values (@v); select scope_identity()", Path.Combine(stage, "missing.jpg")));
+            Scalar("insert into CatalogMediaQueue (MediaId) values (@v)", id);
+            try
+            {
+                using (var c = new SqlConnection(Conn))
+                {
+                    c.Open();
+                    var linker = new CatalogMediaLinker();
+                    linker.Log += msg => { };
+                    linker.SetConnection(c);
+                    Assert.False(linker.StageFile());
+                }
+                Assert.Equal(1, Convert.ToInt32(Scalar("select count(*) from CatalogMediaQueue where MediaId = @v", id)));
+                Assert.Equal(DBNull.Value, Scalar("select WebFileName from Media where MediaId = @v", id));
+            }
+            finally
+            {
+                Scalar("delete from CatalogMediaQueue where MediaId = @v; delete from Media where MediaId = @v; delete from SystemParameters where ParamType = 5031", id);
+            }
         }
 
         [Fact]

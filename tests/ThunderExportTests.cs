@@ -135,6 +135,133 @@ namespace WELTEREN.Tests
         }
 
         [Fact]
+        public void S1_ABookWithNoRequestOptionGoesOutAsNoneInTheChangeAndTheFullExport()
+        {
+            Sql("insert into CR_Term (TermID, CampusID, fEnrollTerm, bSequence) values (900, 1, 1, 0)");
+            Sql("insert into CR_Header (CourseReqID, TermID, DeptID, fStatus, fContinuing) values (900, 900, 1, 0, 0)");
+            Sql("insert into CR_Detail (CRDUID, CourseReqID, SKU, fCancelFlg, SubstitutionAllowed) values (900, 900, 1001, 0, 0)");
+            Sql("insert into POS_Update (LocationID, Pos_Flag, Type, Code) values (2, 8, 73, 900)");
+            try
+            {
+                Assert.Equal("None", (string)Export(9, 8).Element("CourseRequestBooks").Element("CourseRequestBook").Element("RequestOption"));
+                Sql("insert into POS_Update (LocationID, Pos_Flag, Type, Code) values (2, 8, 224, 0)");
+                Assert.Equal("None", (string)Export(9, 8).Element("CourseRequestBooks").Element("CourseRequestBook").Element("RequestOption"));
+            }
+            finally
+            {
+                Sql("delete from POS_Update where Pos_Flag = @id", 8);
+                Sql("delete from CR_Detail where CRDUID = @id", 900);
+                Sql("delete from CR_Header where CourseReqID = @id", 900);
+                Sql("delete from CR_Term where TermID = @id", 900);
+            }
+        }
+
+        /// <summary>A changed account of the agency of the given type whose customer row is gone (type 4); the change set.</summary>
+        static XElement ExportAccountWithoutCustomer(int agencyTypeId)
+        {
+            Sql("insert into Acct_Agency (AgencyID, AgencyTypeID, HalfReceiptTemplateID, FullReceiptTemplateID, NonMerchOptID, fPrintBalance, fDispCustCmnt, fPrtCustCmnt, PrtStartExpDate, TextbookValidation, ValidateTextbooksOnly) values (900, @id, 0, 0, 0, 0, 0, 0, 0, 0, 0)", agencyTypeId);
+            Sql("insert into Acct_Agency_Customer (AgencyCustID, AgencyID, CustomerID) values (900, 900, 99999)");
+            Sql("insert into POS_Update (LocationID, Pos_Flag, Type, Code) values (2, 8, 4, 900)");
+            try
+            {
+                return Export(9, 8);
+            }
+            finally
+            {
+                Sql("delete from POS_Update where Pos_Flag = @id", 8);
+                Sql("delete from Acct_Agency_Customer where AgencyCustID = @id", 900);
+                Sql("delete from Acct_Agency where AgencyID = @id", 900);
+            }
+        }
+
+        [Fact]
+        public void S1_ACustomerAccountWhoseCustomerIsGoneIsLeftOut()
+        {
+            Assert.Empty(ExportAccountWithoutCustomer(1).Element("CustomerAccountBalances").Elements());
+        }
+
+        [Fact]
+        public void S1_AGiftCardAccountWhoseCustomerIsGoneIsLeftOut()
+        {
+            Assert.Empty(ExportAccountWithoutCustomer(5).Element("GiftCardAccountBalances").Elements());
+        }
+
+        [Fact]
+        public void S1_ADeletedGiftCardGoesOutAsADelete()
+        {
+            // the deleted customer row is gone; a later change of another customer waits too
+            Sql("insert into POS_Update (LocationID, Pos_Flag, Type, Code, fDelete, DeleteKey) values (2, 8, 3, 902, 1, 'GC-902')");
+            Sql("insert into POS_Update (LocationID, Pos_Flag, Type, Code) values (2, 8, 3, 903)");
+            try
+            {
+                var card = Export(9, 8).Element("GiftCards").Elements("GiftCard").Single();
+                Assert.Equal("GC-902", (string)card.Element("Number"));
+                Assert.True((bool)card.Element("IsDelete"));
+            }
+            finally
+            {
+                Sql("delete from POS_Update where Pos_Flag = @id", 8);
+            }
+        }
+
+        [Fact]
+        public void S1_ADeletedDepartmentGoesOutAsADelete()
+        {
+            Sql("insert into POS_Update (LocationID, Pos_Flag, Type, Code, fDelete) values (2, 8, 36, 904, 1)");
+            try
+            {
+                var dcc = Export(9, 8).Element("Dccs").Elements("Dcc").Single();
+                Assert.Equal(904, (int)dcc.Element("DccId"));
+                Assert.True((bool)dcc.Element("IsDelete"));
+            }
+            finally
+            {
+                Sql("delete from POS_Update where Pos_Flag = @id", 8);
+            }
+        }
+
+        [Fact]
+        public void S1_APageSettingOfAReceiptGoesOutWithItsDetailType()
+        {
+            Sql("insert into ThunderReceiptTemplateVW values (900, 30, 131, null, '40', 0, 1)");
+            Sql("insert into POS_Update (LocationID, Pos_Flag, Type, Code) values (2, 8, 23, 30)");
+            try
+            {
+                var details = Export(9, 8).Element("ReceiptDetails").Elements("ReceiptDetail").Where(d => (string)d.Element("ReceiptTemplateUniqueId") == "30").ToList();
+                Assert.Equal(new[] { "131", "17" }, details.Take(2).Select(d => (string)d.Element("DetailType")));
+                Assert.Equal("40", (string)details[0].Element("Text"));
+            }
+            finally
+            {
+                Sql("delete from POS_Update where Pos_Flag = @id", 8);
+                Sql("delete from ThunderReceiptTemplateVW where Id = @id", 900);
+            }
+        }
+
+        [Fact]
+        public void S1_ATaxTypeDisabledHereGoesOutDisabledThoughAnotherStoreUsesIt()
+        {
+            Sql("insert into Item_Tax_Type values (900, 'Books')");
+            Sql("insert into Tax_Code_Group values (900, 'State')");
+            Sql("insert into Item_Tax_Type_Grouping values (900, 900, 900, 2, 9)");
+            Sql("insert into Tax_Codes_Location values (900, 900, 2, 1), (901, 900, 3, 0)");
+            Sql("insert into POS_Update (LocationID, Pos_Flag, Type, Code) values (2, 8, 206, 0)");
+            try
+            {
+                var tax = Export(9, 8).Element("TaxItems").Elements("TaxItem").Single(t => (string)t.Element("UniqueId") == "900");
+                Assert.True((bool)tax.Element("IsDisabled"));
+            }
+            finally
+            {
+                Sql("delete from POS_Update where Pos_Flag = @id", 8);
+                Sql("delete from Tax_Codes_Location where TaxGroupID = @id", 900);
+                Sql("delete from Item_Tax_Type_Grouping where ItemTaxTypeGroupingID = @id", 900);
+                Sql("delete from Tax_Code_Group where TaxGroupID = @id", 900);
+                Sql("delete from Item_Tax_Type where ItemTaxTypeID = @id", 900);
+            }
+        }
+
+        [Fact]
         public void S2_ASaleIsImportedOnceAndItsFileTakenAway()
         {
             var dir = Path.Combine(Path.GetTempPath(), "thunder-" + Guid.NewGuid());
@@ -158,6 +285,27 @@ namespace WELTEREN.Tests
                 c.Open();
                 var count = new SqlCommand("select count(*) from ThunderSaleItem where SaleUniqueId = @id", c) { Parameters = { new SqlParameter("@id", sale.UniqueId) } }.ExecuteScalar();
                 Assert.Equal(1, Convert.ToInt32(count));
+            }
+        }
+
+        [Fact]
+        public void S2_ACustomerWithAnEmptyAddressListIsImportedWithItsPhone()
+        {
+            var dir = Path.Combine(Path.GetTempPath(), "thunder-" + Guid.NewGuid());
+            Directory.CreateDirectory(dir);
+            int number = new Random().Next(100000000, int.MaxValue);
+            var customer = new ImportCustomer { Number = number.ToString(), LastName = "Empty", CreateDate = DateTime.Now, Addresses = new ImportAddress[0], Phones = new[] { new ImportPhone { Number = "555-0100", UniqueId = Guid.NewGuid() } } };
+            using (var stream = File.Create(Path.Combine(dir, "ExportPos1.xml")))
+                new XmlSerializer(typeof(ThunderImportTemplate)).Serialize(stream, new ThunderImportTemplate { TransportVersion = "3", Customers = { customer } });
+            var config = new ThunderConfig(Connection, Log(), 1) { ImportDirectory = dir };
+            try
+            {
+                Assert.True(new ThunderImport(config).Execute());
+                Assert.Equal("555-0100", Sql("select a.Phone1 from Customer_Address a join Customer_Table t on t.CustomerID = a.CustomerID where t.AccountNumber = cast(@id as varchar(52))", number));
+            }
+            finally
+            {
+                Sql("delete from Customer_Address where CustomerID in (select CustomerID from Customer_Table where AccountNumber = cast(@id as varchar(52))); delete from Customer_Table where AccountNumber = cast(@id as varchar(52))", number);
             }
         }
     }
