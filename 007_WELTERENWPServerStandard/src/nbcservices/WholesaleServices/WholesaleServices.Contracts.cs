@@ -1,5 +1,4 @@
-// The data contracts of the rental service that WinPrismRentalServiceClient sends and receives
-// and WholesaleServices.cs lacks, written from TelrolixRentalProgram.
+// The data contracts of the rental service that WinPrismRentalServiceClient sends and receives.
 namespace WELTEREN.WPServer.Standard.nbcservices.WholesaleServices
 {
     using System.Runtime.Serialization;
