@@ -27,7 +27,7 @@ namespace WELTEREN.WPServer.Standard
             {
                 base.WebSetTranStatus(StatusTypes.Start, false);
 
-                bool allSent = false;
+                bool anyFailed = false;
                 // Queues run in this order, and each one runs even if an earlier one reported
                 // failures.
                 List<EmailQueue> emailQueues = new List<EmailQueue>()
@@ -47,12 +47,11 @@ namespace WELTEREN.WPServer.Standard
                     // shared by all queues.
                     if (!eq.SendEmails(base.Connection, base.Data.GetParamInt("Delay"), base.Data.GetParamInt("BatchQty")))
                     {
-                        // True here means some queue failed, which yields Error status below.
-                        allSent = true;
+                        anyFailed = true;
                     }
                 }
 
-                WebSetTranStatus(allSent ? StatusTypes.Error : StatusTypes.Success, false);
+                WebSetTranStatus(anyFailed ? StatusTypes.Error : StatusTypes.Success, false);
             }
             catch (Exception e)
             {
