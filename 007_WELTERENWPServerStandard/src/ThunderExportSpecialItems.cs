@@ -83,12 +83,10 @@ namespace WELTEREN.WPServer.Standard
                 {
                     totalItemCount++;
 
-                    // Despite the name, this holds the fee code type id and decides both the
-                    // grouping and the item kind below.
-                    Int32 feeCodeId = Convert.ToInt32( table.Rows[i][(Int32)ColumnFeecode.FeeCodeTypeId].ToString() );
+                    Int32 feeCodeTypeId = Convert.ToInt32( table.Rows[i][(Int32)ColumnFeecode.FeeCodeTypeId].ToString() );
                     // Grouping relies on rows coming sorted by type; a type that turns up again
                     // later opens a second group.
-                    if ( feeCodeId != previousGroupId )
+                    if ( feeCodeTypeId != previousGroupId )
                     {
                         profile.SpecialItemGroups.Add( new ExportSpecialItemGroup
                                                        {
@@ -96,7 +94,7 @@ namespace WELTEREN.WPServer.Standard
                                                            DisplayOrder = totalItemCount
                                                        } );
 
-                        previousGroupId = feeCodeId;
+                        previousGroupId = feeCodeTypeId;
                         currentGroupIndex++;
                         // Item order restarts for each group, so the first item in every group
                         // gets DisplayOrder 0.
@@ -107,7 +105,7 @@ namespace WELTEREN.WPServer.Standard
 
                     // Only types 1, 2 and 4 add items. Rows of any other type still open and count
                     // a group, but that group stays empty.
-                    switch ( feeCodeId )
+                    switch ( feeCodeTypeId )
                     {
                         case 1: // Special Pay In
                             var pi = new ExportSpecialItemPayIn
