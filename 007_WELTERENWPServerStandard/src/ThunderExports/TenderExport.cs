@@ -103,7 +103,7 @@ namespace WELTEREN.WPServer.Standard.ThunderExports
         /// </summary>
         private Tender Map(Tender_Code tc, PrismDataContext context)
         {
-            var yardcode = context.Tender_Codes_Locations.FirstOrDefault(a => a.TenderCodeID == tc.TenderCodeID && a.POSID == _filters.PosId);
+            var tenderCodeLocation = context.Tender_Codes_Locations.FirstOrDefault(a => a.TenderCodeID == tc.TenderCodeID && a.POSID == _filters.PosId);
             var rentalSetup = context.Rental_Setup_Pos.First();
             
             // Any location of the tender counts, not just this POS. Auth 20 needs fAllowARTender
@@ -126,28 +126,28 @@ namespace WELTEREN.WPServer.Standard.ThunderExports
 
             // A tender with no location row for this POS still goes out, with only PosId and an
             // empty PosTenderUniqueId set. The auth type and flags keep their defaults.
-            if (yardcode != null)
+            if (tenderCodeLocation != null)
             {
                 tender.PosId = _filters.PosId;
-                tender.TenderAuthTypeId = TranslateAuthType(yardcode.TenderAuthID);
-                tender.PosTenderUniqueId = Convert.ToString(yardcode.TenderCodeLocID);
-                tender.IsTaxed = (yardcode.fTaxExempt == 0);
-                tender.IsDisabled = (yardcode.fDisable == 1);
+                tender.TenderAuthTypeId = TranslateAuthType(tenderCodeLocation.TenderAuthID);
+                tender.PosTenderUniqueId = Convert.ToString(tenderCodeLocation.TenderCodeLocID);
+                tender.IsTaxed = (tenderCodeLocation.fTaxExempt == 0);
+                tender.IsDisabled = (tenderCodeLocation.fDisable == 1);
                 // Auth type 15 is the only one that asks for both expiry date and CID.
-                tender.RequiresDate = (yardcode.TenderAuthID == 15);
-                tender.RequiresCid = (yardcode.TenderAuthID == 15);
-                tender.RequiresAvs = (yardcode.fAvs > 0);
-                tender.RequiresSignature = (yardcode.fSigCapture > 0);
-                tender.RequiresAmountEntry = (yardcode.fAmtRequired > 0);
-                tender.OpensCashDrawer = (yardcode.fOpenRegister > 0);
-                tender.AllowChangeDue = (yardcode.fChangeDue > 0);
-                tender.MaxChangeDue = yardcode.MaxChangeDue;
-                tender.AuthorizationTimeout = yardcode.AuthTimeout;
-                tender.RequiresAccount = (yardcode.fAcctRequired > 0);
+                tender.RequiresDate = (tenderCodeLocation.TenderAuthID == 15);
+                tender.RequiresCid = (tenderCodeLocation.TenderAuthID == 15);
+                tender.RequiresAvs = (tenderCodeLocation.fAvs > 0);
+                tender.RequiresSignature = (tenderCodeLocation.fSigCapture > 0);
+                tender.RequiresAmountEntry = (tenderCodeLocation.fAmtRequired > 0);
+                tender.OpensCashDrawer = (tenderCodeLocation.fOpenRegister > 0);
+                tender.AllowChangeDue = (tenderCodeLocation.fChangeDue > 0);
+                tender.MaxChangeDue = tenderCodeLocation.MaxChangeDue;
+                tender.AuthorizationTimeout = tenderCodeLocation.AuthTimeout;
+                tender.RequiresAccount = (tenderCodeLocation.fAcctRequired > 0);
                 //from Tender_Code_Location
-                tender.TenderInsertId = yardcode.HalfReceiptTemplateID;
+                tender.TenderInsertId = tenderCodeLocation.HalfReceiptTemplateID;
                 //from Tender_Code_Location
-                tender.CheckEndorseInsertId = yardcode.ChkEndrsReceiptTemplateID;
+                tender.CheckEndorseInsertId = tenderCodeLocation.ChkEndrsReceiptTemplateID;
             }
             else
             {
