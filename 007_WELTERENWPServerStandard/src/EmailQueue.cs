@@ -74,11 +74,11 @@ namespace WELTEREN.WPServer.Standard
 
                 IEnumerable<IDataRecord> ids =  GlobalFunctions.RetrieveQuery(conn, sql.ToString());
 
-                var bteq =
+                var queuedRows =
                     from b in ids
                     select new { Id = Convert.ToInt32(b["Id"]), QId = Convert.ToInt32(b["EmailQueueId"]) };
 
-                foreach (var vals in bteq)
+                foreach (var vals in queuedRows)
                 {
                     // Pauses after every batchQty rows. With batchQty 50 and delaySec 3, rows 1-50
                     // go out, then a 3 second wait comes before row 51, which counts as row 1 of
