@@ -99,12 +99,12 @@ namespace WELTEREN.WPServer.Standard
 
 			sb.AppendLine(ex.Message);
 			sb.AppendLine(ex.StackTrace);
-			for (var jex = ex.InnerException; jex != null; jex = jex.InnerException)
+			for (var inner = ex.InnerException; inner != null; inner = inner.InnerException)
 			{
 				sb.AppendLine();
 				sb.AppendLine("--- Inner Exception:");
-				sb.Append(jex.Message);
-				sb.Append(jex.StackTrace);
+				sb.Append(inner.Message);
+				sb.Append(inner.StackTrace);
 			}
 
 			return sb.ToString();
