@@ -42,10 +42,10 @@ namespace WELTEREN.WPServerUtil
         // Clearing the name makes the next browse open with an empty name field.
         this.openFile.FileName = "";
       }
-      catch (Exception eif)
+      catch (Exception ex)
       {
         // Errors go to the label rather than a message box, and the dialog stays open.
-        this.ErrorLabel.Text = eif.Message;
+        this.ErrorLabel.Text = ex.Message;
       }
     }
 
