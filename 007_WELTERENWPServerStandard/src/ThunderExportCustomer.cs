@@ -73,7 +73,7 @@ namespace WELTEREN.WPServer.Standard
                             a.aracct.DeleteKey.Contains(a.cust.DeleteKey));
 
             /// Get ar account deletions if we have them.
-            var agetArAcctDelete = new ThunderExportArAcctDeletion(Config);
+            var arAcctDeletionExport = new ThunderExportArAcctDeletion(Config);
             // The deletion exporter is disposed even when GetData throws. Its exception then
             // leaves this method before the customer table is checked.
             try
@@ -81,11 +81,11 @@ namespace WELTEREN.WPServer.Standard
                 // The cast assumes the deletion exporter returns a List of ExportArAccountDeletion
                 // or null. Any other object type throws InvalidCastException here, outside the
                 // catch below.
-                ArAccountDeletion = (List<ExportArAccountDeletion>)agetArAcctDelete.GetData();
+                ArAccountDeletion = (List<ExportArAccountDeletion>)arAcctDeletionExport.GetData();
             }
             finally
             {
-                agetArAcctDelete.Dispose();
+                arAcctDeletionExport.Dispose();
             }
 
             /// Make sure we have data.
