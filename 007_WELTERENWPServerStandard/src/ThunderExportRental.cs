@@ -92,29 +92,29 @@ namespace WELTEREN.WPServer.Standard
             // Each pair below is a "last id seen" value and an index into the list currently being
             // filled. A -1 index means nothing has been added at that level yet.
             int curr = 0;
-            int rl = -1;
+            int rentalIndex = -1;
 
-            int rlh = 0;
-            int rile = -1;
+            int lastItemId = 0;
+            int itemIndex = -1;
 
-            int rip = 0;
-            int ripe = -1;
+            int lastItemPeriodId = 0;
+            int itemPeriodIndex = -1;
 
-            // Index of the last xref added under the current item. It is never reset when a new
-            // item starts, so it keeps counting across items.
-            int ripd = -1;
+            // Index of the last xref added under the current item. It is reset to -1 when a new
+            // item starts.
+            int xrefIndex = -1;
 
-            int ripdh = 0;
-            int ripdhe = -1;
+            int lastXrefId = 0;
+            int historyIndex = -1;
 
             // Id of the last history row added. It is compared against the incoming id to skip
             // repeated rows from the join.
-            int rh = 0;
+            int lastHistoryId = 0;
 
-            // rpe starts at 0, unlike the other indexes, so the first row with a period id passes
-            // the "rpe == 0" test even when its id matches rp.
-            int rp = 0;
-            int rpe = 0;
+            // periodCount starts at 0, unlike the indexes above, so the first row with a period id
+            // passes the "periodCount == 0" test even when its id matches lastPeriodId.
+            int lastPeriodId = 0;
+            int periodCount = 0;
 
             try
             {
@@ -131,12 +131,12 @@ namespace WELTEREN.WPServer.Standard
                     if (isDelete && newCurr == 0)
                     {
                         newCurr = Convert.ToInt32(dt.Rows[i][(int)ColumnRental.RhRentalId].ToString());
-                        // curr and rl are updated in this branch, so a repeated id adds no
+                        // curr and rentalIndex are updated in this branch, so a repeated id adds no
                         // further rental.
                         if (newCurr != curr)
                         {
                             // The placeholder children below are attached to the rental just added
-                            // (Rentals[rl]).
+                            // (Rentals[rentalIndex]).
                             Rentals.Add(new ExportRental()
                             {
                                 Description = dt.Rows[i][(int)ColumnRental.RentalDescription].ToString(),
@@ -145,11 +145,11 @@ namespace WELTEREN.WPServer.Standard
                                 IsDelete = Convert.ToInt32(dt.Rows[i][(int)ColumnRental.IsDelete].ToString()) == 1
                             });
                             curr = newCurr;
-                            rl = Rentals.Count - 1;
-                            rile = 0;
+                            rentalIndex = Rentals.Count - 1;
+                            itemIndex = 0;
 
                             //create placeholder RentalItembecause rentals is not being deleted properly
-                            Rentals[rl].RentalItems.Add(
+                            Rentals[rentalIndex].RentalItems.Add(
                                 new ExportRentalItem
                                 {
                                     Sku = Convert.ToInt32(dt.Rows[i][(int)ColumnRental.Sku].ToString()),
@@ -158,7 +158,7 @@ namespace WELTEREN.WPServer.Standard
                                 });
 
                             //create placeholder RentalItemPeriod because rentals is not being deleted properly
-                            Rentals[rl].RentalItems[0].RentalItemPeriods.Add(
+                            Rentals[rentalIndex].RentalItems[0].RentalItemPeriods.Add(
                                 new ExportRentalItemPeriod()
                                 {
                                     Price = Convert.ToDecimal(dt.Rows[i][(int) ColumnRental.RipPrice].ToString()),
@@ -172,7 +172,7 @@ namespace WELTEREN.WPServer.Standard
                                 });
 
                             //create placeholder xref because it is not being deleted properly
-                            Rentals[rl].RentalItems[0].RentalXrefs.Add(
+                            Rentals[rentalIndex].RentalItems[0].RentalXrefs.Add(
                                 new ExportRentalXref()
                                 {
                                     Xref = dt.Rows[i][(int)ColumnRental.XRef].ToString(),
@@ -181,7 +181,7 @@ namespace WELTEREN.WPServer.Standard
                                 });
 
                             //create placeholder rental history
-                            var hih = Rentals[rl].RentalItems[0].RentalXrefs[0].RentalHistories;
+                            var hih = Rentals[rentalIndex].RentalItems[0].RentalXrefs[0].RentalHistories;
                             // UniqueId is cast directly, so that column must hold a Guid.
                             // RentalPeriodUniqueId is instead parsed from its text.
                             hih.Add(
@@ -203,7 +203,7 @@ namespace WELTEREN.WPServer.Standard
                                 });
 
                             //create placeholder RentalItemPeriodRentalPeriod because it is not being deleted properly
-                            var ripp = Rentals[rl].RentalItems[0].RentalItemPeriods[0];
+                            var ripp = Rentals[rentalIndex].RentalItems[0].RentalItemPeriods[0];
                             // An empty open-batch value becomes 0 rather than null, so the export
                             // cannot tell "no batch" apart from batch 0.
                             ripp.RentalPeriod = new ExportRentalPeriod
@@ -229,8 +229,8 @@ namespace WELTEREN.WPServer.Standard
                         // both branches and are skipped.
                         if (newCurr != curr)
                         {
-                            // A change of rental id starts a new rental. rl moves to it, and rile
-                            // is reset so the item index restarts inside that rental.
+                            // A change of rental id starts a new rental. rentalIndex moves to it,
+                            // and itemIndex is reset so the item index restarts inside that rental.
                             Rentals.Add(new ExportRental()
                                             {
                                                 Description = dt.Rows[i][(int)ColumnRental.RentalDescription].ToString(),
@@ -239,19 +239,19 @@ namespace WELTEREN.WPServer.Standard
                                                 IsDelete = Convert.ToInt32(dt.Rows[i][(int)ColumnRental.IsDelete].ToString()) == 1
                                             });
                             curr = newCurr;
-                            rl++;
-                            rile = -1;
+                            rentalIndex++;
+                            itemIndex = -1;
                         }
 
                         // Items are split by RentalHiId, compared against the last one seen across
                         // all rentals. If two consecutive rentals happen to share the same
                         // RentalHiId, the second rental gets no item, and
-                        // Rentals[rl].RentalItems[rile] then indexes past its end.
+                        // Rentals[rentalIndex].RentalItems[itemIndex] then indexes past its end.
                         int newRanCur = Convert.ToInt32(dt.Rows[i][(int)ColumnRental.RentalHiId].ToString());
-                        if (newRanCur != rlh)
+                        if (newRanCur != lastItemId)
                         {
                             // Unlike the placeholder path, the item's IsDelete is not read here.
-                            Rentals[rl].RentalItems.Add(
+                            Rentals[rentalIndex].RentalItems.Add(
                                 new ExportRentalItem
                                 {
                                     Sku = Convert.ToInt32(dt.Rows[i][(int)ColumnRental.Sku].ToString()),
@@ -259,18 +259,18 @@ namespace WELTEREN.WPServer.Standard
                                 });
                             // Starting a new item resets the period index and the xref index to
                             // -1.
-                            rlh = newRanCur;
-                            rile++;
-                            ripe = -1;
-                            ripd = -1;
+                            lastItemId = newRanCur;
+                            itemIndex++;
+                            itemPeriodIndex = -1;
+                            xrefIndex = -1;
                         }
 
                         // The period id is compared against the last one seen globally, in the
                         // same way as the item id.
                         int newRipCur = Convert.ToInt32(dt.Rows[i][(int)ColumnRental.RentalHipId].ToString());
-                        if (newRipCur != rip)
+                        if (newRipCur != lastItemPeriodId)
                         {
-                            Rentals[rl].RentalItems[rile].RentalItemPeriods.Add(
+                            Rentals[rentalIndex].RentalItems[itemIndex].RentalItemPeriods.Add(
                                 new ExportRentalItemPeriod()
                                 {
                                     Price = Convert.ToDecimal(dt.Rows[i][(int)ColumnRental.RipPrice].ToString()),
@@ -282,24 +282,25 @@ namespace WELTEREN.WPServer.Standard
                                     MaxQty = Convert.ToInt32(dt.Rows[i][(int)ColumnRental.MaxQty].ToString()),
                                     IsNMRPRental = Convert.ToInt32(dt.Rows[i][(int)ColumnRental.IsNMRPRental].ToString()) == 1,
                                 });
-                            rip = newRipCur;
-                            ripe++;
+                            lastItemPeriodId = newRipCur;
+                            itemPeriodIndex++;
                         }
 
                         int newRDCur = Convert.ToInt32(dt.Rows[i][(int)ColumnRental.RentalDId].ToString());
-                        // A zero RentalDId means the row has no xref. "ripd == -1" lets the first
-                        // xref under an item through even when its id equals the previous one.
-                        if (newRDCur != 0 && (ripd == -1 || newRDCur != ripdh))
+                        // A zero RentalDId means the row has no xref. "xrefIndex == -1" lets
+                        // the first xref under an item through even when its id equals the previous
+                        // one.
+                        if (newRDCur != 0 && (xrefIndex == -1 || newRDCur != lastXrefId))
                         {
-                            Rentals[rl].RentalItems[rile].RentalXrefs.Add(
+                            Rentals[rentalIndex].RentalItems[itemIndex].RentalXrefs.Add(
                                 new ExportRentalXref()
                                 {
                                     Xref = dt.Rows[i][(int)ColumnRental.XRef].ToString(),
                                     Comment = dt.Rows[i][(int)ColumnRental.XRefComment].ToString()
                                 });
-                            ripdh = newRDCur;
-                            ripd++;
-                            ripdhe = -1;
+                            lastXrefId = newRDCur;
+                            xrefIndex++;
+                            historyIndex = -1;
                         }
 
                         // An empty RentalHId, as with an outer join that found no history, is
@@ -307,11 +308,11 @@ namespace WELTEREN.WPServer.Standard
                         var newRentHisCur = (dt.Rows[i][(int)ColumnRental.RentalHId].ToString() == string.Empty) ? 0 : Convert.ToInt32(dt.Rows[i][(int)ColumnRental.RentalHId].ToString());
                         // A history is added only when the row carries a history id and a non-zero
                         // RentalPeriodUniqueId. That value is read as a Guid here and below.
-                        if (newRentHisCur != 0 && (ripdhe == -1 || newRentHisCur != rh) && IsNonEmptyGuid(dt.Rows[i][(int)ColumnRental.RentalPeriodUniqueId]))
+                        if (newRentHisCur != 0 && (historyIndex == -1 || newRentHisCur != lastHistoryId) && IsNonEmptyGuid(dt.Rows[i][(int)ColumnRental.RentalPeriodUniqueId]))
                         {
-                            // The history goes under the current xref (ripd). That index must
+                            // The history goes under the current xref (xrefIndex). That index must
                             // already point at an xref added for this item.
-                            var hih = Rentals[rl].RentalItems[rile].RentalXrefs[ripd].RentalHistories;
+                            var hih = Rentals[rentalIndex].RentalItems[itemIndex].RentalXrefs[xrefIndex].RentalHistories;
                             hih.Add(
                                 new ExportRentalHistory
                                 {
@@ -329,18 +330,18 @@ namespace WELTEREN.WPServer.Standard
                                     UniqueId = (Guid)dt.Rows[i][(int)ColumnRental.UniqueId],
                                     RentalPeriodUniqueId = new Guid(dt.Rows[i][(int)ColumnRental.RentalPeriodUniqueId].ToString()),
                                 });
-                            // ripdhe counts the histories under the current xref. It is reset
+                            // historyIndex counts the histories under the current xref. It is reset
                             // whenever a new xref starts.
-                            rh = newRentHisCur;
-                            ripdhe++;
+                            lastHistoryId = newRentHisCur;
+                            historyIndex++;
                         }
 
                         var newRPCur = (dt.Rows[i][(int)ColumnRental.RentalPId].ToString() == string.Empty) ? 0 : Convert.ToInt32(dt.Rows[i][(int)ColumnRental.RentalPId].ToString());
                         // A period is also written whenever the current item period has none yet,
                         // provided RentalPId is not 0.
-                        if (newRPCur != 0 && (rpe == 0 || newRPCur != rp || Rentals[rl].RentalItems[rile].RentalItemPeriods[ripe].RentalPeriod == null))
+                        if (newRPCur != 0 && (periodCount == 0 || newRPCur != lastPeriodId || Rentals[rentalIndex].RentalItems[itemIndex].RentalItemPeriods[itemPeriodIndex].RentalPeriod == null))
                         {
-                            var ripp = Rentals[rl].RentalItems[rile].RentalItemPeriods[ripe];
+                            var ripp = Rentals[rentalIndex].RentalItems[itemIndex].RentalItemPeriods[itemPeriodIndex];
                             ripp.RentalPeriod = new ExportRentalPeriod
                                                     {
                                                         LocationId = Convert.ToInt32(dt.Rows[i][(int)ColumnRental.PeriodLoationId].ToString()),
@@ -355,8 +356,8 @@ namespace WELTEREN.WPServer.Standard
                                                         UniqueId = new Guid(dt.Rows[i][(int)ColumnRental.PeriodUniqueId].ToString()),
                                                         IsDelete = Convert.ToInt32(dt.Rows[i][(int)ColumnRental.PeriodIsDelete].ToString()) == 1,
                                                     };
-                            rp = newRPCur;
-                            rpe++;
+                            lastPeriodId = newRPCur;
+                            periodCount++;
                         }
                     }
                 }
