@@ -55,13 +55,13 @@ namespace WELTEREN.WPServer.Standard
             SalesEvents = new List<ExportSalesEvent>();
 
             int curr = 0;
-            int slm = -1;
+            int eventIndex = -1;
 
             int saleItem = 0;
-            int al = -1;
+            int itemIndex = -1;
 
             int saleLoc = 0;
-            int ali = -1;
+            int locationIndex = -1;
 
             try
             {
@@ -95,13 +95,13 @@ namespace WELTEREN.WPServer.Standard
                             }
                         });
                         curr = newCurr;
-                        slm++;
-                        al = -1;
+                        eventIndex++;
+                        itemIndex = -1;
 
                         // The location selection is built only from the first row of each event.
                         // SelectedLocationId values on later rows of that event are ignored.
-                        SalesEvents[slm].LocationSelection = new ExportLocationSelection();
-                        SalesEvents[slm].LocationSelection.LocationSelectionLocations.Add(
+                        SalesEvents[eventIndex].LocationSelection = new ExportLocationSelection();
+                        SalesEvents[eventIndex].LocationSelection.LocationSelectionLocations.Add(
                             new ExportLocationSelectionLocation
                             {
                                 LocationId = Convert.ToInt32(dt.Rows[i][(int) Column.SelectedLocationId].ToString())
@@ -109,11 +109,11 @@ namespace WELTEREN.WPServer.Standard
                     }
 
                     int newSaleItem = Convert.ToInt32(dt.Rows[i][(int)Column.Sku].ToString());
-                    // al is -1 right after a new event, which forces the first item even when its
-                    // SKU equals the previous event's last SKU.
-                    if (al == -1 || newSaleItem != saleItem)
+                    // itemIndex is -1 right after a new event, which forces the first item even
+                    // when its SKU equals the previous event's last SKU.
+                    if (itemIndex == -1 || newSaleItem != saleItem)
                     {
-                        SalesEvents[slm].SalesEventItems.Add(
+                        SalesEvents[eventIndex].SalesEventItems.Add(
                             new ExportSalesEventItem
                             {
                                 Sku = Convert.ToInt32(dt.Rows[i][(int) Column.Sku].ToString()),
@@ -121,8 +121,8 @@ namespace WELTEREN.WPServer.Standard
                                 WasAutoAdded = Convert.ToInt32(dt.Rows[i][(int) Column.WasAutoAddedItem].ToString()) == 1
                             });
                         saleItem = newSaleItem;
-                        al++;
-                        ali = -1;
+                        itemIndex++;
+                        locationIndex = -1;
                     }
 
                     int newSaleLoc = Convert.ToInt32(dt.Rows[i][(int)Column.LocationId].ToString());
@@ -130,11 +130,11 @@ namespace WELTEREN.WPServer.Standard
                     // fires. Every row reaches the location step.
                     if (newSaleItem != saleItem) continue;
                     {
-                        // A location is added when the item is new (ali == -1) or the location id
-                        // changes. Consecutive duplicate rows collapse into one.
-                        if (ali == -1 || newSaleLoc != saleLoc)
+                        // A location is added when the item is new (locationIndex == -1) or the
+                        // location id changes. Consecutive duplicate rows collapse into one.
+                        if (locationIndex == -1 || newSaleLoc != saleLoc)
                         {
-                            SalesEvents[slm].SalesEventItems[al].SalesEventItemLocations.Add(
+                            SalesEvents[eventIndex].SalesEventItems[itemIndex].SalesEventItemLocations.Add(
                                 new ExportSalesEventItemLocation
                                 {
                                     LocationId = Convert.ToInt32(dt.Rows[i][(int) Column.LocationId].ToString()),
@@ -145,7 +145,7 @@ namespace WELTEREN.WPServer.Standard
                                         Convert.ToDecimal(dt.Rows[i][(int) Column.OverridePrice].ToString())
                                 });
                             saleLoc = newSaleLoc;
-                            ali++;
+                            locationIndex++;
                         }
                     }
                 }
