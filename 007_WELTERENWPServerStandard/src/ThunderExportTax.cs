@@ -52,7 +52,7 @@ namespace WELTEREN.WPServer.Standard
             // "0" means no type has been started yet. The current item is only appended to
             // TaxItems when the type id changes, and once more after the loop.
             String itId = "0";
-            int por = -1;
+            int taxCodeIndex = -1;
             String grpId = null;
             
             try
@@ -89,7 +89,7 @@ namespace WELTEREN.WPServer.Standard
                             UniqueId = dt.Rows[i][(int)Column.TaxGroupId].ToString()
                         };
                         item.TaxGroups.Add(itemGrp);
-                        por = -1;
+                        taxCodeIndex = -1;
                     }
 
                     // A TaxGroupId of "-1" marks a type with no group or code. Such rows only
@@ -117,13 +117,13 @@ namespace WELTEREN.WPServer.Standard
                                                   : null,
                                           IsBracketSystemTax = dt.Rows[i][(int)Column.IsBracketSystemTax] != null && dt.Rows[i][(int)Column.IsBracketSystemTax] != DBNull.Value && Convert.ToInt32(dt.Rows[i][(int)Column.IsBracketSystemTax].ToString()) == 1
                                       };
-                        // por indexes the code just added. It is reset to -1 only when a new group
-                        // is created.
+                        // taxCodeIndex indexes the code just added. It is reset to -1 only when a
+                        // new group is created.
                         itemGrp.TaxCodes.Add(ret);
-                        por++;
+                        taxCodeIndex++;
 
-                        if (itemGrp.TaxCodes[por].TaxTable != null &&
-                            Convert.ToInt32(itemGrp.TaxCodes[por].TaxTable.UniqueId) > 0)
+                        if (itemGrp.TaxCodes[taxCodeIndex].TaxTable != null &&
+                            Convert.ToInt32(itemGrp.TaxCodes[taxCodeIndex].TaxTable.UniqueId) > 0)
                         {
                             decimal total = new decimal(0);
                             // The table blob is read as up to 100 consecutive 8-byte doubles. The
@@ -139,7 +139,7 @@ namespace WELTEREN.WPServer.Standard
                                 // brackets are at 0.10, 0.35 and 0.60, carrying tax 0.00, 0.01 and
                                 // 0.02, because tax is the index j divided by 100.
                                 total += amt;
-                                itemGrp.TaxCodes[por].TaxTable.TaxBrackets.Add(new ExportTaxTableBracket
+                                itemGrp.TaxCodes[taxCodeIndex].TaxTable.TaxBrackets.Add(new ExportTaxTableBracket
                                 {
                                     SaleAmount = total,
                                     Tax = Convert.ToDecimal(j)/100
