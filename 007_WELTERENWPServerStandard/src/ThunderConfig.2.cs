@@ -154,24 +154,24 @@ namespace WELTEREN.WPServer.Standard
                         // query. A type returned by the query that no case matches is ignored.
                         switch (r.GetInt32(0))
                         {
-                            case 18001:
+                            case (int)ThunderConfigParam.ImportDirectory:
                                 ImportDirectory = r.GetString(1);
                                 break;
-                            case 18002:
+                            case (int)ThunderConfigParam.ExportDirectory:
                                 ExportDirectory = r.GetString(1);
                                 break;
-                            case 18003:
+                            case (int)ThunderConfigParam.BackupDirectory:
                                 BackupDirectory = r.GetString(1);
                                 break;
-                            case 18004:
+                            case (int)ThunderConfigParam.BackupFilesDaysToKeep:
                                 // A non-numeric value makes Convert.ToInt32 throw, so GetSettings
                                 // returns false and initialization fails.
                                 BackupFileDaysToKeep = Convert.ToInt32(r.GetString(1));
                                 break;
-                            case 18005:
+                            case (int)ThunderConfigParam.ErrorDirectory:
                                 ErrorDirectory = r.GetString(1);
                                 break;
-                            case 18006:
+                            case (int)ThunderConfigParam.ErrorFilesDaysToKeep:
                                 ErrorFileDaysToKeep = Convert.ToInt32(r.GetString(1));
                                 break;
                         }

@@ -185,7 +185,7 @@ namespace WELTEREN.WPServer.Standard
 			{
 				// ParamType 18000 is the comma-separated till list, for example "1,2,5". A missing
 				// row and a blank value each fail with their own message.
-				String strSQL = String.Format("select ParamValue from SystemParameters where LocationId = {0} and ParamType = {1}", _webRoutingLocationId, 18000);
+				String strSQL = String.Format("select ParamValue from SystemParameters where LocationId = {0} and ParamType = {1}", _webRoutingLocationId, (int)ThunderConfigParam.PosId);
 				SqlCommand sqlCmd = new SqlCommand(strSQL, GetSqlConnection());
 				sqlCmd.CommandType = System.Data.CommandType.Text;
 				SqlDataReader dataReader = sqlCmd.ExecuteReader(CommandBehavior.SingleRow);
@@ -221,7 +221,7 @@ namespace WELTEREN.WPServer.Standard
 			{
 				// Import and export folders are set per location and copied unchanged into every
 				// till.
-				String strSQL = String.Format("select ParamValue from SystemParameters where LocationId = {0} and ParamType = {1}", _webRoutingLocationId, 18001);
+				String strSQL = String.Format("select ParamValue from SystemParameters where LocationId = {0} and ParamType = {1}", _webRoutingLocationId, (int)ThunderConfigParam.ImportDirectory);
 				SqlCommand sqlCmd = new SqlCommand(strSQL, GetSqlConnection());
 				sqlCmd.CommandType = System.Data.CommandType.Text;
 				SqlDataReader dataReader = sqlCmd.ExecuteReader(CommandBehavior.SingleRow);
@@ -255,7 +255,7 @@ namespace WELTEREN.WPServer.Standard
 		{
 			try
 			{
-				String strSQL = String.Format("select ParamValue from SystemParameters where LocationId = {0} and ParamType = {1}", _webRoutingLocationId, 18002);
+				String strSQL = String.Format("select ParamValue from SystemParameters where LocationId = {0} and ParamType = {1}", _webRoutingLocationId, (int)ThunderConfigParam.ExportDirectory);
 				SqlCommand sqlCmd = new SqlCommand(strSQL, GetSqlConnection());
 				sqlCmd.CommandType = System.Data.CommandType.Text;
 				SqlDataReader dataReader = sqlCmd.ExecuteReader(CommandBehavior.SingleRow);

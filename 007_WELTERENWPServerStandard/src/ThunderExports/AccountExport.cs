@@ -46,7 +46,7 @@ namespace WELTEREN.WPServer.Standard.ThunderExports
                     .Where(u => u.LocationID == _filters.LocationId &&
                                 (u.Pos_Flag & _filters.PosNum) > 0 &&
                                 Util.Compare(_filters.LastRecord, u.tmDate) >= 0)
-                    .Where(u => u.Type == 6)
+                    .Where(u => u.Type == (int)ThunderExportType.Account)
                     .GroupJoin(context.Acct_Agencies,
                     u => u.Code,
                     a => a.AgencyID,

@@ -91,7 +91,7 @@ namespace WELTEREN.WPServer.Standard.ThunderExports
                                     where u.LocationID == _filters.LocationId
                                         && (u.Pos_Flag & _filters.PosNum) > 0
                                         && Util.Compare(_filters.LastRecord, u.tmDate) >= 0
-                                        && u.Type == 1 && u.fDelete == 0
+                                        && u.Type == (int)ThunderExportType.Item && u.fDelete == 0
                                join b in dc.Items on u.Code equals b.SKU
                                select new { b.BarCode, b.SKU }).ToList().
                                   Where(i => !string.IsNullOrWhiteSpace(i.BarCode)).
@@ -109,7 +109,7 @@ namespace WELTEREN.WPServer.Standard.ThunderExports
                   List<Barcode> bc = dc.Pos_Updates.Where(u => u.LocationID == _filters.LocationId
                                         && (u.Pos_Flag & _filters.PosNum) > 0
                                         && Util.Compare(_filters.LastRecord, u.tmDate) >= 0
-                                        && u.Type == 1 && u.fDelete == 0)
+                                        && u.Type == (int)ThunderExportType.Item && u.fDelete == 0)
                             .Join(dc.VW_ITM_BARCODE_THUNDERs, u => u.Code, b => b.SKU, (u, b) => b)
                             .ToList()
                             .Where(v => !string.IsNullOrWhiteSpace(v.BarCode))
@@ -129,7 +129,7 @@ namespace WELTEREN.WPServer.Standard.ThunderExports
                 var bcXref = dc.Pos_Updates.Where(u => u.LocationID == _filters.LocationId
                                         && (u.Pos_Flag & _filters.PosNum) > 0
                                         && Util.Compare(_filters.LastRecord, u.tmDate) >= 0
-                                        && u.Type == 35 && u.fDelete == 0)
+                                        && u.Type == (int)ThunderExportType.ItemXRef && u.fDelete == 0)
                             .Join(dc.VW_ITM_BARCODE_THUNDERs, u => u.Code, b => b.ItemXRefIdActual, (u, b) => b)
                             .ToList()
                             .Where(v => !string.IsNullOrWhiteSpace(v.BarCode))
@@ -150,7 +150,7 @@ namespace WELTEREN.WPServer.Standard.ThunderExports
                 var deletedBarcodes = dc.Pos_Updates.Where(u => u.LocationID == _filters.LocationId
                                         && (u.Pos_Flag & _filters.PosNum) > 0
                                         && Util.Compare(_filters.LastRecord, u.tmDate) >= 0
-                                        && u.Type == 35 && u.fDelete == 1).ToList();
+                                        && u.Type == (int)ThunderExportType.ItemXRef && u.fDelete == 1).ToList();
 
                 foreach (var b in deletedBarcodes)
                 {

@@ -65,7 +65,7 @@ namespace WELTEREN.WPServer.Standard.ThunderExports
                     // mark a cashier as changed.
                     var users =
                        prismContext.Pos_Updates.Where(
-                           u => u.LocationID == _filters.LocationId && (u.Pos_Flag & _filters.PosNum) > 0 && Util.Compare(_filters.LastRecord, u.tmDate) >= 0).Where(u => u.Type == 32 && u.fDelete == 0)
+                           u => u.LocationID == _filters.LocationId && (u.Pos_Flag & _filters.PosNum) > 0 && Util.Compare(_filters.LastRecord, u.tmDate) >= 0).Where(u => u.Type == (int)ThunderExportType.Cashier && u.fDelete == 0)
                                .GroupJoin(prismContext.POS_Register_Accesses, u => u.Code, a => a.RegAccessID, (u, a) => a).SelectMany(a => a);
 
                     // A user can appear in several changed access rows, so rows are reduced to one
@@ -156,14 +156,14 @@ namespace WELTEREN.WPServer.Standard.ThunderExports
             var aes = new AESRijndael()
             {
                 PassPhrase = GlobalFunctions.GetDecryptor(_filters.Connection, false),
-                SaltValue = GlobalFunctions.GetSystemParameter(_filters.Connection, 2505, 0),
+                SaltValue = GlobalFunctions.GetSystemParameter(_filters.Connection, (int)WELTERENPreferences.SHA256_SALT, 0),
                 PCI = true
             };
             aes.Init();
             // The first key only decrypts system parameter 2563; the resulting plain text becomes
             // the pass phrase of the key actually returned, and re-initialising applies it with no
             // salt.
-            aes.PassPhrase = aes.Decrypt(GlobalFunctions.GetSystemParameter(_filters.Connection, 2563, 0));
+            aes.PassPhrase = aes.Decrypt(GlobalFunctions.GetSystemParameter(_filters.Connection, (int)WELTERENPreferences.UNIVERSAL_PW, 0));
             aes.PCI = true;
             aes.SaltValue = null;
             aes.Init();

@@ -70,11 +70,11 @@ namespace WELTEREN.WPServer.Standard.ThunderExports
                 db.LoadOptions = load;
                 var updates = db.Pos_Updates
                     .Where(u => u.LocationID == _filters.LocationId && (u.Pos_Flag & _filters.PosNum) > 0 && Util.Compare(_filters.LastRecord, u.tmDate) >= 0)
-                    .Where(u => u.Type == 3 || u.Type == 38)
+                    .Where(u => u.Type == (int)ThunderExportType.CustomerAndGiftCard || u.Type == (int)ThunderExportType.ArCustomerAddress)
                     .GroupJoin(db.Customer_Tables, u => u.Code, c => c.CustomerID, (u, c) => new { u, c = c.FirstOrDefault() })
                     .ToList();
 
-                var customers = updates.Where(a => a.u.Type == 3 && a.u.fDelete == 1)
+                var customers = updates.Where(a => a.u.Type == (int)ThunderExportType.CustomerAndGiftCard && a.u.fDelete == 1)
                     .Select(a => new Customer { IsDelete = true, Number = (a.u.DeleteKey ?? "").TrimEnd() })
                     .ToList();
                 customers.AddRange(updates.Where(a => a.u.fDelete != 1 && a.c != null && a.c.fARGiftCertificate != 1)

@@ -73,7 +73,7 @@ namespace WELTEREN.WPServer.Standard.ThunderExports
                                where u.LocationID == _filters.LocationId && (u.Pos_Flag & _filters.PosNum) > 0
                                      && Util.Compare(_filters.LastRecord, u.tmDate) >= 0
                                select u)
-                    .Where(u => u.Type == 19);
+                    .Where(u => u.Type == (int)ThunderExportType.Discount);
 
 
                 // A group join keeps updates with no matching discount, so deletes of rows that

@@ -64,7 +64,7 @@ namespace WELTEREN.WPServer.Standard.ThunderExports
                 // bits include this terminal's bit.
                 var updates = db.Pos_Updates
                     .Where(u => u.LocationID == _filters.LocationId && (u.Pos_Flag & _filters.PosNum) > 0 && Util.Compare(_filters.LastRecord, u.tmDate) >= 0)
-                    .Where(u => u.Type == 4) // effects giftcard kind of balance exports
+                    .Where(u => u.Type == (int)ThunderExportType.ArAccountBalance) // effects giftcard kind of balance exports
                     // effects any giftcard account updates
                     .GroupJoin(db.Acct_Agency_Customers,
                         u => u.Code,

@@ -55,7 +55,7 @@ namespace WELTEREN.WPServer.Standard.ThunderExports
                             (u.Pos_Flag & _filters.PosNum) > 0 &&
                             Util.Compare(_filters.LastRecord, u.tmDate) >= 0
                       select u)
-                        .Where(u => u.Type == 3)
+                        .Where(u => u.Type == (int)ThunderExportType.CustomerAndGiftCard)
                         .GroupJoin(data.Customer_Tables, u => u.Code, c => c.CustomerID,
                                    (u, c) => new { u, c = c.FirstOrDefault() })
                         .Where(a => (a.c == null && a.u.fDelete == 1) || a.c.fARGiftCertificate == 1)
@@ -64,14 +64,14 @@ namespace WELTEREN.WPServer.Standard.ThunderExports
                         {
                             // Deleted cards are sent as markers that carry the stored DeleteKey in
                             // place of a mapped customer.
-                            if (a.u.Type == 3 && a.u.fDelete == 1)
+                            if (a.u.Type == (int)ThunderExportType.CustomerAndGiftCard && a.u.fDelete == 1)
                                 return new GiftCard
                                            {
                                                IsDelete = true,
                                                Number = a.u.DeleteKey
                                            };
 
-                            if ((a.u.Type == 3 || a.u.Type == 38) && a.c != null)
+                            if ((a.u.Type == (int)ThunderExportType.CustomerAndGiftCard || a.u.Type == (int)ThunderExportType.ArCustomerAddress) && a.c != null)
                             {
                                 return Map(a.c);
                             }

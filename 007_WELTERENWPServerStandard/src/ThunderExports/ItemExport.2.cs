@@ -132,7 +132,7 @@ namespace WELTEREN.WPServer.Standard.ThunderExports
         public IQueryable<ItemQueryIntermediate> GetModifiedItems(PrismDataContext context, decimal locationId)
         {
             return WithDetails(context,
-                Updates(context, 1).Join(context.Items, u => u.Code, i => i.SKU, (u, i) => new ItemQueryIntermediate { u = u, i = i }),
+                Updates(context, (int)ThunderExportType.Item).Join(context.Items, u => u.Code, i => i.SKU, (u, i) => new ItemQueryIntermediate { u = u, i = i }),
                 locationId);
         }
 
@@ -142,7 +142,7 @@ namespace WELTEREN.WPServer.Standard.ThunderExports
         public IQueryable<ItemQueryIntermediate> GetModifiedDigitalTexts(PrismDataContext context, decimal locationId)
         {
             return WithDetails(context,
-                Updates(context, 49).Join(context.Items, u => u.Code, i => i.SKU, (u, i) => new ItemQueryIntermediate { u = u, i = i }),
+                Updates(context, (int)ThunderExportType.DigitalText).Join(context.Items, u => u.Code, i => i.SKU, (u, i) => new ItemQueryIntermediate { u = u, i = i }),
                 locationId);
         }
 
@@ -152,7 +152,7 @@ namespace WELTEREN.WPServer.Standard.ThunderExports
         public IQueryable<ItemQueryIntermediate> GetModifiedInventoryNonMerch(PrismDataContext context, decimal locationId)
         {
             return WithDetails(context,
-                Updates(context, 52).Join(context.Inventory_NonMerches, u => u.Code, n => n.InvNonMerchId, (u, n) => new { u, n.SKU })
+                Updates(context, (int)ThunderExportType.InventoryNonMerch).Join(context.Inventory_NonMerches, u => u.Code, n => n.InvNonMerchId, (u, n) => new { u, n.SKU })
                     .Join(context.Items, a => a.SKU, i => i.SKU, (a, i) => new ItemQueryIntermediate { u = a.u, i = i }),
                 locationId);
         }

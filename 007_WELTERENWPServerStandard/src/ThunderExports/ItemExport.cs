@@ -129,7 +129,7 @@ namespace WELTEREN.WPServer.Standard.ThunderExports
                     {
                         if (i.IsDelete)
                         {
-                            if (i.Type == 1 || i.Type == 49)
+                            if (i.Type == (int)ThunderExportType.Item || i.Type == (int)ThunderExportType.DigitalText)
                                 return new Dto.Item { IsDelete = true, Sku = i.SKU, IsDiscontinued = true };
                         }
                         return Map(i, discontinueParams, invNonMerch);
@@ -150,7 +150,7 @@ namespace WELTEREN.WPServer.Standard.ThunderExports
                                                               && (u.Pos_Flag & _filters.PosNum) > 0
                                                               && Util.Compare(_filters.LastRecord, u.tmDate) >= 0);
 
-                    var updateCount = term.Where(u => u.Type == 1 || u.Type == 49 || u.Type ==52).Count();
+                    var updateCount = term.Where(u => u.Type == (int)ThunderExportType.Item || u.Type == (int)ThunderExportType.DigitalText || u.Type ==(int)ThunderExportType.InventoryNonMerch).Count();
                     _config.Log.LogInfo(string.Format("Item Update Count = {0}", updateCount));
                 }
 
@@ -169,8 +169,8 @@ namespace WELTEREN.WPServer.Standard.ThunderExports
                                                       && (u.Pos_Flag & _filters.PosNum) > 0
                                                       && Util.Compare(_filters.LastRecord, u.tmDate) >= 0);
 
-            return term.Where(u => u.Type == 1 && u.fDelete == 1).Select(u => new ItemQueryResult{ SKU = u.Code, IsDelete = true, Type = u.Type })
-                .Union(term.Where(u => u.Type == 49 && u.fDelete == 1).Select(u => new ItemQueryResult { SKU = u.Code, IsDelete = true, Type = u.Type }));
+            return term.Where(u => u.Type == (int)ThunderExportType.Item && u.fDelete == 1).Select(u => new ItemQueryResult{ SKU = u.Code, IsDelete = true, Type = u.Type })
+                .Union(term.Where(u => u.Type == (int)ThunderExportType.DigitalText && u.fDelete == 1).Select(u => new ItemQueryResult { SKU = u.Code, IsDelete = true, Type = u.Type }));
         }
 
         /// <summary>

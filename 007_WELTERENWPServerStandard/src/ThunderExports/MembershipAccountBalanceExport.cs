@@ -46,7 +46,7 @@ namespace WELTEREN.WPServer.Standard.ThunderExports
                 db.LoadOptions = LoadOptions();
                 return db.Pos_Updates
                     .Where(u => u.LocationID == _filters.LocationId && (u.Pos_Flag & _filters.PosNum) > 0 && Util.Compare(_filters.LastRecord, u.tmDate) >= 0)
-                    .Where(u => u.Type == 13)
+                    .Where(u => u.Type == (int)ThunderExportType.MembershipAcctBalance)
                     .GroupJoin(db.Acct_Memb_Acct_Custs, u => u.Code, a => a.MemAcctCustID, (u, a) => new { u, a = a.FirstOrDefault() })
                     .ToList()
                     .Select(a => a.u.fDelete == 1

@@ -39,7 +39,7 @@ namespace WELTEREN.WPServer.Standard.ThunderExports
                 db.LoadOptions = LoadOptions();
                 return db.Pos_Updates
                     .Where(u => u.LocationID == _filters.LocationId && (u.Pos_Flag & _filters.PosNum) > 0 && Util.Compare(_filters.LastRecord, u.tmDate) >= 0)
-                    .Where(u => u.Type == 12)
+                    .Where(u => u.Type == (int)ThunderExportType.MembershipAccount)
                     .GroupJoin(db.Acct_Memb_Accounts, u => u.Code, a => a.MemAcctID, (u, a) => new { u, a = a.FirstOrDefault() })
                     .ToList()
                     .Select(a => a.u.fDelete == 1

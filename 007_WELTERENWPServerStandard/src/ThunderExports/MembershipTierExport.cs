@@ -39,7 +39,7 @@ namespace WELTEREN.WPServer.Standard.ThunderExports
                 db.LoadOptions = LoadOptions();
                 return db.Pos_Updates
                     .Where(u => u.LocationID == _filters.LocationId && (u.Pos_Flag & _filters.PosNum) > 0 && Util.Compare(_filters.LastRecord, u.tmDate) >= 0)
-                    .Where(u => u.Type == 11)
+                    .Where(u => u.Type == (int)ThunderExportType.MembershipTier)
                     .GroupJoin(db.Acct_Memb_Tiers, u => u.Code, t => t.MemTierID, (u, t) => new { u, t = t.FirstOrDefault() })
                     .ToList()
                     .Select(a => a.u.fDelete == 1

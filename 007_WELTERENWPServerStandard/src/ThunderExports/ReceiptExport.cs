@@ -41,7 +41,7 @@ namespace WELTEREN.WPServer.Standard.ThunderExports
                 db.ObjectTrackingEnabled = false;
                 return Map(db.Pos_Updates
                     .Where(u => u.LocationID == _filters.LocationId && (u.Pos_Flag & _filters.PosNum) > 0 && Util.Compare(_filters.LastRecord, u.tmDate) >= 0)
-                    .Where(u => u.Type == 23 && u.fDelete == 0)
+                    .Where(u => u.Type == (int)ThunderExportType.Receipt && u.fDelete == 0)
                     .Join(db.ThunderReceiptVWs, u => u.Code, r => r.ReceiptTemplateID, (u, r) => r)
                     .Where(r => TemplateTypes.Contains(r.ReceiptTemplateType ?? -1))
                     .Distinct()

@@ -41,7 +41,7 @@ namespace WELTEREN.WPServer.Standard.ThunderExports
                 db.ObjectTrackingEnabled = false;
                 return db.Pos_Updates
                     .Where(u => u.LocationID == _filters.LocationId && (u.Pos_Flag & _filters.PosNum) > 0 && Util.Compare(_filters.LastRecord, u.tmDate) >= 0)
-                    .Where(u => u.Type == 22)
+                    .Where(u => u.Type == (int)ThunderExportType.Register)
                     .GroupJoin(db.ThunderRegisterVWs, u => u.Code, r => r.RegisterID, (u, r) => new { u, r = r.FirstOrDefault() })
                     .ToList()
                     .Select(a => a.u.fDelete == 1

@@ -35,7 +35,7 @@ namespace WELTEREN.WPServer.Standard.ThunderExports
                 db.ObjectTrackingEnabled = false;
                 return Map(db.Pos_Updates
                     .Where(u => u.LocationID == _filters.LocationId && (u.Pos_Flag & _filters.PosNum) > 0 && Util.Compare(_filters.LastRecord, u.tmDate) >= 0)
-                    .Where(u => u.Type == 22 && u.fDelete == 0)
+                    .Where(u => u.Type == (int)ThunderExportType.Register && u.fDelete == 0)
                     .Join(db.ThunderRegisterVWs, u => u.Code, r => r.RegisterID, (u, r) => r)
                     .Where(r => r.POSID == _filters.PosId)
                     .Distinct(), db);

@@ -42,7 +42,7 @@ namespace WELTEREN.WPServer.Standard.ThunderExports
                 db.LoadOptions = LoadOptions();
                 return db.Pos_Updates
                     .Where(u => u.LocationID == _filters.LocationId && (u.Pos_Flag & _filters.PosNum) > 0 && Util.Compare(_filters.LastRecord, u.tmDate) >= 0)
-                    .Where(u => u.Type == 62)
+                    .Where(u => u.Type == (int)ThunderExportType.RentalHistory)
                     .GroupJoin(db.Rental_Histories, u => u.Code, h => h.RentalHistoryId, (u, h) => new { u, h = h.FirstOrDefault() })
                     .ToList()
                     .Select(a => a.u.fDelete == 1

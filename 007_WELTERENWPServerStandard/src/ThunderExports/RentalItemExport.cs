@@ -43,12 +43,12 @@ namespace WELTEREN.WPServer.Standard.ThunderExports
                 db.LoadOptions = LoadOptions();
                 var updates = db.Pos_Updates
                     .Where(u => u.LocationID == _filters.LocationId && (u.Pos_Flag & _filters.PosNum) > 0 && Util.Compare(_filters.LastRecord, u.tmDate) >= 0);
-                var items = updates.Where(u => u.Type == 60 && u.fDelete == 0)
+                var items = updates.Where(u => u.Type == (int)ThunderExportType.Rental && u.fDelete == 0)
                     .Join(db.Rental_Headers, u => u.Code, r => r.RentalId, (u, r) => r)
                     .ToList()
                     .SelectMany(r => r.Rental_Header_Items, Map)
                     .ToList();
-                items.AddRange(updates.Where(u => u.Type == 64 && u.fDelete == 1 && u.DeleteKey.StartsWith("RI"))
+                items.AddRange(updates.Where(u => u.Type == (int)ThunderExportType.RentalDetail && u.fDelete == 1 && u.DeleteKey.StartsWith("RI"))
                     .ToList()
                     .Select(u => new RentalItem { IsDelete = true, Sku = u.Code, AgreementUniqueId = "" }));
                 return items;

@@ -72,7 +72,7 @@ namespace WELTEREN.WPServer.Standard.ThunderExports
                     where u.LocationID == _filters.LocationId
                         && (u.Pos_Flag & _filters.PosNum) > 0
                         && Util.Compare(_filters.LastRecord, u.tmDate) >= 0
-                    where u.Type == 60 && u.fDelete == 0
+                    where u.Type == (int)ThunderExportType.Rental && u.fDelete == 0
                     join r in db.Rental_Headers on u.Code equals r.RentalId
                     select new { u, r }).ToList();
 
@@ -81,7 +81,7 @@ namespace WELTEREN.WPServer.Standard.ThunderExports
                                && (u.Pos_Flag & _filters.PosNum) > 0
                                && Util.Compare(_filters.LastRecord, u.tmDate) >= 0
                                select u)
-                               .Where(u => u.Type == 64 && u.fDelete == 1 && u.DeleteKey.StartsWith("RHIP")).ToList()
+                               .Where(u => u.Type == (int)ThunderExportType.RentalDetail && u.fDelete == 1 && u.DeleteKey.StartsWith("RHIP")).ToList()
                                .Select(u => new RentalItemPeriod
                             {
                                 IsDelete = true,

@@ -36,7 +36,7 @@ namespace WELTEREN.WPServer.Standard.ThunderExports
                 db.ObjectTrackingEnabled = false;
                 var updates = db.Pos_Updates
                     .Where(u => u.LocationID == _filters.LocationId && (u.Pos_Flag & _filters.PosNum) > 0 && Util.Compare(_filters.LastRecord, u.tmDate) >= 0)
-                    .Where(u => u.Type == 64);
+                    .Where(u => u.Type == (int)ThunderExportType.RentalDetail);
                 var xrefs = updates.Where(u => u.fDelete == 0)
                     .Join(db.Rental_Xrefs, u => u.Code, x => x.SKU, (u, x) => x)
                     .Distinct()

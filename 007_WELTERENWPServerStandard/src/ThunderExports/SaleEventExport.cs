@@ -38,7 +38,7 @@ namespace WELTEREN.WPServer.Standard.ThunderExports
                 db.LoadOptions = LoadOptions();
                 return db.Pos_Updates
                     .Where(u => u.LocationID == _filters.LocationId && (u.Pos_Flag & _filters.PosNum) > 0 && Util.Compare(_filters.LastRecord, u.tmDate) >= 0)
-                    .Where(u => u.Type == 10)
+                    .Where(u => u.Type == (int)ThunderExportType.SalesEvent)
                     .GroupJoin(db.Sales_Events, u => u.Code, e => e.SalesEventID, (u, e) => new { u, e = e.FirstOrDefault() })
                     .ToList()
                     .Select(a => a.u.fDelete == 1

@@ -72,7 +72,7 @@ namespace WELTEREN.WPServer.Standard.ThunderExports
                                 where u.LocationID == _filters.LocationId &&
                                       (u.Pos_Flag & _filters.PosNum) > 0 &&
                                       Util.Compare(_filters.LastRecord, u.tmDate) >= 0
-                                where u.Type == 8
+                                where u.Type == (int)ThunderExportType.SerialDetail
                                 join d in dc.SerialNumberDetails
                                     on u.Code equals d.SerialDID into p
                                 select new

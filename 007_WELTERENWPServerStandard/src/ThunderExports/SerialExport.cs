@@ -67,7 +67,7 @@ namespace WELTEREN.WPServer.Standard.ThunderExports
                                 where u.LocationID == _filters.LocationId &&
                                       (u.Pos_Flag & _filters.PosNum) > 0 &&
                                       Util.Compare(_filters.LastRecord, u.tmDate) >= 0
-                                where u.Type == 8 && u.fDelete == 0
+                                where u.Type == (int)ThunderExportType.SerialDetail && u.fDelete == 0
                                 join d in dc.SerialNumberDetails
                                     on u.Code equals d.SerialDID
                                 select new

@@ -67,7 +67,7 @@ namespace WELTEREN.WPServer.Standard.ThunderExports
                     .Where(u => u.LocationID == _filters.LocationId &&
                     (u.Pos_Flag & _filters.PosNum) > 0 &&
                     Util.Compare(_filters.LastRecord, u.tmDate) >= 0)
-                    .Where(u => u.Type == 20)
+                    .Where(u => u.Type == (int)ThunderExportType.Tender)
                     .GroupJoin(context.Tender_Codes, u => u.Code, t => t.TenderCodeID,
                     (u, t) => new { u, t = t.FirstOrDefault() })
                     .ToList();
