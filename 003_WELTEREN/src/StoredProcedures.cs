@@ -767,7 +767,7 @@ public class StoredProcedures
         if (nLen == 6 || ((nLen == 7 && strCompressed[nPos++] == '0') || (nLen == 8 && strCompressed[nPos++] == '0')))
         {
 
-            for (int i = 0, nParity = ((int)strCompressed[nPos + 5] - (int)'0'), nCount = aParity[nParity].Length; i < nCount; i++)
+            for (int i = 0, nParity = (strCompressed[nPos + 5] - '0'), nCount = aParity[nParity].Length; i < nCount; i++)
             {
                 if (aParity[nParity][i] == 'x')
                     strUPC = strUPC + strCompressed[nPos++];
@@ -789,17 +789,17 @@ public class StoredProcedures
             case 12:
                 nSum = nIndex = 0;
                 for (; nIndex < nLen - 1; nIndex++)
-                    nSum += ((int)strText[nIndex] - (int)'0') * ((nIndex % 2 != 0) ? 1 : 3);
+                    nSum += (strText[nIndex] - '0') * ((nIndex % 2 != 0) ? 1 : 3);
                 break;
             case 13:
                 nSum = nIndex = 0;
                 for (; nIndex < nLen - 1; nIndex++)
-                    nSum += ((int)strText[nIndex] - (int)'0') * ((nIndex % 2 != 0) ? 3 : 1);
+                    nSum += (strText[nIndex] - '0') * ((nIndex % 2 != 0) ? 3 : 1);
                 break;
             case 18:
                 nSum = nIndex = 0;
                 for (; nIndex < 12; nIndex++)
-                    nSum += ((int)strText[nIndex] - (int)'0') * ((nIndex % 2 != 0) ? 3 : 1);
+                    nSum += (strText[nIndex] - '0') * ((nIndex % 2 != 0) ? 3 : 1);
                 break;
             default:
                 return (char)0;

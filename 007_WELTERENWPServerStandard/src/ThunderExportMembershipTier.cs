@@ -34,7 +34,7 @@ namespace WELTEREN.WPServer.Standard
                     // only tiers having a type 11 update whose Code matches MemTierId are sent, so
                     // no matching update means an empty list.
                     var membershipTierVw = Config.PosUpdatesWaiting.Any(posUpdateRow => posUpdateRow.Type == 100 || posUpdateRow.Type == 221 || posUpdateRow.Type == 10000) ?
-                        (IQueryable<ThunderMembershipTierVW>)db.ThunderMembershipTierVW :
+                        db.ThunderMembershipTierVW :
                         db.ThunderMembershipTierVW.Where(tierRow => tierRow.Pos_Update.Any(posUpdateRow => posUpdateRow.Type == 11 && posUpdateRow.Code == tierRow.MemTierId));
 
                     var tierList = new List<ExportMembershipTier>();
