@@ -150,8 +150,7 @@ namespace WELTEREN.Utility
             Array.Copy(SaltBytes, 0, hashWithSaltBytes, HashBytes.Length, SaltBytes.Length);
 
             // Create a base 64 encoded string to convert it into a string
-            string hashValue = Convert.ToBase64String(hashWithSaltBytes);
-            return hashValue;
+            return Convert.ToBase64String(hashWithSaltBytes);
         }
 
         /// <summary>

@@ -143,8 +143,7 @@ namespace WELTEREN.Utility
 		int Percent(int Coord, int Length)
 		{
 			double dV = (double)Coord / (double)Length;
-			int iPercent = (int)(dV * 100);
-			return iPercent;
+			return (int)(dV * 100);
 		}
 
 		int XPercent()

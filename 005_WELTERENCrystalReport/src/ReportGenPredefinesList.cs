@@ -30,8 +30,7 @@ namespace WELTEREN.CrystalReport
         }
         public static List<Predefines> GetList(string dataType)
         {
-            var list = _Data.Where(a => a.DataType == dataType || a.DataType == "All").ToList();
-            return list;
+            return _Data.Where(a => a.DataType == dataType || a.DataType == "All").ToList();
         }
     }
 }

@@ -443,8 +443,7 @@ namespace WELTEREN.CrystalReport
             IEnumerable<ISCRField> col = _fieldList.Where(fld => fld.Name == item.Field);
             // We will not have a sort by test relative to the report
             if (col.Count() == 0) return null;
-            ISCRField found = col.First();
-            return found;
+            return col.First();
         }
 
         private void AddGroups()

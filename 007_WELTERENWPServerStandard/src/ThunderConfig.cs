@@ -206,7 +206,7 @@ namespace WELTEREN.WPServer.Standard
             {
                 SqlCommand scmd = new SqlCommand("select top 1 LocationId from Location", _sqlConnection);
                 scmd.CommandType = CommandType.Text;
-                object dummy = scmd.ExecuteScalar();
+                scmd.ExecuteScalar();
             }
             catch (Exception e1)
             {
@@ -235,7 +235,7 @@ namespace WELTEREN.WPServer.Standard
                 _sqlConnectionSecurity.ChangeDatabase("prism_security");
                 SqlCommand scmd = new SqlCommand("select top 1 SUID from PrismUser", _sqlConnectionSecurity);
                 scmd.CommandType = CommandType.Text;
-                object dummy = scmd.ExecuteScalar();
+                scmd.ExecuteScalar();
             }
             catch (Exception e1)
             {

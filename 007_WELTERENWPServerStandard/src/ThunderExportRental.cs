@@ -120,8 +120,7 @@ namespace WELTEREN.WPServer.Standard
             {
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
-                    bool isDelete = false;
-                    isDelete = Convert.ToInt32(dt.Rows[i][(int)ColumnRental.IsDelete].ToString()) == 1;
+                    bool isDelete = Convert.ToInt32(dt.Rows[i][(int)ColumnRental.IsDelete].ToString()) == 1;
 
                     int newCurr = Convert.ToInt32(dt.Rows[i][(int)ColumnRental.RentalId].ToString());
 

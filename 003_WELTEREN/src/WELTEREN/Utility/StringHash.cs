@@ -103,8 +103,7 @@ namespace WELTEREN.Utility
             System.Array.Copy(HashBytes, HashWithSaltBytes, HashBytes.Length);
             System.Array.Copy(SaltBytes, 0, HashWithSaltBytes, HashBytes.Length, SaltBytes.Length);
             
-            string HashValue = System.Convert.ToBase64String(HashWithSaltBytes);
-            return HashValue;
+            return System.Convert.ToBase64String(HashWithSaltBytes);
         }         
         
         private void GenerateSalt(out byte[] SaltBytes)        
