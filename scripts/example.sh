@@ -242,7 +242,7 @@ wpserver)
   w=$(timeout 30 xdotool search --sync --name "Select GUID" | head -n 1)
   xdotool key --window "$w" Tab space  # the "..." button
   timeout 30 xdotool search --sync --name "^Open$" >/dev/null; sleep 1
-  xdotool type "$PWD/007_WELTERENWPServerStandard/bin/Debug/WELTERENWPServerStandard.dll"; xdotool key Return
+  xdotool type "$PWD/WELTERENWPServerStandard/bin/Debug/WELTERENWPServerStandard.dll"; xdotool key Return
   sleep 2; xdotool mousemove --window "$w" 135 126 click 1  # the first row
   sleep 1; import -window root "$out/D2-list.png"
   xdotool mousemove --window "$w" 421 331 click 1  # OK

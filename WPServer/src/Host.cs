@@ -17,7 +17,7 @@ using WELTEREN.WPServerUtil;
 namespace WELTEREN.WPServer
 {
     /// <summary>
-    /// The WPServer service (009_part): runs the routings of the WPServer database and of the
+    /// The WPServer service (WPServerNative): runs the routings of the WPServer database and of the
     /// databases named in web_routing_ex when they are due, each by its server object, and serves
     /// WPServerUtil's IServiceCommand by remoting. dbNum 0 is the WPServer database, n the n-th
     /// web_routing_ex row by WRXID.

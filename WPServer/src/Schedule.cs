@@ -4,7 +4,7 @@ namespace WELTEREN.WPServer
 {
     /// <summary>
     /// When a routing runs: the schedule columns of its Web_Routing row and the rules of the native
-    /// service (009_part Module1.cs: GetBaseInterval, GetPeriodicInterval, IsDue*, IsWeekDaySelected,
+    /// service (WPServerNative Module1.cs: GetBaseInterval, GetPeriodicInterval, IsDue*, IsWeekDaySelected,
     /// MatchesMonthPosition, IsContReady, GetContPollInterval).
     /// </summary>
     public class Schedule
