@@ -4,7 +4,6 @@
 */
 using System;
 using System.Data.SqlClient;
-using System.Diagnostics;
 using System.Windows.Forms;
 using SelvaNix;
 
@@ -145,38 +144,6 @@ namespace WELTEREN.Utility
                     _logger.LogEvent("WinPrism/POS", "Password Change Error: " + outputLine);
                     MessageBox.Show(this, _unknown, _dlgName);
                 }
-            }
-        }
-
-        /// <summary>
-        /// Execute sql command through using a process
-        /// </summary>
-        /// <param name="args">the command line arguments for the process</param>
-        /// <param name="output">the logging output from the process</param>
-        private void ExecuteSQL(string args, ref string output)
-        {
-            // Runs the arguments through cmd.exe with no window. The returned text is standard
-            // error followed by standard output.
-            using (Process proc = new Process())
-            {
-                proc.StartInfo.FileName = "cmd.exe"; // specific for SQL Server
-                proc.StartInfo.UseShellExecute = false;
-                proc.StartInfo.CreateNoWindow = true;
-                proc.StartInfo.RedirectStandardError = true;
-                proc.StartInfo.RedirectStandardOutput = true;
-                proc.StartInfo.RedirectStandardInput = true;
-                proc.StartInfo.Arguments = args;
-                proc.Start();
-                // Input is redirected and fed "exit" so the child does not sit on the console if
-                // it reads input.
-                proc.StandardInput.WriteLine("exit");
-                proc.StandardInput.WriteLine("exit");
-                output = proc.StandardError.ReadToEnd();
-                output = output + proc.StandardOutput.ReadToEnd();
-                proc.StandardInput.Flush();
-                proc.StandardInput.Dispose();
-                proc.StandardError.Dispose();
-                proc.StandardOutput.Dispose();
             }
         }
 
