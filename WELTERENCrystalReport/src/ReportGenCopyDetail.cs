@@ -85,7 +85,7 @@ namespace WELTEREN.CrystalReport
 
         private void Copy(ReportGenData data)
         {
-            try
+            using (data)
             {
                 var fromList = GetFromList(data);
 
@@ -94,12 +94,6 @@ namespace WELTEREN.CrystalReport
                 data.RGHID = _ToId;
 
                 data.Save(fromList);
-            }
-            finally
-            {
-                var disposable = data as IDisposable;
-                if (disposable != null)
-                    disposable.Dispose();
             }
         }
     }

@@ -250,10 +250,8 @@ namespace WELTEREN.CrystalReport
             {
                 source = fieldObj.DataSource.Substring(nBegin, nEnd - nBegin);
             }
-            foreach (ISCRReportObject detailObj in detailSection.ReportObjects)
+            foreach (ISCRFieldObject detailFieldObj in detailSection.ReportObjects.OfType<ISCRFieldObject>())
             {
-                var detailFieldObj = detailObj as ISCRFieldObject;
-                if (detailFieldObj == null) continue;
                 // The first detail field whose data source appears in the summary text gives the
                 // summary its position and size. With no match, the summary keeps its own
                 // placement.
