@@ -216,8 +216,11 @@ namespace SelvaNix
                    .Append("inner join CatalogMediaQueue q on q.MediaId = sf.MediaId ")
                    .Append("where Media.MediaId = q.MediaId ")
                    .AppendFormat("and q.CatalogMediaQueueID <= {0}", queueCutoff);
-                var failedFilter = failedMediaIds.Count == 0 ? "" : string.Format(" and MediaId not in ({0})", string.Join(",", failedMediaIds.Select((id, i) => "@Failed" + i).ToArray()));
-                sql.Append(failedFilter.Replace(" and MediaId", " and q.MediaId"));
+                // A media whose copy failed stays queued and unstaged, so the next run tries it again.
+                var failedList = string.Join(",", failedMediaIds.Select((id, i) => "@Failed" + i).ToArray());
+                Func<SqlParameter[]> failedParameters = () => failedMediaIds.Select((id, i) => new SqlParameter("@Failed" + i, id)).ToArray();
+                if (failedMediaIds.Count > 0)
+                    sql.AppendFormat(" and q.MediaId not in ({0})", failedList);
 
                 var cmdUpdate = new SqlCommand
                 {
@@ -225,21 +228,22 @@ namespace SelvaNix
                     Connection = _connection,
                     CommandType = CommandType.Text
                 };
-                cmdUpdate.Parameters.AddRange(failedMediaIds.Select((id, i) => new SqlParameter("@Failed" + i, id)).ToArray());
+                cmdUpdate.Parameters.AddRange(failedParameters());
 
                 cmdUpdate.ExecuteNonQuery();
 
                 //cleanup
                 sql = new StringBuilder();
                 sql.AppendFormat("delete from CatalogMediaQueue where CatalogMediaQueueID <= {0}", queueCutoff);
-                sql.Append(failedFilter);
+                if (failedMediaIds.Count > 0)
+                    sql.AppendFormat(" and MediaId not in ({0})", failedList);
                 cmdUpdate = new SqlCommand
                 {
                     CommandText = sql.ToString(),
                     Connection = _connection,
                     CommandType = CommandType.Text
                 };
-                cmdUpdate.Parameters.AddRange(failedMediaIds.Select((id, i) => new SqlParameter("@Failed" + i, id)).ToArray());
+                cmdUpdate.Parameters.AddRange(failedParameters());
 
                 cmdUpdate.ExecuteNonQuery();
             }
