@@ -90,8 +90,7 @@ sealed class Session
                 }
             // A login that asks to change its password (OptionFlags3 0x01) gives the new one at ibChangePassword.
             if ((d[27] & 0x01) != 0)
-                using (var change = new NpgsqlCommand("update sql_logins set password = $2 where lower(name) = lower($1)", _pg) { Parameters = { new() { Value = Field(40) }, new() { Value = Password(86) } } })
-                    change.ExecuteNonQuery();
+                SetPassword(Field(40), Password(86));
             UseDatabase(_db);
         }
         catch (Exception e) when (e is NpgsqlException or InvalidOperationException)
@@ -106,6 +105,13 @@ sealed class Session
          .Done(0xFD, 0, 0, 0);
         _w.Write(0, o.ToArray());
         _w.Mars = _mars;
+    }
+
+    void SetPassword(string login, string password)
+    {
+        using var c = new NpgsqlCommand("update sql_logins set password = $2 where lower(name) = lower($1)", _pg)
+            { Parameters = { new() { Value = login }, new() { Value = password } } };
+        c.ExecuteNonQuery();
     }
 
     void UseDatabase(string db)
@@ -142,9 +148,7 @@ sealed class Session
         var alter = Regex.Match(text, @"^\s*alter\s+login\s+\[?([^\]\s]+)\]?\s+with\s+password\s*=\s*N?'((?:[^']|'')*)'", RegexOptions.IgnoreCase);
         if (alter.Success)
         {
-            using var c = new NpgsqlCommand("update sql_logins set password = $2 where lower(name) = lower($1)", _pg)
-                { Parameters = { new() { Value = alter.Groups[1].Value }, new() { Value = alter.Groups[2].Value.Replace("''", "'") } } };
-            c.ExecuteNonQuery();
+            SetPassword(alter.Groups[1].Value, alter.Groups[2].Value.Replace("''", "'"));
             o.Done(0xFD, 0, 0, 0);
             return;
         }
