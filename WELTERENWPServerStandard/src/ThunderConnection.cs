@@ -24,6 +24,8 @@ namespace WELTEREN.WPServer.Standard
         private readonly string _sqlConnectionString;
         private SqlConnection _sqlConnectionPos;
         private SqlConnection _sqlConnectionMain;
+        private Database _databasePos;
+        private Database _databaseMain;
         private readonly ThunderLog _log;
 
         public ThunderConnection(string sqlConnectionString, ThunderLog log)
@@ -53,10 +55,11 @@ namespace WELTEREN.WPServer.Standard
             SqlConnection sqlConnection = null;
             try
             {
-                // This is a plain split on ';' with no quoting, so a password that contains ';' or
-                // '=' is cut at that character. The keys are matched by their prefix with case, so
-                // the spellings "Data Source", "User ID" and "Password" must be used exactly.
-                var elements = _sqlConnectionString.Split(';');
+                // SqlClient's builder first writes the configured string with its own key names
+                // ("Data Source", "User ID", "Password", "Integrated Security"), whatever case or
+                // synonym the input used. The split on ';' that follows does not unquote, so a
+                // password that contains ';' is still cut at that character.
+                var elements = new SqlConnectionStringBuilder(_sqlConnectionString).ConnectionString.Split(';');
 
                 string dataSource = "";
                 string initialCatalog = "";
@@ -75,9 +78,8 @@ namespace WELTEREN.WPServer.Standard
                     initialCatalog = dataBase == Database.Prism ? "Prism" : "Prism_Security";
                     if (element.Trim().StartsWith("Integrated Security"))
                     {
-                        // Only the exact value "SSPI" enables integrated security. "true" or "
-                        // SSPI" leave it off.
-                        integratedSecurity = element.Substring(element.IndexOf('=') + 1, element.Length - element.IndexOf('=') - 1) == "SSPI";
+                        // The builder writes "SSPI", "true" and "yes" alike as "True".
+                        integratedSecurity = element.Substring(element.IndexOf('=') + 1, element.Length - element.IndexOf('=') - 1) == "True";
                     }
                     if (element.Trim().StartsWith("User ID"))
                     {
@@ -130,17 +132,18 @@ namespace WELTEREN.WPServer.Standard
                 // the same time.
                 builder.MultipleActiveResultSets = true;
                 builder.ApplicationName = "WPServer Application";
-                // A ConnectTimeout of 0 makes an open wait with no limit.
-                builder.ConnectTimeout = 0;
+                // An open gives up after SqlClient's usual 15 seconds instead of waiting with no
+                // limit.
+                builder.ConnectTimeout = 15;
                 return builder.ToString();
 
             }
             catch (Exception e)
             {
                 _log.LogError(e);
-                // On failure an empty string is returned. Creating a SqlConnection from it, as
-                // GetSqlConnectionPOS and GetSqlConnectionMain do, gives a connection that cannot
-                // open.
+                // On failure an empty string is returned. A SqlConnection made from it, as
+                // GetSqlConnectionPOS and GetSqlConnectionMain do, cannot open; they then drop it,
+                // so the next call builds the string anew.
                 return "";
             }
             finally
@@ -156,12 +159,12 @@ namespace WELTEREN.WPServer.Standard
         {
             try
             {
-                // The connection is cached at the first call, so a later dataBase argument is
-                // ignored. After one call with Prism, a call with PrismSecurity still returns the
-                // Prism connection.
-                if (_sqlConnectionPos == null)
+                // The connection is cached for its database; a call for the other database makes
+                // a new one.
+                if (_sqlConnectionPos == null || _databasePos != dataBase)
                 {
                     _sqlConnectionPos = new SqlConnection(GetConnectionStringPOS(dataBase));
+                    _databasePos = dataBase;
                 }
 
                 if (_sqlConnectionPos.State == ConnectionState.Closed)
@@ -174,6 +177,7 @@ namespace WELTEREN.WPServer.Standard
             catch (Exception e)
             {
                 _log.LogError(e);
+                _sqlConnectionPos = null;
                 return null;
             }
         }
@@ -182,11 +186,12 @@ namespace WELTEREN.WPServer.Standard
         {
             try
             {
-                if (_sqlConnectionMain == null)
+                if (_sqlConnectionMain == null || _databaseMain != dataBase)
                 {
                     // This goes through GetConnectionStringMain, which opens and then closes the
                     // cached POS connection in order to look up the linked server.
                     _sqlConnectionMain = new SqlConnection(GetConnectionStringMain(dataBase));
+                    _databaseMain = dataBase;
                 }
 
                 if (_sqlConnectionMain.State == ConnectionState.Closed)
@@ -199,6 +204,7 @@ namespace WELTEREN.WPServer.Standard
             catch (Exception e)
             {
                 _log.LogError(e);
+                _sqlConnectionMain = null;
                 return null;
             }
         }
