@@ -79,9 +79,9 @@ namespace WELTEREN.Utility
             // Read database key
             _strDbKey = GetDatabaseKey();
             // An empty key means nothing is stored, and the empty old fields then pass
-            // VerifyOldPassword. A read error yields "KeyNotFound", not an empty string, so the
-            // fields stay visible.
-            if (_strDbKey.Length == 0) 
+            // VerifyOldPassword. A read error yields null, not an empty string, so the fields stay
+            // visible and no old passphrase matches.
+            if (_strDbKey == string.Empty) 
             {
                 tbOldKey1.Hide();
                 tbOldKey2.Hide();
@@ -161,8 +161,8 @@ namespace WELTEREN.Utility
             {
                 MessageBox.Show(ex.Message, "Change Password");
             }
-            // Reached only after an exception. This text is compared like any stored key.
-            return "KeyNotFound";
+            // Reached only after an exception. No text the user enters equals null.
+            return null;
         }
 
         /// <summary>
@@ -296,8 +296,8 @@ namespace WELTEREN.Utility
 
         /// <summary>
         /// Two stages. A decryptor built from the locking parameter and seed B decrypts a stored
-        /// passphrase, and that passphrase then encrypts or decrypts strKey. Any missing input or
-        /// exception returns strKey unchanged.
+        /// passphrase, and that passphrase then encrypts or decrypts strKey. Any missing input
+        /// returns strKey unchanged; an exception returns null.
         /// </summary>
         string DecryptEncrypt(string strKey, bool bDecrypt)
         {
@@ -360,7 +360,7 @@ namespace WELTEREN.Utility
             {
                 MessageBox.Show(ex.Message, "Change Password");
             }
-            return strKey;
+            return null;
         }
 
         private int GetParameter83()
@@ -376,6 +376,9 @@ namespace WELTEREN.Utility
         {
             // Encrypt new key
             string strNewKey = DecryptEncrypt(tbNewKey1.Text + tbNewKey2.Text, false);
+            // Nothing is saved when the new key could not be encrypted.
+            if (strNewKey == null)
+                return false;
 
             // Begin transaction
             var transaction = _sqlConn.BeginTransaction();
