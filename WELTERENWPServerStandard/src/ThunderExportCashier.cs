@@ -150,13 +150,15 @@ namespace WELTEREN.WPServer.Standard
                     // add pos ids for cashiers
                     int posId = Convert.ToInt32(table.Rows[i][(int) Column.Posid].ToString());
 
-                    // Terminal 0 means none; a non-zero terminal goes to the current role, which
-                    // must already exist or the index -1 throws and the whole export returns null.
+                    // Terminal 0 means none; like a location, a terminal is added only once some
+                    // role exists for the cashier.
                     if (posId != 0 && ((posIndex == -1) || (posId != 0)))
                     {
-
-                        Cashiers[cashierIndex].Roles[userRoleIndex].PosIds.Add(posId);
-                        posIndex++;
+                        if (userRoleIndex != -1)
+                        {
+                            Cashiers[cashierIndex].Roles[userRoleIndex].PosIds.Add(posId);
+                            posIndex++;
+                        }
                     }
                 }
                 #endregion
