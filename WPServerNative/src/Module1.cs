@@ -1211,7 +1211,7 @@ internal partial class Module1
             string serviceUri = "ShutdownServiceCommand";
             System.IntPtr portText = Marshal.StringToHGlobalAnsi(port);
             sbyte* pszPort = (sbyte*)portText.ToPointer();
-            System.Runtime.Remoting.Channels.ChannelServices.RegisterChannel(new System.Runtime.Remoting.Channels.Tcp.TcpChannel(atol(pszPort)), false);
+            System.Runtime.Remoting.Channels.ChannelServices.RegisterChannel(new System.Runtime.Remoting.Channels.Tcp.TcpChannel(new System.Collections.Hashtable { { "port", atol(pszPort) }, { "bindTo", "127.0.0.1" } }, null, null), false);
             Marshal.FreeHGlobal((IntPtr)pszPort);
             System.Runtime.Remoting.RemotingConfiguration.RegisterWellKnownServiceType(GetCommand(*(dj**)((int)e + 208)).GetType(), serviceUri, System.Runtime.Remoting.WellKnownObjectMode.Singleton);
         }
@@ -1950,7 +1950,7 @@ internal partial class Module1
                         }
                         catch (OutOfMemoryException)
                         {
-                            IntPtr block = System.Runtime.InteropServices.Marshal.ReAllocHGlobal(new IntPtr((void*)pBegin), new IntPtr(*(int*)__pexit_list_size * 4 + 8));
+                            IntPtr block = System.Runtime.InteropServices.Marshal.ReAllocHGlobal(new IntPtr((void*)pBegin), new IntPtr(*(int*)__pexit_list_size * 4 + 16));
                             pEnd = (delegate*<void>*)((nint)block.ToPointer() - (nint)pBegin + (nint)pEnd);
                             pBegin = (delegate*<void>*)block.ToPointer();
                             *__pexit_list_size = *__pexit_list_size + 4;
