@@ -79,5 +79,54 @@ namespace WELTEREN.Tests
                 Scalar("pos", "pos", "update SystemParameters set ParamValue = @v where ParamType = 2013", stored);
             }
         }
+
+        [Fact]
+        public void U4_AKeyThatCannotBeDecryptedMatchesNoOldPassphraseAndANewOneThatCannotBeEncryptedIsNotStored()
+        {
+            int id = Convert.ToInt32(Scalar("pos", "pos", "select SysParamID from SystemParameters where ParamType = @v", 2013));
+            string stored = (string)Scalar("pos", "pos", "select ParamValue from SystemParameters where SysParamID = @v", id);
+            string universal = (string)Scalar("pos", "pos", "select ParamValue from SystemParameters where ParamType = @v", 2563);
+            Action<string> setUniversal = value => Scalar("pos", "pos", "update SystemParameters set ParamValue = @v where ParamType = 2563", value);
+            // The old and new passphrases into the open dialog, the universal passphrase set, then OK; the message
+            // that refuses it is closed and the dialog cancelled.
+            Func<string, string, string, uint> change = (oldKey1, oldKey2, universalAtOk) =>
+            {
+                var dialog = new COMSecurePassword();
+                dialog.Init(Server, "prism", false, "pos", "pos", id, true);
+                User("Password", f =>
+                {
+                    Get<TextBox>(f, "tbOldKey1").Text = oldKey1;
+                    Get<TextBox>(f, "tbOldKey2").Text = oldKey2;
+                    Get<TextBox>(f, "tbNewKey1").Text = Get<TextBox>(f, "tbNewKeyConfirm1").Text = "Register2025";
+                    Get<TextBox>(f, "tbNewKey2").Text = Get<TextBox>(f, "tbNewKeyConfirm2").Text = "till";
+                    setUniversal(universalAtOk);
+                    User("Change Password", box => box.Close());
+                    Get<Button>(f, "btnOK").PerformClick();
+                    Get<Button>(f, "btnCancel").PerformClick();
+                });
+                uint shown = dialog.Show();
+                dialog.CleanUp();
+                return shown;
+            };
+            try
+            {
+                // The stored key cannot be decrypted when the dialog opens: not even its stored text passes.
+                setUniversal("broken");
+                User("Change Password", box => box.Close());
+                Assert.Equal(2u, change(stored.Substring(0, 20), stored.Substring(20), universal));
+                Assert.Equal(stored, Scalar("pos", "pos", "select ParamValue from SystemParameters where SysParamID = @v", id));
+
+                // The right old passphrase, but the new one cannot be encrypted: nothing is stored, in plain text least of all.
+                Assert.Equal(2u, change("ledger2019", "vault", "broken"));
+                Assert.Equal(stored, Scalar("pos", "pos", "select ParamValue from SystemParameters where SysParamID = @v", id));
+                Assert.Null(Scalar("pos", "pos", "select Password from OldPassword where RecordId = @v", id));
+            }
+            finally
+            {
+                setUniversal(universal);
+                Scalar("pos", "pos", "delete from OldPassword where RecordId = @v", id);
+                Scalar("pos", "pos", "update SystemParameters set ParamValue = @v where ParamType = 2013", stored);
+            }
+        }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
@@ -307,6 +308,84 @@ namespace WELTEREN.Tests
             {
                 Sql("delete from Customer_Address where CustomerID in (select CustomerID from Customer_Table where AccountNumber = cast(@id as varchar(52))); delete from Customer_Table where AccountNumber = cast(@id as varchar(52))", number);
             }
+        }
+
+        [Fact]
+        public void S1_TheConnectionTakesTheLoginInAnySpellingAndKeepsOneConnectionPerDatabase()
+        {
+            var spelled = new ThunderConnection("server=h;user id=u;pwd=p;Integrated Security=true", Log());
+            var built = new SqlConnectionStringBuilder(spelled.GetConnectionStringPOS(ThunderConnection.Database.Prism));
+            Assert.Equal(new[] { "h", "u", "p" }, new[] { built.DataSource, built.UserID, built.Password });
+            Assert.True(built.IntegratedSecurity);
+            Assert.NotEqual(0, built.ConnectTimeout);
+
+            using (var db = new ThunderConnection(Connection, Log()))
+            {
+                Assert.Equal("Prism", new SqlConnectionStringBuilder(db.GetSqlConnectionPOS(ThunderConnection.Database.Prism).ConnectionString).InitialCatalog);
+                Assert.Equal("Prism_Security", new SqlConnectionStringBuilder(db.GetSqlConnectionPOS(ThunderConnection.Database.PrismSecurity).ConnectionString).InitialCatalog);
+                Assert.Equal("Prism", new SqlConnectionStringBuilder(db.GetSqlConnectionMain(ThunderConnection.Database.Prism).ConnectionString).InitialCatalog);
+                Assert.Equal("Prism_Security", new SqlConnectionStringBuilder(db.GetSqlConnectionMain(ThunderConnection.Database.PrismSecurity).ConnectionString).InitialCatalog);
+            }
+        }
+
+        [Fact]
+        public void S1_AMainConnectionThatFailedIsBuiltAnewOnceTheLoginIsTaken()
+        {
+            // cashier1's password is not yet "till99": the POS server refuses the login, so the Main server's name
+            // cannot be looked up.
+            using (var db = new ThunderConnection(GlobalFunctions.CreateConnectionFromDSN("WPServer", "cashier1", "till99"), Log()))
+            {
+                Assert.Null(db.GetSqlConnectionMain(ThunderConnection.Database.Prism));
+                Scalar("cashier1", "register1", "alter login [cashier1] with password = 'till99'");
+                try
+                {
+                    SqlConnection.ClearAllPools();
+                    Assert.Equal(ConnectionState.Open, db.GetSqlConnectionMain(ThunderConnection.Database.Prism).State);
+                }
+                finally
+                {
+                    Scalar("cashier1", "till99", "alter login [cashier1] with password = 'register1'");
+                }
+            }
+        }
+
+        static void Scalar(string user, string password, string sql)
+        {
+            using (var c = new SqlConnection(GlobalFunctions.CreateConnectionFromDSN("WPServer", user, password)))
+            {
+                c.Open();
+                new SqlCommand(sql, c).ExecuteNonQuery();
+            }
+        }
+
+        /// <summary>The legacy cashier exporter on rows of the cashier query made here.</summary>
+        class CashierRows : ThunderExportCashier
+        {
+            readonly object[][] _rows;
+
+            public CashierRows(ThunderConfigPos config, params object[][] rows) : base(config) { _rows = rows; }
+
+            protected override DataTable GetWinPrismData(ThunderExportType exportType)
+            {
+                var table = new DataTable();
+                for (int i = 0; i < 16; i++)
+                    table.Columns.Add();
+                foreach (var row in _rows)
+                    table.Rows.Add(row);
+                return table;
+            }
+        }
+
+        [Fact]
+        public void S1_ACashierWithNoRoleKeepsItsTerminalOutAndIsStillExported()
+        {
+            // CashierId, Name, DisplayName, Sha256Password, SecGroupId 0 (no role), group name and description,
+            // six rights, LocationId 0, Posid 3, IsDelete 0.
+            var rows = new CashierRows(new ThunderConfigPos(Connection, Log()) { PosId = 5, LocationId = 2 },
+                new object[] { 1, "pat", "Pat Lee", "h", 0, "", "", 0, 0, 0, 0, 0, 0, 0, 3, 0 });
+            var cashier = Assert.Single((System.Collections.Generic.List<ExportCashier>)rows.GetData());
+            Assert.Equal("Pat Lee", cashier.DisplayName);
+            Assert.Empty(cashier.Roles);
         }
     }
 }
