@@ -14,7 +14,7 @@ namespace WELTEREN.Tests
     {
         static readonly string Server = GlobalFunctions.GetRegKeyForDSN("WPServer").GetValue("Server").ToString();
 
-        static object Scalar(string user, string password, string sql, object value = null)
+        internal static object Scalar(string user, string password, string sql, object value = null)
         {
             using (var c = new SqlConnection(GlobalFunctions.CreateConnectionFromDSN("WPServer", user, password)))
             {

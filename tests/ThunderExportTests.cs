@@ -336,7 +336,7 @@ namespace WELTEREN.Tests
             using (var db = new ThunderConnection(GlobalFunctions.CreateConnectionFromDSN("WPServer", "cashier1", "till99"), Log()))
             {
                 Assert.Null(db.GetSqlConnectionMain(ThunderConnection.Database.Prism));
-                Scalar("cashier1", "register1", "alter login [cashier1] with password = 'till99'");
+                PasswordDialogTests.Scalar("cashier1", "register1", "alter login [cashier1] with password = 'till99'");
                 try
                 {
                     SqlConnection.ClearAllPools();
@@ -344,17 +344,8 @@ namespace WELTEREN.Tests
                 }
                 finally
                 {
-                    Scalar("cashier1", "till99", "alter login [cashier1] with password = 'register1'");
+                    PasswordDialogTests.Scalar("cashier1", "till99", "alter login [cashier1] with password = 'register1'");
                 }
-            }
-        }
-
-        static void Scalar(string user, string password, string sql)
-        {
-            using (var c = new SqlConnection(GlobalFunctions.CreateConnectionFromDSN("WPServer", user, password)))
-            {
-                c.Open();
-                new SqlCommand(sql, c).ExecuteNonQuery();
             }
         }
 
